@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows one digit by enabling exactly one renderer from _int.
+/// </summary>
+public class Chislo : MonoBehaviour
+{
+
+    public MeshRenderer[] _int;
+
+    public void Set(int _i)
+    {
+        foreach (MeshRenderer num in _int)
+        {
+            num.enabled = false;
+        }
+        // _i must be a valid index into _int or this throws.
+        _int[_i].enabled = true;
+    }
+
+    public void Disappear()
+    {
+        foreach (MeshRenderer num in _int)
+        {
+            num.enabled = false;
+        }
+    }
+
+    /// <summary>
+    /// Shows digit 0 without hiding the others.
+    /// </summary>
+    public void Appear()
+    {
+        _int[0].enabled = true;
+    }
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+using System.Collections;
+
+public class ReleasedFlies : MonoBehaviour
+{
+	public Texture2D[] _textures;
+
+	void Start ()
+	{		
+	}
+
+	void Update ()
+	{	
+	}
+
+	/// <summary>
+	/// _v.x is the number of flies to animate, rounded up. _v.y, also rounded up, is a 1-based
+	/// index into _textures, so it must be at least 1.
+	/// </summary>
+	public IEnumerator ReleaseFlies (Vector2 _v)
+	{
+		// Moving out from under "Shelves" keeps the flies from following that parent's transform.
+		if (transform.parent.name == "Shelves") {
+			transform.parent = transform.parent.parent;	
+		}
+
+		yield return new WaitForSeconds (1.3f);
+		int _i = 0;
+		while (_i < Mathf.CeilToInt(_v.x)) {
+			transform.GetChild (_i).GetChild (0).renderer.material.mainTexture = _textures [Mathf.CeilToInt(_v.y) - 1];
+			transform.GetChild (_i).animation.Play ();	
+			_i++;
+		}
+	}
+}

@@ -349,7 +349,7 @@ public class ShelvesScript : MonoBehaviour
 		if(swipeTouch.exists == false)
 		{
 			// Вычисляем к какому состоянию ближе
-			if(((swipeTouch.swipeDirection() == (int)TouchExtended.Directions.Top && scrollShift >= scrollShiftMax / 36) || (swipeTouch.swipeDirection() == (int)TouchExtended.Directions.Bottom && scrollShift >= scrollShiftMax * 35 / 36)))
+			if(((swipeTouch.swipeDirection() == (int)TouchExtended.SwipeDirections.Up && scrollShift >= scrollShiftMax / 36) || (swipeTouch.swipeDirection() == (int)TouchExtended.SwipeDirections.Down && scrollShift >= scrollShiftMax * 35 / 36)))
 			{
 				shelvesState = (int)shelvesStates.AutoScrollUp;
 				_gui._mode = 2;
@@ -366,7 +366,7 @@ public class ShelvesScript : MonoBehaviour
 		scrollShift += swipeTouch.swipeDeltaPosSinceUpdateInWorld(shelvesZShift - transform.FindChild("Handle").localPosition.z).y;
 
 		// Если полки вверху и тащат вверх
-		if(scrollShift >= scrollShiftMax && swipeTouch.swipeDirection() == (int)TouchExtended.Directions.Top)
+		if(scrollShift >= scrollShiftMax && swipeTouch.swipeDirection() == (int)TouchExtended.SwipeDirections.Up)
 		{
 			scrollShift = scrollShiftMax;
 			shelvesState = (int)shelvesStates.Active;
@@ -377,7 +377,7 @@ public class ShelvesScript : MonoBehaviour
 			_gui._mode = 3;
 		}
 		// Если полки внизу и тащат вниз
-		else if(scrollShift < 0 && swipeTouch.swipeDirection() == (int)TouchExtended.Directions.Bottom)
+		else if(scrollShift < 0 && swipeTouch.swipeDirection() == (int)TouchExtended.SwipeDirections.Down)
 		{
 			scrollShift = 0;
 			shelvesState = (int)shelvesStates.Hidden;
@@ -588,7 +588,7 @@ public class ShelvesScript : MonoBehaviour
 		foreach(var k in TouchesManager.touches)
 		{
 			// Если жест - горизонтальное листание/тач, и активен слой полок...
-			if((k.swipeDirection() == (int)TouchExtended.Directions.Right || k.swipeDirection() == (int)TouchExtended.Directions.Left || k.isTouch() == true) && TouchesManager.scriptIsActive(1))
+			if((k.swipeDirection() == (int)TouchExtended.SwipeDirections.Right || k.swipeDirection() == (int)TouchExtended.SwipeDirections.Left || k.isTouch() == true) && TouchesManager.scriptIsActive(1))
 			{
 				// И если это верхняя полка
 				if(k.startPos.y >= topShelfBottomEdgeY && k.startPos.y <= topShelfTopEdgeY)
@@ -618,8 +618,8 @@ public class ShelvesScript : MonoBehaviour
 				if(hit.collider.tag == "handle" && _gui._mode != 2 && _gui._mode != 5)
 				{
 					// И тапка движется вертикально
-					if((k.swipeDirection() == (int)TouchExtended.Directions.Bottom
-					    || k.swipeDirection() == (int)TouchExtended.Directions.Top))
+					if((k.swipeDirection() == (int)TouchExtended.SwipeDirections.Down
+					    || k.swipeDirection() == (int)TouchExtended.SwipeDirections.Up))
 					{
 						// То заставляем её управлять полками
 						if(shelvesState != (int)shelvesStates.ManualScroll && shelvesState != (int)shelvesStates.JarZoomIn
@@ -690,11 +690,11 @@ public class ShelvesScript : MonoBehaviour
 			if(touch.exists == false)
 			{
 				// По обстоятельствам выбираем состояние
-				if(touch.swipeDirection() == (int)TouchExtended.Directions.Left && topShelfState < topShelfStateMax)
+				if(touch.swipeDirection() == (int)TouchExtended.SwipeDirections.Left && topShelfState < topShelfStateMax)
 				{
 					topShelfState++;
 				}
-				else if(touch.swipeDirection() == (int)TouchExtended.Directions.Right && topShelfState > topShelfLimiter) 
+				else if(touch.swipeDirection() == (int)TouchExtended.SwipeDirections.Right && topShelfState > topShelfLimiter) 
 				{
 					topShelfState--;
 				}
@@ -764,11 +764,11 @@ public class ShelvesScript : MonoBehaviour
 			if(touch.exists == false)
 			{
 				// По обстоятельствам выбираем состояние
-				if(touch.swipeDirection() == (int)TouchExtended.Directions.Left && bottomShelfState < bottomShelfStateMax)
+				if(touch.swipeDirection() == (int)TouchExtended.SwipeDirections.Left && bottomShelfState < bottomShelfStateMax)
 				{
 					bottomShelfState++;
 				}
-				else if(touch.swipeDirection() == (int)TouchExtended.Directions.Right && bottomShelfState > 1)
+				else if(touch.swipeDirection() == (int)TouchExtended.SwipeDirections.Right && bottomShelfState > 1)
 				{
 					bottomShelfState--;
 				}

@@ -155,9 +155,9 @@ public class UpperShelves : MonoBehaviour {
 			// opening only needs 1/36 of the travel, about -0.0166. After a downward swipe, the
 			// shelf still opens if it was past 35/36, about -0.58. Otherwise it retracts.
 			if (!swipeTouch.exists) {
-				if (swipeTouch.swipeDirection () == (int)TouchExtended.SwipeDirection.SwipeUp &&
+				if (swipeTouch.swipeDirection () == (int)TouchExtended.SwipeDirections.Up &&
 				   scrollShift <= scrollShiftMin / 36f ||
-				   swipeTouch.swipeDirection () == (int)TouchExtended.SwipeDirection.SwipeDown &&
+				   swipeTouch.swipeDirection () == (int)TouchExtended.SwipeDirections.Down &&
 				   scrollShift <= scrollShiftMin * 35f / 36f) {
 					shelvesState = (int)shelvesStates.AutoScrollDown;
 					_gui._mode = 2;
@@ -172,14 +172,14 @@ public class UpperShelves : MonoBehaviour {
 			// camera plane, built from the two local z offsets.
 			scrollShift += swipeTouch.swipeDeltaPosSinceUpdateInWorld (-transform.FindChild ("Vpolka/Handle").localPosition.z - transform.FindChild ("Vpolka").localPosition.z).y;
 
-			if (scrollShift <= scrollShiftMin && swipeTouch.swipeDirection () == (int)TouchExtended.SwipeDirection.SwipeUp) {
+			if (scrollShift <= scrollShiftMin && swipeTouch.swipeDirection () == (int)TouchExtended.SwipeDirections.Up) {
 				scrollShift = scrollShiftMin;
 				shelvesState = (int)shelvesStates.Active;
 				foreach (UnityEngine.UI.Button i in _windowsToTurnOff) {
 					i.enabled = false;
 				}
 				_gui._mode = 5;
-			} else if (scrollShift > 0f && swipeTouch.swipeDirection () == (int)TouchExtended.SwipeDirection.SwipeDown) {
+			} else if (scrollShift > 0f && swipeTouch.swipeDirection () == (int)TouchExtended.SwipeDirections.Down) {
 				scrollShift = 0f;
 				shelvesState = (int)shelvesStates.Hidden;
 				foreach (UnityEngine.UI.Button i in _windowsToTurnOff) {
@@ -236,7 +236,7 @@ public class UpperShelves : MonoBehaviour {
 				RaycastHit hit;
 				if (Physics.Raycast (Camera.main.ScreenPointToRay (t.currPos), out hit)) {
 					if (hit.collider.tag == "handle2") {
-						if (RootScript._control && (t.swipeDirection () == (int)TouchExtended.SwipeDirection.SwipeUp || t.swipeDirection () == (int)TouchExtended.SwipeDirection.SwipeDown)) {
+						if (RootScript._control && (t.swipeDirection () == (int)TouchExtended.SwipeDirections.Up || t.swipeDirection () == (int)TouchExtended.SwipeDirections.Down)) {
 						
 							if (shelvesState != (int)shelvesStates.ManualScroll) {
 								shelvesState = (int)shelvesStates.ManualScroll;

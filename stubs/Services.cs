@@ -1,0 +1,116 @@
+// Stand-ins for the outside services the game calls: ads (UnityEngine.Advertisements), analytics
+// (UnityEngine.Cloud.Analytics) and Google Play billing (the Prime31 plug-in). Written for this
+// project from how the game's scripts call them; no network is reached. Ads are never ready unless
+// a test's own call readies them; analytics and billing requests are recorded; billing always
+// answers unpaid, and nothing here can report a purchase.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace UnityEngine
+{
+	internal static class Services
+	{
+		internal static void Reset ()
+		{
+			Advertisements.Advertisement.Reset ();
+			Cloud.Analytics.UnityAnalytics.Reset ();
+			Prime31.GoogleIAB.Reset ();
+		}
+	}
+}
+
+namespace UnityEngine.Advertisements
+{
+	public enum ShowResult { Failed, Skipped, Finished }
+
+	public class ShowOptions
+	{
+		public Action<ShowResult> resultCallback;
+	}
+
+	public static class Advertisement
+	{
+		static bool ready;
+		static Action<ShowResult> pending;
+		static int dueFrame;
+
+		internal static void Reset () { ready = false; pending = null; }
+
+		public static bool isSupported { get { return true; } }
+		public static void Initialize (string appId, bool testMode) { Engine.Log ("Ads: Initialize"); }
+
+		/// <summary>For a test's own call only: an ad becomes ready to show.</summary>
+		public static void MakeReadyForTest () { ready = true; }
+
+		public static bool IsReady () { return ready; }
+
+		/// <summary>The ad "plays" and its callback answers Finished on a later frame.</summary>
+		public static void Show (string zoneId, ShowOptions options)
+		{
+			if (!ready) return;
+			ready = false;
+			pending = options == null ? null : options.resultCallback;
+			dueFrame = Time.frameCount + 2;
+			Engine.FrameEnded -= Answer;
+			Engine.FrameEnded += Answer;
+		}
+
+		static void Answer ()
+		{
+			if (Time.frameCount < dueFrame) return;
+			Engine.FrameEnded -= Answer;
+			Action<ShowResult> callback = pending;
+			pending = null;
+			if (callback != null) callback (ShowResult.Finished);
+		}
+	}
+}
+
+namespace UnityEngine.Cloud.Analytics
+{
+	public enum AnalyticsResult { Ok }
+
+	public static class UnityAnalytics
+	{
+		/// <summary>The app id the SDK was started with, or null.</summary>
+		public static string startedWith;
+		/// <summary>Each custom event: its name and data.</summary>
+		public static readonly List<KeyValuePair<string, IDictionary<string, object>>> events = new List<KeyValuePair<string, IDictionary<string, object>>> ();
+
+		internal static void Reset () { startedWith = null; events.Clear (); }
+
+		public static AnalyticsResult StartSDK (string appId)
+		{
+			startedWith = appId;
+			Engine.Log ("Analytics: StartSDK");
+			return AnalyticsResult.Ok;
+		}
+
+		public static AnalyticsResult CustomEvent (string name, IDictionary<string, object> data)
+		{
+			events.Add (new KeyValuePair<string, IDictionary<string, object>> (name, data));
+			Engine.Log ("Analytics: " + name);
+			return AnalyticsResult.Ok;
+		}
+	}
+}
+
+namespace Prime31
+{
+	/// <summary>Billing: requests are recorded and never answered as paid.</summary>
+	public static class GoogleIAB
+	{
+		public static readonly List<string> requests = new List<string> ();
+
+		internal static void Reset () { requests.Clear (); }
+
+		public static void init (string publicKey) { requests.Add ("init"); Engine.Log ("Billing: init"); }
+
+		public static void purchaseProduct (string sku)
+		{
+			requests.Add ("purchase " + sku);
+			Engine.Log ("Billing: purchase " + sku + " (unpaid)");
+		}
+	}
+}

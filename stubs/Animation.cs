@@ -79,7 +79,7 @@ namespace UnityEngine
 		public float length { get { return clip.length; } }
 	}
 
-	public class Animation : Behaviour
+	public class Animation : Behaviour, System.Collections.IEnumerable
 	{
 		public AnimationClip clip;
 		public bool playAutomatically = true;
@@ -95,6 +95,8 @@ namespace UnityEngine
 			states.RemoveAll (s => s.name == newName);
 			states.Add (new AnimationState { name = newName, clip = newClip });
 		}
+
+		public System.Collections.IEnumerator GetEnumerator () { return states.ToList ().GetEnumerator (); }
 
 		public bool isPlaying { get { return states.Any (s => s.enabled); } }
 

@@ -131,6 +131,21 @@ namespace UnityEngine
 				|| t.Namespace == "UnityEngine" || t.IsSerializable && !typeof (IEnumerable).IsAssignableFrom (t);
 		}
 
+		/// <summary>As Unity's serializer does for a script in a scene: a null string, array, list or
+		/// serializable class field (a GUIStyle, say) gets an empty value; object references stay null.</summary>
+		internal void FillSerializedFields ()
+		{
+			for (Type t = GetType (); t.Assembly != typeof (Component).Assembly; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+					Type ft = f.FieldType;
+					if (f.GetValue (this) != null || f.IsNotSerialized || !(f.IsPublic || f.GetCustomAttribute<SerializeField> () != null)
+						|| !Serialized (ft) || typeof (Object).IsAssignableFrom (ft) || ft.IsValueType) continue;
+					if (ft == typeof (string)) f.SetValue (this, "");
+					else if (ft.IsArray) f.SetValue (this, Array.CreateInstance (ft.GetElementType (), 0));
+					else if (ft.GetConstructor (Type.EmptyTypes) != null) f.SetValue (this, Activator.CreateInstance (ft));
+				}
+		}
+
 		internal static object CopyValue (object value, Dictionary<Object, Object> map, bool deep)
 		{
 			if (value is Object) {
@@ -278,6 +293,8 @@ namespace UnityEngine
 			return t == null ? null : GetComponent (t);
 		}
 
+		public T[] GetComponents<T> () where T : Component { return components.OfType<T> ().ToArray (); }
+
 		public T[] GetComponentsInChildren<T> () where T : Component
 		{
 			List<T> found = new List<T> ();
@@ -305,6 +322,7 @@ namespace UnityEngine
 		{
 			Component c = (Component)Activator.CreateInstance (type, true);
 			c.owner = this;
+			if (c is MonoBehaviour) c.FillSerializedFields ();
 			components.Add (c);
 			Engine.Added (c);
 			return c;

@@ -1,0 +1,17 @@
+// The scenes the game loads by name, built in code as the Unity player would load them.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	public static void Register ()
+	{
+		Engine.RegisterScene ("BufferScene", BufferScene);
+		Engine.RegisterScene ("MainMenu", MainMenu);
+	}
+
+	/// <summary>The splash: it loads the main menu.</summary>
+	static void BufferScene ()
+	{
+		Build.Obj ("BufferScene").Add<global::BufferScene> (b => b._splash = Build.Tex ("splash"));
+	}
+}

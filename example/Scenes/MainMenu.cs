@@ -7,3 +7,11 @@ public static partial class Scenes
 	{
 	}
 }
+
+public static partial class Scenes
+{
+	/// <summary>The ad scene the loader goes through when an ad is due.</summary>
+	static void AdLevel ()
+	{
+	}
+}

@@ -7,6 +7,12 @@ public static partial class Scenes
 	{
 		Engine.RegisterScene ("BufferScene", BufferScene);
 		Engine.RegisterScene ("MainMenu", MainMenu);
+		Engine.RegisterScene ("AdLevel", AdLevel);
+		for (int n = 1; n <= 13; n++) {
+			int room = n;
+			Engine.RegisterScene ("scene_" + room, () => Room (room));
+		}
+		Engine.RegisterScene ("Root", Root);
 	}
 
 	/// <summary>The splash: it loads the main menu.</summary>

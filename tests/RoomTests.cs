@@ -64,6 +64,30 @@ public class RoomTests
 	}
 
 	[Fact]
+	public void EveryRoomStartsWithoutAnError ()
+	{
+		for (int room = 1; room <= 13; room++) {
+			Play.Start ("scene_" + room, Task (room, 1, 1));
+			Host.Wait (2f);
+			Assert.Equal ("scene_" + room, Application.loadedLevelName);
+			Assert.Empty (Play.Errors);
+		}
+	}
+
+	[Theory]
+	[InlineData (0, "AdLevel")]
+	[InlineData (1, "MainMenu")]
+	public void BackOnTheTaskPanelGoesToTheMenuThroughTheAdSceneUnlessAdsAreOff (int adsOff, string scene)
+	{
+		Play.Start ("scene_8", Task (8, 1, 1, ("CameFromMenu", 0), ("Advertising", adsOff)));
+		Host.Wait (1.5f);
+		Host.Press (2);
+		Host.Wait (1.5f);
+		Assert.Equal (scene, Application.loadedLevelName);
+		Assert.Equal (adsOff == 0 ? "MainMenu" : "", PlayerPrefs.GetString ("SceneAfterAd"));
+	}
+
+	[Fact]
 	public void TheFirstGameShowsTheTutorialBeforeTheTask ()
 	{
 		Play.Start ("scene_1", Task (1, 3, 1, ("NotFirstStart", 0)));

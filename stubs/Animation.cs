@@ -8,21 +8,35 @@ using System.Linq;
 
 namespace UnityEngine
 {
+	public struct Keyframe
+	{
+		public float time, value;
+		public Keyframe (float time, float value) { this.time = time; this.value = value; }
+	}
+
 	public class AnimationCurve
 	{
-		float t0, v0, t1, v1;
+		readonly Keyframe[] keys;
+
+		/// <summary>Host: a curve through keys in time order.</summary>
+		public AnimationCurve (params Keyframe[] keys) { this.keys = keys; }
 
 		public static AnimationCurve EaseInOut (float timeStart, float valueStart, float timeEnd, float valueEnd)
 		{
-			return new AnimationCurve { t0 = timeStart, v0 = valueStart, t1 = timeEnd, v1 = valueEnd };
+			return new AnimationCurve (new Keyframe (timeStart, valueStart), new Keyframe (timeEnd, valueEnd));
 		}
 
-		/// <summary>Flat tangents at both keys: a smooth step between them, held outside.</summary>
+		/// <summary>Flat tangents at every key: a smooth step between neighbours, held outside.</summary>
 		public float Evaluate (float time)
 		{
-			if (t1 <= t0) return time < t1 ? v0 : v1;
-			float s = Mathf.Clamp01 ((time - t0) / (t1 - t0));
-			return v0 + (v1 - v0) * s * s * (3f - 2f * s);
+			if (time <= keys [0].time) return keys [0].value;
+			for (int i = 1; i < keys.Length; i++) {
+				Keyframe a = keys [i - 1], b = keys [i];
+				if (time > b.time) continue;
+				float s = b.time <= a.time ? 1f : (time - a.time) / (b.time - a.time);
+				return a.value + (b.value - a.value) * s * s * (3f - 2f * s);
+			}
+			return keys [keys.Length - 1].value;
 		}
 	}
 

@@ -200,13 +200,14 @@ namespace UnityEngine
 		public static float Clamp01 (float v) { return Clamp (v, 0f, 1f); }
 	}
 
-	/// <summary>Unity's ranges: an int range leaves out its maximum, a float range keeps it.</summary>
+	/// <summary>Unity's ranges: an int range leaves out its maximum (also when it lies below the
+	/// minimum), a float range keeps it.</summary>
 	public static class Random
 	{
 		static System.Random random = new System.Random ();
 		/// <summary>Host and tests: a repeatable sequence.</summary>
 		public static void InitState (int seed) { random = new System.Random (seed); }
-		public static int Range (int min, int max) { return max <= min ? min : random.Next (min, max); }
+		public static int Range (int min, int max) { return max == min ? min : max < min ? min - random.Next (0, min - max) : random.Next (min, max); }
 		public static float Range (float min, float max) { return min + (float)random.NextDouble () * (max - min); }
 	}
 }

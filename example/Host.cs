@@ -162,6 +162,8 @@ public static class Host
 			case "click": return Click (rest) ? "" : "no UI button on " + rest;
 			case "key": Escape (); return "";
 			case "load": Load (rest); return "";
+			case "gyro": Input.gyro.attitude = Quaternion.Euler (num (1), num (2), num (3)); Frames (1);
+				return Camera.main == null ? "" : "camera rotation " + Camera.main.transform.eulerAngles;
 			case "screen": return Screen ();
 			case "find": return Find (rest);
 			case "prefs": return Prefs (rest);
@@ -170,6 +172,6 @@ public static class Host
 		} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) {
 			return "bad command: " + line;
 		}
-		return "commands: wait S, tap X Y, swipe X1 Y1 X2 Y2, press N, click NAME, key escape, load NAME, screen, find NAME, prefs KEY, quit";
+		return "commands: wait S, tap X Y, swipe X1 Y1 X2 Y2, press N, click NAME, key escape, load NAME, gyro X Y Z, screen, find NAME, prefs KEY, quit";
 	}
 }

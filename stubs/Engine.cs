@@ -301,7 +301,7 @@ namespace UnityEngine
 		static bool Waiting (Coroutine c)
 		{
 			object w = c.waitingFor;
-			if (w is WaitForSeconds) return Time.time < c.resumeAt;
+			if (w is WaitForSeconds) return Time.exact < c.resumeAt - 1e-6;
 			if (w is Coroutine) return !((Coroutine)w).finished;
 			if (w is WWW) return !((WWW)w).isDone;
 			return false;
@@ -331,7 +331,7 @@ namespace UnityEngine
 				}
 				c.waitingFor = y;
 				c.yieldedFrame = Time.frameCount;
-				if (y is WaitForSeconds) c.resumeAt = Time.time + ((WaitForSeconds)y).seconds;
+				if (y is WaitForSeconds) c.resumeAt = Time.exact + ((WaitForSeconds)y).seconds;
 				return;
 			}
 			c.finished = true;

@@ -192,7 +192,7 @@ namespace UnityEngine
 		internal string methodName;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator> ();
 		internal object waitingFor;
-		internal float resumeAt;
+		internal double resumeAt;
 		internal int yieldedFrame;
 		internal bool finished;
 	}

@@ -12,17 +12,19 @@ namespace UnityEngine
 	public static class Time
 	{
 		static float scale = 1f;
+		/// <summary>Summed in double, so that waits of whole seconds take whole frames.</summary>
+		internal static double exact;
 		public static float deltaTime { get; private set; }
-		public static float time { get; private set; }
+		public static float time { get { return (float)exact; } }
 		public static int frameCount { get; private set; }
 		public static float timeScale { get { return scale; } set { scale = value; } }
 
-		internal static void Reset () { scale = 1f; deltaTime = 0; time = 0; frameCount = 0; }
+		internal static void Reset () { scale = 1f; deltaTime = 0; exact = 0; frameCount = 0; }
 		internal static void Advance ()
 		{
 			frameCount++;
 			deltaTime = Engine.FrameTime * scale;
-			time += deltaTime;
+			exact += (double)Engine.FrameTime * scale;
 		}
 	}
 

@@ -7,21 +7,9 @@ using Xunit;
 /// <summary>Jobs J2 to J11: the loader, the ad scene and the main menu's street of rooms.</summary>
 public class MainMenuTests
 {
-	/// <summary>A returning player back from a room: the view flies back to that window.</summary>
-	static RootScript MenuAt (int window, params (string, object)[] prefs)
-	{
-		Play.Start ("MainMenu", new (string, object)[] { ("NotFirstStart", 1), ("AnaliticsIsAsked", 1), ("PrevOpenedWindow", window), ("OpenWin1", 1) }.Concat (prefs).ToArray ());
-		Host.Wait (8);
-		return (RootScript)GameObject.Find ("MainHouses").GetComponent ("RootScript");
-	}
-
-	static int Button (string background)
-	{
-		var buttons = GUI.drawn.Where (e => e.kind == "button").ToList ();
-		return buttons.FindIndex (e => e.background == background) + 1;
-	}
-
-	static bool Shows (string text) { return GUI.drawn.Any (e => e.text == text || e.texture == text); }
+	static RootScript MenuAt (int window, params (string, object)[] prefs) { return Play.MenuAt (window, prefs); }
+	static int Button (string background) { return Play.Button (background); }
+	static bool Shows (string text) { return Play.Shows (text); }
 
 	[Theory]
 	[InlineData (0, "scene_2", null)]

@@ -26,5 +26,23 @@ public static class Play
 		Host.Start (Log.Add, scene);
 	}
 
+	/// <summary>The main menu of a returning player back from a room: the view has flown back to
+	/// that window and the player has control.</summary>
+	public static RootScript MenuAt (int window, params (string, object)[] prefs)
+	{
+		Start ("MainMenu", new (string, object)[] { ("NotFirstStart", 1), ("AnaliticsIsAsked", 1), ("PrevOpenedWindow", window), ("OpenWin1", 1) }.Concat (prefs).ToArray ());
+		Host.Wait (8);
+		return (RootScript)GameObject.Find ("MainHouses").GetComponent ("RootScript");
+	}
+
+	/// <summary>The number (from 1) of the last frame's first GUI button with that background, or 0.</summary>
+	public static int Button (string background)
+	{
+		return GUI.drawn.Where (e => e.kind == "button").ToList ().FindIndex (e => e.background == background) + 1;
+	}
+
+	/// <summary>Whether the last frame drew that text or texture.</summary>
+	public static bool Shows (string textOrTexture) { return GUI.drawn.Any (e => e.text == textOrTexture || e.texture == textOrTexture); }
+
 	public static IEnumerable<string> Errors { get { return Log.Where (l => l.StartsWith ("Error") || l.StartsWith ("Exception")); } }
 }

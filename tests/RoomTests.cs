@@ -20,7 +20,7 @@ public class RoomTests
 	static Launch Launcher { get { return GameObject.Find ("Launcer").GetComponent<Launch> (); } }
 	static List<Career> LiveFlies () { return GameObject.FindGameObjectsWithTag ("muha").Select (g => g.GetComponent<Career> ()).Where (c => c != null).ToList (); }
 	static int Throws () { return GameObject.Find ("Launcer").GetComponents<AudioSource> ().Sum (a => a.plays); }
-	static bool Drawn (string text) { return GUI.drawn.Any (e => e.text == text || e.texture == text || e.background == text); }
+	static void Press (string background) { Assert.True (Host.Press (Play.Button (background))); }
 
 	/// <summary>Taps the flies one after another until none is left.</summary>
 	static void KillAll ()
@@ -39,9 +39,9 @@ public class RoomTests
 	static void ToResults ()
 	{
 		Host.Wait (8f);
-		Host.Press (1);
+		Press ("continue");
 		Host.Wait (3f);
-		Host.Press (1);
+		Press ("continue");
 		Host.Wait (6f);
 	}
 
@@ -50,16 +50,16 @@ public class RoomTests
 	{
 		Play.Start ("scene_7", Task (7, 1, 5, ("CameFromMenu", 0), ("GameMode", 2)));
 		Host.Wait (1.5f);
-		Assert.True (Drawn ("mode2") && Drawn ("Swat them all before the time runs out"));
-		Assert.True (Drawn ("60' =") && Drawn ("90' =") && Drawn ("120' ="));
+		Assert.True (Play.Shows ("mode2") && Play.Shows ("Swat them all before the time runs out"));
+		Assert.True (Play.Shows ("60' =") && Play.Shows ("90' =") && Play.Shows ("120' ="));
 		Assert.Equal (10, GUI.drawn.Count (e => e.texture == "fly5"));
-		Assert.True (Drawn ("English/Outside"));
+		Assert.True (Play.Button ("English/Outside") > 0);
 		Assert.Equal (10, LiveFlies ().Count);
 		Assert.False (Launcher.enabled);
-		Host.Press (1);
+		Press ("English/start");
 		Host.Wait (3f);
 		Assert.True (Launcher.enabled && Cam._watchLaunched);
-		Assert.True (Drawn ("2'"));
+		Assert.True (Play.Shows ("2'"));
 		Assert.Empty (Play.Errors);
 	}
 
@@ -81,7 +81,7 @@ public class RoomTests
 	{
 		Play.Start ("scene_8", Task (8, 1, 1, ("CameFromMenu", 0), ("Advertising", adsOff)));
 		Host.Wait (1.5f);
-		Host.Press (2);
+		Press ("English/Outside");
 		Host.Wait (1.5f);
 		Assert.Equal (scene, Application.loadedLevelName);
 		Assert.Equal (adsOff == 0 ? "MainMenu" : "", PlayerPrefs.GetString ("SceneAfterAd"));
@@ -92,15 +92,15 @@ public class RoomTests
 	{
 		Play.Start ("scene_1", Task (1, 3, 1, ("NotFirstStart", 0)));
 		Host.Wait (5f);
-		Assert.True (Drawn ("Text/message0"));
-		Host.Press (1);
+		Assert.True (Play.Shows ("Text/message0"));
+		Press ("continue");
 		Host.Wait (7f);
-		Assert.True (Drawn ("Text/message1000"));
-		Host.Press (1);
+		Assert.True (Play.Shows ("Text/message1000"));
+		Press ("continue");
 		Host.Wait (3f);
-		Assert.True (Drawn ("mode3") && Drawn ("20% = "));
+		Assert.True (Play.Shows ("mode3") && Play.Shows ("20% = "));
 		Assert.False (Launcher.enabled);
-		Host.Press (1);
+		Press ("English/start");
 		Host.Wait (1f);
 		Assert.True (Launcher.enabled);
 		Assert.Equal (1, PlayerPrefs.GetInt ("NotFirstStart"));
@@ -166,11 +166,11 @@ public class RoomTests
 		ToResults ();
 		int points = 10 * Scenes.FlyCost (2);
 		points += points * 30 / 100;
-		Assert.True (Drawn (points.ToString ()));
+		Assert.True (Play.Shows (points.ToString ()));
 		Assert.Equal (100 + points, PlayerPrefs.GetInt ("POINTS"));
 		Host.Wait (5f);
 		Assert.Equal (100 + points, PlayerPrefs.GetInt ("POINTS"));
-		Host.Press (2);
+		Press ("English/ContShoot");
 		Host.Wait (2.5f);
 		Assert.Equal ("AdLevel", Application.loadedLevelName);
 		Assert.Equal ("scene_" + PlayerPrefs.GetInt ("PrevOpenedWindow"), PlayerPrefs.GetString ("SceneAfterAd"));
@@ -210,8 +210,7 @@ public class RoomTests
 		Assert.Equal (thrown, Throws ());
 		Host.Wait (14f);
 		Assert.Equal (0, Cam._starsResult);
-		Assert.True (Drawn ("English/Outside"));
-		Host.Press (1);
+		Press ("English/Outside");
 		Host.Wait (1.5f);
 		Assert.Equal ("AdLevel", Application.loadedLevelName);
 		Assert.Equal ("MainMenu", PlayerPrefs.GetString ("SceneAfterAd"));
@@ -225,7 +224,7 @@ public class RoomTests
 		Host.Frames (2);
 		Host.Escape ();
 		Assert.Equal (0f, Time.timeScale);
-		Assert.True (Drawn ("No") && Drawn ("Yes"));
+		Assert.True (Play.Shows ("No") && Play.Shows ("Yes"));
 		TapWall ();
 		Assert.Equal (0, Throws ());
 		Host.Press (1);

@@ -256,6 +256,7 @@ public bool _labTaskGenerator;
 			yield return new WaitForSeconds(Random.Range(0.1f, 2.3f));
 			
 			int k = 0;
+			_DestLim0 = _DestLim1 = _DestLim2 = 0; _StTime0 = _StTime1 = _StTime2 = 0;
 			for (int i=0; i < 10;i++){
 
 				// Int Random.Range excludes the max, so below level 18 kinds run 1..LEVEL+1 (LEVEL
@@ -267,8 +268,8 @@ public bool _labTaskGenerator;
 				_FliesKinds[i] = k;
 
 				// The star targets are sums over all ten picks, so a kind drawn twice counts
-				// twice. With ten picks each worth 9 at limit 0, _DestLim0 comes to 90. Nothing
-				// here resets the sums, so a second call adds on top of the old totals.
+				// twice. With ten picks each worth 9 at limit 0, _DestLim0 comes to 90. The sums
+				// start from zero on each call, since LevelUp calls this again.
 				_DestLim0	+= _numbers[k-1]._destructionLimits[0];
 				_DestLim1	+= _numbers[k-1]._destructionLimits[1];
 				_DestLim2	+= _numbers[k-1]._destructionLimits[2];

@@ -208,14 +208,15 @@ public static partial class Scenes
 		}
 		foreach (MenuBoots b in shoes) b._selections = selections;
 
-		// The upper shelf: level slots with their kill counts, and the level digits.
+		// The upper shelf: level slots with their kill counts, and the level digits. At rest only
+		// its handle shows at the top of the screen; pulled down (0.597 lower) the slots fill it.
 		GameObject upperShelf = Build.Obj ("UpperShelf", rig);
 		GameObject vpolka = Build.Obj ("Vpolka", upperShelf, -1.697f, 0.375f, -0.639f);
-		GameObject upperHandle = Build.Obj ("Handle", vpolka, 1.697f, -0.05f, 0).Tagged ("handle2");
-		upperHandle.Box (0.2f, 0.04f, 0.02f);
+		GameObject upperHandle = Build.Obj ("Handle", vpolka, 1.697f, -0.07f, 0).Tagged ("handle2");
+		upperHandle.Box (0.3f, 0.12f, 0.02f);
 		UpGradeCount[] slots = new UpGradeCount[18];
 		for (int i = 1; i <= 18; i++) {
-			GameObject niche = Build.Obj ("Slot" + i, vpolka, 1.697f + ((i - 1) % 6 - 2.5f) * 0.1f, -0.15f - ((i - 1) / 6) * 0.1f, 0);
+			GameObject niche = Build.Obj ("Slot" + i, vpolka, 1.697f + ((i - 1) % 6 - 2.5f) * 0.1f, 0.3f - ((i - 1) / 6) * 0.1f, 0);
 			MeshRenderer nicheRenderer = niche.Shows ("slot");
 			if (i <= 5) loaded.Add (nicheRenderer);
 			GameObject slot = Build.Obj ("Count" + i, niche);
@@ -238,7 +239,10 @@ public static partial class Scenes
 				u._iscri = Particles ("Iscri", niche);
 			});
 		}
-		vpolka.Add<VPolka> (v => { v._slots = slots; v._Lev10 = Digits ("Level10", vpolka); v._Lev1 = Digits ("Level1", vpolka); });
+		Chislo level10 = Digits ("Level10", vpolka), level1 = Digits ("Level1", vpolka);
+		level10.transform.localPosition = new Vector3 (1.717f, 0.4f, 0);
+		level1.transform.localPosition = new Vector3 (1.677f, 0.4f, 0);
+		vpolka.Add<VPolka> (v => { v._slots = slots; v._Lev10 = level10; v._Lev1 = level1; });
 
 		// The screen's UI buttons; the shelves turn them off while they cover the windows.
 		GameObject canvas = Build.Obj ("Canvas");
@@ -397,6 +401,8 @@ public static partial class Scenes
 			k._tapkiRends = new[] { shoes [0].transform.Find ("Model/Body/Inner").GetComponent<MeshRenderer> () };
 			k._tapkiParticle = Particles ("TapkiParticle", cards);
 			k._fadeBlack = Build.Tex ("fadeBlack");
+			k._style = Build.Style ();
+			k._nextST = Build.Style ("next");
 			k._skorostrPrizovihTapok = Enumerable.Range (0, 9).Select (j => 0.3f - 0.02f * j).ToArray ();
 			k._labelSpeedPrizovihTapok = Enumerable.Range (0, 9).Select (j => 90 + j).ToArray ();
 			k._labelSkorostrPrizovihTapok = Enumerable.Range (0, 9).Select (j => 60 + 2 * j).ToArray ();

@@ -124,6 +124,7 @@ namespace UnityEngine
 			}
 			foreach (AnimationState s in states) if (s != state) Stop (s);
 			state.enabled = true;
+			autoPlayed = true;
 			return true;
 		}
 
@@ -136,7 +137,12 @@ namespace UnityEngine
 			return s == null ? clip.name : s.name;
 		}
 
-		public void Stop () { foreach (AnimationState s in states) Stop (s); }
+		/// <summary>Unity's automatic play starts at load, before any Start, so a Stop there ends it.</summary>
+		public void Stop ()
+		{
+			autoPlayed = true;
+			foreach (AnimationState s in states) Stop (s);
+		}
 
 		static void Stop (AnimationState s)
 		{

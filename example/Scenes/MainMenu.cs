@@ -122,7 +122,7 @@ public static partial class Scenes
 		Build.Obj ("TopShelfBottomEdge", shelves, 0, 0.20f, 0);
 		Build.Obj ("BottomShelfTopEdge", shelves, 0, 0.10f, 0);
 		GameObject handle = Build.Obj ("Handle", shelves, 0, 0.32f, 0).Tagged ("handle");
-		handle.Box (0.2f, 0.04f, 0.02f);
+		handle.Box (0.2f, 0.06f, 0.02f);
 		for (int g = 0; g < 3; g++) Build.Obj ("Jars" + g, shelves, (g - 2) * 0.66f, 0, 0);
 		GameObject topShelf = Build.Obj ("TopShelf", shelves);
 		GameObject jarsObject = Build.Obj ("Jars", topShelf, 0, 0.25f, 0);
@@ -146,7 +146,7 @@ public static partial class Scenes
 				}).ToArray ();
 			});
 		}
-		GameObject released = Build.Obj ("Released_flies", shelves);
+		GameObject released = Build.Obj ("Released_flies", shelves, 0, 0.25f, 0);
 		released.Add<ReleasedFlies> (r => r._textures = Enumerable.Range (1, 18).Select (k => Build.Tex ("fly" + k)).ToArray ());
 		for (int i = 0; i < 10; i++) {
 			GameObject fly = Build.Obj ("ReleasedFly" + i, released);
@@ -163,7 +163,11 @@ public static partial class Scenes
 			mode.Shows ("gameMode" + m).material.mainTexture = modeNormal;
 			Particles ("Chosen", mode);
 			GameObject locker = Build.Obj ("Locker", mode);
-			locker.Anim (1f, "LockerLocked", "LockerFall").playAutomatically = false;
+			Animation lockerClips = locker.Anim (1f, "LockerLocked", "LockerFall");
+			lockerClips.playAutomatically = false;
+			lockerClips ["LockerLocked"].clip.SetCurve ("", typeof (Transform), "localPosition.x",
+				new AnimationCurve (new Keyframe (0, 0), new Keyframe (0.25f, 0.01f), new Keyframe (0.75f, -0.01f), new Keyframe (1f, 0)));
+			lockerClips ["LockerFall"].clip.SetCurve ("", typeof (Transform), "localPosition.y", new AnimationCurve (new Keyframe (0, 0), new Keyframe (1f, -0.5f)));
 			Build.Obj ("LockerBody", locker).Shows ("locker");
 			Build.Obj ("LockerChain", locker).Shows ("lockerChain");
 			int id = m;

@@ -280,19 +280,42 @@ public static partial class Scenes
 		shelvesScript._windowsToTurnOff = turnedOff;
 		upperShelf.Add<UpperShelves> (u => { u.touchesManager = touches; u._gui = guiScript; u._windowsToTurnOff = turnedOff; });
 
-		// Badges: the award animations under Statistic, the shelf copies, and the pop-up.
-		GameObject badgeShelf = Build.Obj ("BadgeShelf");
-		PopUpWindow popUp = Build.Obj ("PopUpSystem").Add<PopUpWindow> (p => { p._gui = guiScript; p._facebookBadge = Build.Tex ("facebookBadge"); });
+		// The side shelves slide in from the screen's edges at 0.5 in front of the camera: each
+		// root is turned so that the shelf's own y (BokShelves' scrollShift, 0.0078 of travel at
+		// scale 100) runs sideways toward the screen's centre. The left shelf holds the main
+		// board and the badges, the right one the endless board.
+		BokShelves left = SideShelf ("Lpolka", "LeftShelf", 0.47f, -90, "handle3", touches, guiScript);
+		BokShelves right = SideShelf ("Rpolka", "RightShelf", -0.47f, 90, "handle4", touches, guiScript);
+		left._opositeShelf = right;
+		right._opositeShelf = left;
+		Build.Obj ("logo").Add<OpponentPointsIncreaser> (o => {
+			o._playerNames = new[] { "Муха", "Тапок", "Газета", "Мухобойка", "Паук" };
+			o._playerNamesAlternative = new[] { "Buzz Killer", "Slipper Sam", "Fly Hunter", "Swatter Sue", "New Player" };
+		});
+		LBScore[] mainRows = Board ("leaderboardMain", left.gameObject, null);
+		GameObject lockedText = Build.Obj ("InfiniteLBLockedText", right.gameObject);
+		lockedText.Add<InfiniteLBLockedTextScript> (t => { t._texts = new[] { Label ("LockedText", lockedText) }; t._doska = Build.Obj ("Doska", lockedText).Shows ("doska", false); });
+		LBScore[] endlessRows = Board ("leaderboardInfinite", right.gameObject, Build.Obj ("Locker", right.gameObject).Shows ("lbLocker"));
+		Build.Obj ("LBInputSystem").Add<LBInputSystem> (l => { l._1BoardScores = mainRows; l._2BoardScores = endlessRows; });
+
+		// Badges: the award badges under Statistic, whose clip's events show the old look, splash
+		// to the new tier and hide again; the shelf copies with their buttons; the pop-up.
+		GameObject badgeShelf = Build.Obj ("BadgeShelf", left.gameObject, 0, 0.004f, 0);
+		PopUpWindow popUp = Build.Obj ("PopUpSystem").Add<PopUpWindow> (p => { p._gui = guiScript; p._backST = new GUIStyle (); p._facebookBadge = Build.Tex ("facebookBadge"); });
 		Material[] badgeMaterials = { Build.Mat ("badgeActive1"), Build.Mat ("badgeActive2"), Build.Mat ("badgeActive3") };
 		for (int b = 1; b <= 12; b++) {
 			GameObject award = Build.Obj ("b" + b, statistic);
-			award.Anim (2f, "BadgeVruchenie").playAutomatically = false;
-			GameObject onShelf = Build.Obj ("b" + b, badgeShelf);
+			Animation awardAnimation = award.Anim (2f, "BadgeVruchenie");
+			awardAnimation.playAutomatically = false;
+			foreach (var e in new[] { (1f / 30, "SetStartTexture"), (1f, "Splash"), (2f, "TurnRendererOff") })
+				awardAnimation ["BadgeVruchenie"].clip.AddEvent (new AnimationEvent { time = e.Item1, functionName = e.Item2 });
+			award.Shows ("badgeInactive", false);
+			Particles ("Splash", award);
+			award.Add<BadgeParticle> (p => { p._ActiveMat1 = badgeMaterials [0]; p._ActiveMat2 = badgeMaterials [1]; p._ActiveMat3 = badgeMaterials [2]; });
+			GameObject onShelf = Build.Obj ("b" + b, badgeShelf, 0, ((b - 1) / 4) * 0.0005f, ((b - 1) % 4 - 1.5f) * 0.0008f);
 			onShelf.Shows ("badgeInactive");
-			Particles ("Splash", onShelf);
-			onShelf.Add<BadgeParticle> (p => { p._ActiveMat1 = badgeMaterials [0]; p._ActiveMat2 = badgeMaterials [1]; p._ActiveMat3 = badgeMaterials [2]; });
 			int id = b;
-			Button ("Badge" + b, canvas, () => popUp.Show (id));
+			Button ("Badge" + b, onShelf, () => popUp.Show (id));
 		}
 		statistic.Add<BadgeSystem> (s => {
 			s._menu = true;
@@ -302,25 +325,6 @@ public static partial class Scenes
 			s._ActiveMat3 = badgeMaterials [2];
 		});
 		Sound ("SoundCareer2", null);
-
-		// The side shelves, with the leaderboards on them.
-		GameObject leftRoot = Build.Obj ("LeftShelf", null, 0.45f, 0, -0.5f);
-		leftRoot.transform.localScale = new Vector3 (100, 100, 100);
-		GameObject rightRoot = Build.Obj ("RightShelf", null, -0.45f, 0, -0.5f);
-		rightRoot.transform.localScale = new Vector3 (100, 100, 100);
-		BokShelves left = SideShelf ("Lpolka", leftRoot, "handle3", touches, guiScript);
-		BokShelves right = SideShelf ("Rpolka", rightRoot, "handle4", touches, guiScript);
-		left._opositeShelf = right;
-		right._opositeShelf = left;
-		LBScore[] mainRows = Board ("leaderboardMain", left.gameObject, null);
-		GameObject lockedText = Build.Obj ("InfiniteLBLockedText", right.gameObject);
-		lockedText.Add<InfiniteLBLockedTextScript> (t => { t._texts = new[] { Label ("LockedText", lockedText) }; t._doska = Build.Obj ("Doska", lockedText).Shows ("doska", false); });
-		LBScore[] endlessRows = Board ("leaderboardInfinite", right.gameObject, Build.Obj ("Locker", right.gameObject).Shows ("lbLocker"));
-		Build.Obj ("LBInputSystem").Add<LBInputSystem> (l => { l._1BoardScores = mainRows; l._2BoardScores = endlessRows; });
-		Build.Obj ("logo").Add<OpponentPointsIncreaser> (o => {
-			o._playerNames = new[] { "Муха", "Тапок", "Газета", "Мухобойка", "Паук" };
-			o._playerNamesAlternative = Enumerable.Range (0, 5).Select (k => Rival (k)).ToArray ();
-		});
 
 		// The guide, the store, billing, the shop stall, the daily task and the reward cards.
 		GameObject zovObject = Build.Obj ("Zov");
@@ -445,11 +449,6 @@ public static partial class Scenes
 		Build.Obj ("UnityAnalytics").Add<UnityAnalyticsIntegration> ();
 	}
 
-	static string Rival (int k)
-	{
-		return new[] { "Buzz", "Swatter", "Newspaper", "Flypaper", "Spider" } [k];
-	}
-
 	static Alert AlertMarker (string name, GameObject parent)
 	{
 		GameObject g = Build.Obj (name, parent);
@@ -457,11 +456,17 @@ public static partial class Scenes
 		return g.Add<Alert> ();
 	}
 
-	static BokShelves SideShelf (string name, GameObject parent, string tag, GameObject touches, GUIScript gui)
+	/// <summary>A side shelf under its turned root at the screen's edge; the handle's local z
+	/// (0.53, under a parent that undoes the root's scale) sets how far a swipe moves the shelf.</summary>
+	static BokShelves SideShelf (string name, string rootName, float x, float turn, string tag, GameObject touches, GUIScript gui)
 	{
-		GameObject shelf = Build.Obj (name, parent);
-		GameObject handle = Build.Obj ("Handle", Build.Obj ("HandleParent", shelf)).Tagged (tag);
-		handle.Box (0.0005f, 0.002f, 0.0002f);
+		GameObject root = Build.Obj (rootName, null, x, 0, -0.5f);
+		root.transform.localRotation = Quaternion.Euler (0, 0, turn);
+		root.transform.localScale = new Vector3 (100, 100, 100);
+		GameObject shelf = Build.Obj (name, root);
+		GameObject handleParent = Build.Obj ("HandleParent", shelf, 0, 0, -0.0053f);
+		handleParent.transform.localScale = new Vector3 (0.01f, 0.01f, 0.01f);
+		Build.Obj ("Handle", handleParent, 0, 0, 0.53f).Tagged (tag).Box (0.3f, 0.1f, 0.02f);
 		return shelf.Add<BokShelves> (b => { b._shelfTag = tag; b._gui = gui; b.TouchesManager = touches.GetComponent<TouchesManager> (); });
 	}
 

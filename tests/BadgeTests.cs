@@ -149,6 +149,9 @@ public class BadgeTests
 		Assert.True (GameObject.Find ("leaderboardInfinite").GetComponent<Leaderboard> ().LeaderboardScores.All (r => !r._playerName.enabled && !r._playerPoints.enabled));
 		Assert.True (GameObject.Find ("InfiniteLBLockedText/LockedText").GetComponent<UnityEngine.UI.Text> ().enabled);
 		Assert.True (GameObject.Find ("InfiniteLBLockedText/Doska").renderer.enabled && GameObject.Find ("Rpolka/Locker").renderer.enabled);
+		GameObject.Find ("leaderboardInfinite").SendMessage ("LockerDisAppear");
+		Assert.True (GameObject.Find ("leaderboardInfinite").GetComponent<Leaderboard> ().LeaderboardScores.All (r => r._playerName.enabled && r._playerPoints.enabled));
+		Assert.False (GameObject.Find ("InfiniteLBLockedText/LockedText").GetComponent<UnityEngine.UI.Text> ().enabled || GameObject.Find ("InfiniteLBLockedText/Doska").renderer.enabled);
 
 		Play.MenuAt (1, ("TotalFliesKilledStat", 900), ("UnlimRecord", 500), ("LEVEL", 17));
 		Assert.Equal ("ME 1 900", Rows ("leaderboardMain") [0]);

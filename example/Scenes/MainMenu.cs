@@ -304,7 +304,7 @@ public static partial class Scenes
 		PopUpWindow popUp = Build.Obj ("PopUpSystem").Add<PopUpWindow> (p => { p._gui = guiScript; p._backST = new GUIStyle (); p._facebookBadge = Build.Tex ("facebookBadge"); });
 		Material[] badgeMaterials = { Build.Mat ("badgeActive1"), Build.Mat ("badgeActive2"), Build.Mat ("badgeActive3") };
 		for (int b = 1; b <= 12; b++) {
-			GameObject award = Build.Obj ("b" + b, statistic);
+			GameObject award = Build.Obj ("b" + b, statistic, 0, 0, -0.4f);
 			Animation awardAnimation = award.Anim (2f, "BadgeVruchenie");
 			awardAnimation.playAutomatically = false;
 			foreach (var e in new[] { (1f / 30, "SetStartTexture"), (1f, "Splash"), (2f, "TurnRendererOff") })

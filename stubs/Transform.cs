@@ -51,6 +51,9 @@ namespace UnityEngine
 			localScl = source.localScl;
 		}
 
+		/// <summary>Instantiate: the copy keeps its own children and the pose SetLocal gave it.</summary>
+		internal override void CopyFieldsFrom (Component source, Dictionary<Object, Object> map) { }
+
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild (int index) { return children [index]; }

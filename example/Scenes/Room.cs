@@ -65,6 +65,7 @@ public static partial class Scenes
 		Camera camera = camObj.Add<Camera> ();
 		Animation gameOver = camObj.Anim (8f, "GMscene_" + number);
 		gameOver.playAutomatically = false;
+		if (number == 13) camObj.Anim (1.5f, "LabDoorTakeOff");
 		gameOver.clip.AddEvent (new AnimationEvent { time = 0.1f, functionName = "GMSoundPlay", intParameter = 0 });
 		for (int i = 0; i < 5; i++) gameOver.clip.AddEvent (new AnimationEvent { time = 2f, functionName = "Vsyo", intParameter = i });
 		CameraScr cam = camObj.Add<CameraScr> (c => {
@@ -96,6 +97,8 @@ public static partial class Scenes
 			s._fliesCost = costs;
 			s._KilledFliesKinds = new Vector3[19];
 			s._plusPerc = new[] { 10, 20, 30, 10, 20, 30, 10, 20, 30, 10, 20, 30, 10, 20, 30 };
+			s._bossHealthBack = Build.Tex ("bossHealthBack");
+			s._bossHealthStyle = Build.Style ("bossHealth");
 		});
 		GameObject[] slippers = new GameObject[9];
 		for (int shoe = 1; shoe <= 9; shoe++) {
@@ -122,8 +125,10 @@ public static partial class Scenes
 		});
 
 		// The fly starter and the eighteen kinds of fly (room 13 adds its boss as the nineteenth).
-		Transform[] flies = new Transform[18];
-		for (int k = 1; k <= 18; k++) {
+		// In room 13 each fly comes in from the door as its second child, LabView.
+		int kinds = number == 13 ? 19 : 18;
+		Transform[] flies = new Transform[kinds];
+		for (int k = 1; k <= kinds; k++) {
 			GameObject f = Engine.MakePrefab (Build.Obj ("fly" + k)).Tagged ("muha");
 			f.Box (60, 60, 60);
 			f.Shows ("fly" + k);
@@ -131,11 +136,27 @@ public static partial class Scenes
 			ParticleSystem stars = Build.Obj ("Stars", f).Add<ParticleSystem> ();
 			Build.Obj ("LabView", f).Shows ("fly" + k, false);
 			int kind = k;
-			f.Add<Career> (c => { c._id = kind; c._flyCost = FlyCost (kind); c._speed = 1 + kind / 7; c._changeWay = 100; c._stars = stars; });
+			Career career = f.Add<Career> (c => { c._id = kind; c._flyCost = FlyCost (kind); c._speed = 1 + kind / 7; c._changeWay = 100; c._stars = stars; });
+			if (kind == 19) Boss (career);
 			flies [k - 1] = f.transform;
 		}
 		Build.Obj ("flyStarter").Add<FlyStarter> (s => s._flies = flies);
 
 		RoomProps (number, cam);
+	}
+
+	/// <summary>The lab's boss: slow, big, with a health bar; its born look becomes its second child
+	/// once LabView has left, and particles show its damage, births and vulnerability.</summary>
+	static void Boss (Career c)
+	{
+		GameObject f = c.gameObject;
+		c._boss = true;
+		c._bossHealth = 100;
+		c._speed = 1;
+		f.GetComponent<BoxCollider> ().size = new Vector3 (120, 120, 120);
+		Build.Obj ("BornView", f).Shows ("fly19born", false);
+		c._dameged = Build.Obj ("Damaged", f).Add<ParticleSystem> ();
+		c._bornParticle = Build.Obj ("BornParticle", f).Add<ParticleSystem> ();
+		c._damagableParticle = Build.Obj ("Vulnerable", f).Add<ParticleSystem> ();
 	}
 }

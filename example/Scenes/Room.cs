@@ -1,6 +1,6 @@
 // The room scenes scene_1 to scene_13: the camera (looking down -z at the flies' plane z = 0)
-// with its game-over clip, the launcher with the start and results panel, the next task and the
-// slippers, the fly starter with the fly prefabs, the walls, the room's story picture, the badges,
+// with its game-over clip (and room 13's door clip), the launcher with the start and results panel, the next task and the
+// slippers, the fly starter with the fly prefabs (and room 13's boss), the walls, the room's story picture, the badges,
 // the daily task, the loader and the click sounds.
 using UnityEngine;
 
@@ -20,7 +20,7 @@ public static partial class Scenes
 		});
 	}
 
-	/// <summary>Room 13's lab parts (door, boss) and the props of room N add themselves here.</summary>
+	/// <summary>The props of room N add themselves here (room 13's door clip and boss are built below).</summary>
 	static partial void RoomProps (int number, CameraScr cam);
 
 	static void Room (int number)

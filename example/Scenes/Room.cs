@@ -1,7 +1,8 @@
 // The room scenes scene_1 to scene_13: the camera (looking down -z at the flies' plane z = 0)
-// with its game-over clip (and room 13's door clip), the launcher with the start and results panel, the next task and the
-// slippers, the fly starter with the fly prefabs (and room 13's boss), the walls, the room's story picture, the badges,
-// the daily task, the loader and the click sounds.
+// with its game-over clip (room 13: and its door clip), the launcher with the start and results
+// panel, the next task and the slippers, the fly starter with the fly prefabs (room 13: and its
+// boss), the walls, the room's story picture, the badges, the daily task, the loader and the
+// click sounds.
 using UnityEngine;
 
 public static partial class Scenes

@@ -303,7 +303,7 @@ namespace UnityEngine
 			object w = c.waitingFor;
 			if (w is WaitForSeconds) return Time.exact < c.resumeAt - 1e-6;
 			if (w is Coroutine) return !((Coroutine)w).finished;
-			if (w is WWW) return !((WWW)w).isDone;
+			if (w is WWW) ((WWW)w).Finish ();
 			return false;
 		}
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's WWW: written for this project from how the game's scripts call
 // it. A real HTTP GET (through the standard HTTP proxy setting, which .NET reads), done in the
-// background; a coroutine that yields it waits until it is done.
+// background; a coroutine that yields it resumes on its next frame, once the download is done.
 using System;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -17,6 +17,16 @@ namespace UnityEngine
 		{
 			this.url = url;
 			request = client.GetByteArrayAsync (url);
+		}
+
+		/// <summary>The engine's: a coroutine that yields this waits here, on its next frame, until
+		/// the download is done (or fails), so it resumes on that frame.</summary>
+		internal void Finish ()
+		{
+			try {
+				request.Wait ();
+			} catch (AggregateException) {
+			}
 		}
 
 		public string url { get; private set; }

@@ -328,6 +328,7 @@ public static partial class Scenes
 		zovObject.Anim (1f, "Zov").playAutomatically = false;
 		zovObject.Add<Zov> ();
 		Animation zov = zovObject.GetComponent<Animation> ();
+		zov ["Zov"].clip.AddEvent (new AnimationEvent { time = 0.1f, functionName = "Voice" });
 		GameObject alkanyaObject = Build.Obj ("Alkanya (2)");
 		alkanyaObject.Anim (2f, "Take 001", "Take 0010", "Take 0011");
 		Alert guideAlert = AlertMarker ("AlkanyaAlert", alkanyaObject);

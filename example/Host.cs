@@ -34,14 +34,16 @@ public static class Host
 		return new Touch { fingerId = 0, phase = phase, position = p, deltaPosition = delta };
 	}
 
-	/// <summary>A touch held for two frames, then lifted (screen points, y from the bottom).</summary>
+	/// <summary>A touch held for three frames, then lifted (screen points, y from the bottom).</summary>
 	public static void Tap (float x, float y)
 	{
 		Vector2 p = new Vector2 (x, y);
 		Input.SetTouches (At (TouchPhase.Began, p, Vector2.zero));
 		Frames (1);
-		Input.SetTouches (At (TouchPhase.Stationary, p, Vector2.zero));
-		Frames (1);
+		for (int i = 0; i < 2; i++) {
+			Input.SetTouches (At (TouchPhase.Stationary, p, Vector2.zero));
+			Frames (1);
+		}
 		Input.SetTouches (At (TouchPhase.Ended, p, Vector2.zero));
 		Frames (2);
 	}

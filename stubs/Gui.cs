@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's immediate GUI (GUI, GUIStyle): written for this project from how
 // the game's scripts call it. Each frame's labels, buttons and textures are recorded for the host
-// to show; a button returns true when the frame's click lies in its rect.
+// to show; a button returns true, as in Unity, when a touch that began on it ends on it, or when
+// the host clicks in its rect.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -61,7 +62,8 @@ namespace UnityEngine
 	{
 		public static Color backgroundColor = Color.white;
 		public static Color contentColor = Color.white;
-		internal static Vector2? click;
+		internal static Vector2? click, press, release;
+		static Rect? hot;
 		static List<GUIEntry> drawing = new List<GUIEntry> ();
 		/// <summary>What the last frame drew, in order.</summary>
 		public static List<GUIEntry> drawn = new List<GUIEntry> ();
@@ -69,7 +71,8 @@ namespace UnityEngine
 		internal static void Reset ()
 		{
 			backgroundColor = contentColor = Color.white;
-			click = null;
+			click = press = release = null;
+			hot = null;
 			drawing.Clear ();
 			drawn = new List<GUIEntry> ();
 		}
@@ -80,7 +83,11 @@ namespace UnityEngine
 			backgroundColor = contentColor = Color.white;
 		}
 
-		internal static void EndFrame () { drawn = drawing; }
+		internal static void EndFrame ()
+		{
+			drawn = drawing;
+			if (release != null) hot = null;
+		}
 
 		/// <summary>Host: a click at a GUI point (y from the top) in the next frame.</summary>
 		public static void Click (Vector2 point) { Input.clickNext = point; }
@@ -104,8 +111,13 @@ namespace UnityEngine
 
 		static bool Pressed (Rect rect)
 		{
-			if (click == null || !rect.Contains (click.Value)) return false;
-			click = null;
+			if (click != null && rect.Contains (click.Value)) {
+				click = null;
+				return true;
+			}
+			if (press != null && hot == null && rect.Contains (press.Value)) hot = rect;
+			if (release == null || !rect.Equals (hot) || !rect.Contains (release.Value)) return false;
+			release = null;
 			return true;
 		}
 

@@ -189,7 +189,8 @@ namespace UnityEngine
 			gyro.attitude = Quaternion.identity;
 		}
 
-		/// <summary>Takes the host's input for this frame; a touch that ends clicks the GUI there.</summary>
+		/// <summary>Takes the host's input for this frame; where a touch begins and ends is where the
+		/// GUI is pressed and released.</summary>
 		internal static void BeginFrame ()
 		{
 			current = next;
@@ -198,8 +199,12 @@ namespace UnityEngine
 			keysNext = new List<KeyCode> ();
 			GUI.click = clickNext;
 			clickNext = null;
-			foreach (Touch t in current)
-				if (t.phase == TouchPhase.Ended) GUI.click = new Vector2 (t.position.x, Screen.height - t.position.y);
+			GUI.press = GUI.release = null;
+			foreach (Touch t in current) {
+				Vector2 p = new Vector2 (t.position.x, Screen.height - t.position.y);
+				if (t.phase == TouchPhase.Began) GUI.press = p;
+				if (t.phase == TouchPhase.Ended) GUI.release = p;
+			}
 		}
 	}
 }

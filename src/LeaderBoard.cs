@@ -241,6 +241,9 @@ public class Leaderboard : MonoBehaviour
 	private void Sorting ()
 	{
 		players.Sort();
+		// A rival that grew while away can pass the player, so its place is taken after the sort.
+		playerPlaceInArray = players.FindIndex(p => p.name == leaderboardName+"ZUZUZUPLAYERLB");
+		players[playerPlaceInArray].number = playerPlaceInArray;
 		foreach (UserRecord obj in players)
 		{
 		}

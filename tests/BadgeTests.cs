@@ -40,6 +40,10 @@ public class BadgeTests
 		Play.MenuAt (1);
 		BokShelves left = Shelf ("Lpolka"), right = Shelf ("Rpolka");
 		Host.Tap (LeftHandle, Y);
+		Assert.True (Hidden (left));
+		Host.Tap (568, 584);
+		Host.Wait (2);
+		Host.Tap (LeftHandle, Y);
 		Assert.True (Open (left) && !left._isHidden);
 		Host.Tap (RightHandle, Y);
 		Assert.True (Hidden (right) && right.scrollShift > 0);
@@ -52,6 +56,7 @@ public class BadgeTests
 		Host.Swipe (RightOpen, Y, RightOpen + 200, Y);
 		Host.Frames (1);
 		Assert.True (Hidden (right));
+		Assert.Equal (5, GameObject.Find ("GUILayout").GetComponent<GUIScript> ()._mode);
 		Assert.Equal (1, PlayerPrefs.GetInt ("AlkMessBadge"));
 		Assert.Empty (Play.Errors);
 	}
@@ -159,6 +164,17 @@ public class BadgeTests
 		Assert.True (GameObject.Find ("leaderboardInfinite").GetComponent<Leaderboard> ().LeaderboardScores.All (r => r._playerName.enabled));
 		Assert.False (GameObject.Find ("Rpolka/Locker").renderer.enabled);
 		Assert.Empty (Play.Errors);
+	}
+
+	[Fact]
+	public void ARivalThatPassedThePlayerWhileAwayIsShownAboveIt ()
+	{
+		string[] names = { "Buzz Killer", "Slipper Sam", "Fly Hunter", "Swatter Sue", "New Player" };
+		int[] points = { 100, 60, 30, 80, 10 };
+		Play.MenuAt (1, Enumerable.Range (0, 5).SelectMany (i => new (string, object)[] { ("leaderboardMain_name_" + i, names [i]),
+			("leaderboardMain_points_" + i, points [i]), ("leaderboardMain_number_" + i, i) })
+			.Append (("LeaderBoardDefaultDownloadleaderboardMain", 1)).Append (("TotalFliesKilledStat", 40)).ToArray ());
+		Assert.Equal (new[] { "Buzz Killer 1 100", "Swatter Sue 2 80", "Slipper Sam 3 60", "ME 4 40", "Fly Hunter 5 30", "New Player 6 10" }, Rows ("leaderboardMain"));
 	}
 
 	[Fact]

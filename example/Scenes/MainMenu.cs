@@ -13,7 +13,7 @@ public static partial class Scenes
 	/// <summary>RootScript's window table: the frames where the view holds at each window.</summary>
 	static readonly int[] windowStop = { 460, 620, 780, 930, 1120, 1280, 1460, 1605, 1820, 1985, 2150, 2315, 2485 };
 	static readonly int[] windowContinue = { 530, 690, 860, 1000, 1190, 1350, 1520, 1675, 1890, 2055, 2220, 2385, 2555 };
-	const float WindowSpacing = 1.5f, StreetDepth = -2f;
+	const float WindowSpacing = 5f, StreetDepth = -2f;
 	/// <summary>Prices: windows 1 to 13, then shoes 2 to 8 (levelCosts[13..19]).</summary>
 	static readonly int[] levelCosts = { 0, 300, 600, 900, 1500, 1200, 1800, 2100, 2500, 3000, 4000, 5000, 7500, 1000, 2000, 3000, 5000, 7500, 10000, 15000 };
 
@@ -288,12 +288,14 @@ public static partial class Scenes
 		shelvesScript._windowsToTurnOff = turnedOff;
 		upperShelf.Add<UpperShelves> (u => { u.touchesManager = touches; u._gui = guiScript; u._windowsToTurnOff = turnedOff; });
 
-		// The side shelves slide in from the screen's edges at 0.5 in front of the camera: each
-		// root is turned so that the shelf's own y (BokShelves' scrollShift, 0.0078 of travel at
-		// scale 100) runs sideways toward the screen's centre. The left shelf holds the main
-		// board and the badges, the right one the endless board.
-		BokShelves left = SideShelf ("Lpolka", "LeftShelf", 0.47f, -90, "handle3", touches, guiScript);
-		BokShelves right = SideShelf ("Rpolka", "RightShelf", -0.47f, 90, "handle4", touches, guiScript);
+		// The side shelves hang on the upper shelf: they come into view when it is pulled down (GUI
+		// mode 5, to which they and the badge pop-up return), and then slide in from the screen's
+		// edges at 0.5 in front of the camera: each root is turned so that the shelf's own y
+		// (BokShelves' scrollShift, 0.0078 of travel at scale 100) runs sideways toward the
+		// screen's centre. The left shelf holds the main board and the badges, the right one the
+		// endless board.
+		BokShelves left = SideShelf ("Lpolka", vpolka, "LeftShelf", 0.47f, -90, "handle3", touches, guiScript);
+		BokShelves right = SideShelf ("Rpolka", vpolka, "RightShelf", -0.47f, 90, "handle4", touches, guiScript);
 		left._opositeShelf = right;
 		right._opositeShelf = left;
 		Build.Obj ("logo").Add<OpponentPointsIncreaser> (o => {
@@ -469,9 +471,10 @@ public static partial class Scenes
 
 	/// <summary>A side shelf under its turned root at the screen's edge; the handle's local z
 	/// (0.53, under a parent that undoes the root's scale) sets how far a swipe moves the shelf.</summary>
-	static BokShelves SideShelf (string name, string rootName, float x, float turn, string tag, GameObject touches, GUIScript gui)
+	static BokShelves SideShelf (string name, GameObject vpolka, string rootName, float x, float turn, string tag, GameObject touches, GUIScript gui)
 	{
-		GameObject root = Build.Obj (rootName, null, x, 0, -0.5f);
+		GameObject root = Build.Obj (rootName, vpolka);
+		root.transform.position = new Vector3 (x, 0.5970412f, -0.5f);
 		root.transform.localRotation = Quaternion.Euler (0, 0, turn);
 		root.transform.localScale = new Vector3 (100, 100, 100);
 		GameObject shelf = Build.Obj (name, root);

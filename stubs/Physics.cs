@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's physics (Collider, Rigidbody, Physics.Raycast, trigger and
 // collision messages): written for this project from how the game's scripts call it. Colliders
 // are boxes (size set by the scene) around their transform; a non-kinematic rigidbody moves by its
-// velocity and gravity; newly overlapping pairs send OnTriggerEnter or OnCollisionEnter.
+// velocity and gravity; newly overlapping pairs send OnTriggerEnter or OnCollisionEnter (no collision
+// response: a falling body passes through what it lands on).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -174,10 +175,15 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Whether the collider moves with a non-kinematic body: its own object's or, for a
+		/// child collider, the nearest parent's (Unity's attachedRigidbody).</summary>
 		static bool Dynamic (Collider c)
 		{
-			Rigidbody b = c.rigidbody;
-			return b != null && !b.isKinematic;
+			for (Transform t = c.transform; t != null; t = t.parent) {
+				Rigidbody b = t.GetComponent<Rigidbody> ();
+				if (b != null) return !b.isKinematic;
+			}
+			return false;
 		}
 	}
 }

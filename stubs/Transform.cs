@@ -51,6 +51,9 @@ namespace UnityEngine
 			localScl = source.localScl;
 		}
 
+		/// <summary>Instantiate: SetLocal has placed the copy; it keeps its own parent and children.</summary>
+		internal override void CopyFieldsFrom (Component source, Dictionary<Object, Object> map) { }
+
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild (int index) { return children [index]; }

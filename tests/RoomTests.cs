@@ -6,7 +6,7 @@ using Xunit;
 public class RoomTests
 {
 	/// <summary>What the menu saves when it starts a task of ten flies of one kind in room N.</summary>
-	static (string, object)[] Task (int room, int mode, int kind, params (string, object)[] more)
+	internal static (string, object)[] Task (int room, int mode, int kind, params (string, object)[] more)
 	{
 		var p = new List<(string, object)> { ("NotFirstStart", 1), ("Shoe", 1), ("SkoroStr", 0.8f), ("PrevOpenedWindow", room),
 			("CameFromMenu", 1), ("TaskGameMode", mode), ("TotalFlies", 10), ("Flies" + kind, 10), ("FliesForLevel1", 10),

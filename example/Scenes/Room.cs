@@ -59,7 +59,7 @@ public static partial class Scenes
 		}
 
 		// The camera: music, the mode and timer pictures, and the room's game-over clip, which
-		// sounds and then drops the walls.
+		// sounds and then drops the walls (the props add their events; sound 3 is the whistle).
 		GameObject camObj = Build.Obj ("Main Camera", null, 0, 0, 760).Tagged ("MainCamera");
 		camObj.transform.rotation = Quaternion.Euler (0, 180, 0);
 		Camera camera = camObj.Add<Camera> ();
@@ -69,7 +69,8 @@ public static partial class Scenes
 		for (int i = 0; i < 5; i++) gameOver.clip.AddEvent (new AnimationEvent { time = 2f, functionName = "Vsyo", intParameter = i });
 		CameraScr cam = camObj.Add<CameraScr> (c => {
 			c._music = camObj.Add<AudioSource> (a => a.clip = Build.Sound ("music"));
-			c._gameOverSounds = new[] { Build.Obj ("GameOverSound", camObj).Add<AudioSource> (a => a.clip = Build.Sound ("fall")) };
+			c._gameOverSounds = new AudioSource[4];
+			for (int i = 0; i < 4; i++) c._gameOverSounds [i] = Build.Obj ("GameOverSound" + i, camObj).Add<AudioSource> (a => a.clip = Build.Sound ("fall" + i));
 			c._textures = new Texture[6];
 			for (int i = 0; i < 6; i++) c._textures [i] = Build.Tex ("mode" + i);
 			c._fall = fall;

@@ -51,7 +51,7 @@ namespace UnityEngine
 			localScl = source.localScl;
 		}
 
-		/// <summary>Instantiate: SetLocal has placed the copy; it keeps its own parent and children.</summary>
+		/// <summary>Instantiate: the copy keeps its own children and the pose SetLocal gave it.</summary>
 		internal override void CopyFieldsFrom (Component source, Dictionary<Object, Object> map) { }
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }

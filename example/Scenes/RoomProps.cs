@@ -53,7 +53,9 @@ public static partial class Scenes
 		cloud.Add<GOParticle> ();
 
 		// A shelf that shakes on its first hits and falls on the last, with a jar that falls with it
-		// and breaks on the floor, and a dust puff; an explosive vase; a plain picture.
+		// and breaks on the floor (AAABorder4), and a dust puff; an explosive vase; a plain picture.
+		// The setup calls run in the editor's order: the animated copy first (so it has no
+		// colliders), the release list before the dust and particles (so only pieces are in it).
 		AnimDet shelf = Piece ("polka", null, -250, -250, -150, 300, 40, 100, 4);
 		shelf.gameObject.Anim (1f, "Take 001", "Take 0010").playAutomatically = false;
 		AnimDet jar = Piece ("banka", shelf.gameObject, 0.35f, 1.3f, -0.3f, 0.2f, 1.5f, 0.6f, 2);
@@ -75,9 +77,11 @@ public static partial class Scenes
 		AnimDet picture = Piece ("kartina", null, -300, 150, -200, 150, 100, 10, 2);
 		picture.GetPhisics (1);
 
+		// The game-over clip tips the back wall (Stena, Stena2) with its dust (GMParticle on and off),
+		// brings the policeman (Stena) and drops the dust cloud and the picture (Vsyo).
 		System.Collections.Generic.List<Transform> fall = new System.Collections.Generic.List<Transform> (cam._fall);
 		fall.AddRange (new[] { stena.transform, police.transform, cloud.transform, picture.transform });
-		AnimationClip gameOver = cam.animation.clip;
+		AnimationClip gameOver = cam.animation ["GMscene_" + number].clip;
 		System.Action<float, string, int> on = (time, function, i) => gameOver.AddEvent (new AnimationEvent { time = time, functionName = function, intParameter = i });
 		on (0.5f, "Stena", 5);
 		on (1f, "Stena", 6);

@@ -51,10 +51,7 @@ namespace UnityEngine
 	{
 		public float time;
 		public string functionName;
-		public string stringParameter;
-		public float floatParameter;
 		public int intParameter;
-		public Object objectReferenceParameter;
 	}
 
 	public class AnimationClip : Object

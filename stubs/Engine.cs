@@ -12,7 +12,7 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		public const float FrameTime = 1f / 30f;
+		internal const float FrameTime = 1f / 30f;
 
 		static List<GameObject> objects = new List<GameObject> ();
 		static List<Coroutine> coroutines = new List<Coroutine> ();
@@ -161,17 +161,6 @@ namespace UnityEngine
 			if (c is MonoBehaviour && !c.gameObject.destroyed) Awaken (c.gameObject);
 		}
 
-		internal static void Deactivated (GameObject g)
-		{
-			coroutines.RemoveAll (r => IsUnder (r.owner.transform, g.transform));
-		}
-
-		static bool IsUnder (Transform t, Transform ancestor)
-		{
-			for (; t != null; t = t.parent) if (t == ancestor) return true;
-			return false;
-		}
-
 		internal static void QueueDestroy (Object o) { if (!toDestroy.Contains (o)) toDestroy.Add (o); }
 
 		internal static void Forget (Component c)
@@ -256,8 +245,7 @@ namespace UnityEngine
 				if (m == null) continue;
 				received = true;
 				Type p = m.GetParameters ().Length == 0 ? null : m.GetParameters () [0].ParameterType;
-				object arg = p == typeof (string) ? e.stringParameter : p == typeof (float) ? e.floatParameter
-					: p == typeof (int) ? e.intParameter : p == typeof (AnimationEvent) ? e : (object)e.objectReferenceParameter;
+				object arg = p == typeof (AnimationEvent) ? e : (object)e.intParameter;
 				object result = Invoke (b, m, arg, p != null);
 				if (result is IEnumerator) StartCoroutine (b, (IEnumerator)result, e.functionName);
 			}

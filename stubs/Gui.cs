@@ -14,7 +14,6 @@ namespace UnityEngine
 	public class GUIStyleState
 	{
 		public Texture2D background;
-		public Color textColor = Color.white;
 	}
 
 	public class GUIStyle
@@ -29,8 +28,8 @@ namespace UnityEngine
 		public GUIStyle () { }
 		public GUIStyle (GUIStyle other)
 		{
-			normal = new GUIStyleState { background = other.normal.background, textColor = other.normal.textColor };
-			active = new GUIStyleState { background = other.active.background, textColor = other.active.textColor };
+			normal = new GUIStyleState { background = other.normal.background };
+			active = new GUIStyleState { background = other.active.background };
 			fontSize = other.fontSize;
 			alignment = other.alignment;
 			font = other.font;

@@ -34,8 +34,8 @@ namespace UnityEngine
 		public static Vector3 right { get { return new Vector3 (1, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3 (0, 0, 1); } }
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y + z * z); } }
-		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
-		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
+		internal float sqrMagnitude { get { return x * x + y * y + z * z; } }
+		internal Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator - (Vector3 a) { return new Vector3 (-a.x, -a.y, -a.z); }
@@ -46,9 +46,9 @@ namespace UnityEngine
 		public static bool operator != (Vector3 a, Vector3 b) { return !(a == b); }
 		public override bool Equals (object o) { return o is Vector3 && this == (Vector3)o; }
 		public override int GetHashCode () { return x.GetHashCode () ^ y.GetHashCode () << 2 ^ z.GetHashCode () >> 2; }
-		public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
-		public static Vector3 Cross (Vector3 a, Vector3 b) { return new Vector3 (a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
-		public static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z); }
+		internal static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
+		internal static Vector3 Cross (Vector3 a, Vector3 b) { return new Vector3 (a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
+		internal static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01 (t); return a + (b - a) * t; }
 		/// <summary>The angle in degrees between two directions, 0 to 180.</summary>
@@ -83,9 +83,9 @@ namespace UnityEngine
 			return v + q.w * t + Vector3.Cross (u, t);
 		}
 
-		public static Quaternion Inverse (Quaternion q) { return new Quaternion (-q.x, -q.y, -q.z, q.w); }
+		internal static Quaternion Inverse (Quaternion q) { return new Quaternion (-q.x, -q.y, -q.z, q.w); }
 
-		public static Quaternion AngleAxis (float angle, Vector3 axis)
+		internal static Quaternion AngleAxis (float angle, Vector3 axis)
 		{
 			Vector3 n = axis.normalized;
 			double h = angle * Math.PI / 360.0;
@@ -119,7 +119,7 @@ namespace UnityEngine
 
 		static float Repeat360 (float a) { a %= 360f; return a < 0 ? a + 360f : a; }
 
-		public static Quaternion LookRotation (Vector3 forward, Vector3 up)
+		internal static Quaternion LookRotation (Vector3 forward, Vector3 up)
 		{
 			Vector3 f = forward.normalized;
 			if (f == Vector3.zero) return identity;
@@ -175,14 +175,14 @@ namespace UnityEngine
 	{
 		public Vector3 origin, direction;
 		public Ray (Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint (float d) { return origin + direction * d; }
+		internal Vector3 GetPoint (float d) { return origin + direction * d; }
 	}
 
 	public static class Mathf
 	{
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
-		public const float Rad2Deg = 180f / PI;
+		internal const float Rad2Deg = 180f / PI;
 		public static float Abs (float f) { return Math.Abs (f); }
 		public static int Abs (int i) { return Math.Abs (i); }
 		public static float Sin (float f) { return (float)Math.Sin (f); }
@@ -197,7 +197,7 @@ namespace UnityEngine
 		public static int RoundToInt (float f) { return (int)Math.Round (f, MidpointRounding.ToEven); }
 		public static float Clamp (float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp (int v, int min, int max) { return v < min ? min : v > max ? max : v; }
-		public static float Clamp01 (float v) { return Clamp (v, 0f, 1f); }
+		internal static float Clamp01 (float v) { return Clamp (v, 0f, 1f); }
 	}
 
 	/// <summary>Unity's ranges: an int range leaves out its maximum (also when it lies below the

@@ -80,8 +80,6 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
 	public class Component : Object
 	{
 		internal GameObject owner;
@@ -104,8 +102,7 @@ namespace UnityEngine
 		public Component GetComponent (Type type) { return owner.GetComponent (type); }
 		public Component GetComponent (string type) { return owner.GetComponent (type); }
 		public T[] GetComponentsInChildren<T> () where T : Component { return owner.GetComponentsInChildren<T> (); }
-		public void SendMessage (string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.SendMessage (method, value, options); }
-		public void BroadcastMessage (string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.BroadcastMessage (method, value, options); }
+		public void SendMessage (string method, object value = null) { owner.SendMessage (method, value); }
 
 		/// <summary>Called on a fresh copy in Instantiate: engine components copy their state,
 		/// scripts their public and serialized fields; references into the copied hierarchy are
@@ -186,7 +183,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Returned by StartCoroutine; yielding it waits until that coroutine ends.</summary>
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal string methodName;
@@ -197,9 +194,7 @@ namespace UnityEngine
 		internal bool finished;
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds (float seconds) { this.seconds = seconds; }
@@ -223,7 +218,6 @@ namespace UnityEngine
 
 		/// <summary>Stops the coroutines of this behaviour that were started by that name.</summary>
 		public void StopCoroutine (string methodName) { Engine.StopCoroutines (this, methodName); }
-		public void StopAllCoroutines () { Engine.StopCoroutines (this, null); }
 		public static void print (object message) { Debug.Log (message); }
 	}
 
@@ -241,7 +235,6 @@ namespace UnityEngine
 	{
 		internal List<Component> components = new List<Component> ();
 		internal bool isPrefab;
-		bool activeSelfFlag = true;
 		string tagName = "Untagged";
 		Transform ownTransform;
 
@@ -262,17 +255,8 @@ namespace UnityEngine
 		public bool CompareTag (string t) { return tagName == t; }
 		public int layer;
 
-		public bool activeSelf { get { return activeSelfFlag; } }
-		public bool activeInHierarchy {
-			get { return activeSelfFlag && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
-		}
-		public void SetActive (bool value)
-		{
-			bool was = activeInHierarchy;
-			activeSelfFlag = value;
-			if (!was && activeInHierarchy) Engine.Awaken (this);
-			if (was && !activeInHierarchy) Engine.Deactivated (this);
-		}
+		/// <summary>The game never deactivates an object, so every live one is active.</summary>
+		internal bool activeInHierarchy { get { return !destroyed; } }
 
 		public Renderer renderer { get { return GetComponent<Renderer> (); } }
 		public Collider collider { get { return GetComponent<Collider> (); } }
@@ -328,19 +312,17 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void SendMessage (string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void SendMessage (string method, object value = null)
 		{
-			if (!Engine.Send (this, method, value) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError ("SendMessage " + method + " has no receiver!");
+			if (!Engine.Send (this, method, value)) Debug.LogError ("SendMessage " + method + " has no receiver!");
 		}
 
-		public void BroadcastMessage (string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void BroadcastMessage (string method)
 		{
 			bool received = false;
 			foreach (GameObject g in new[] { this }.Concat (transform.Descendants ().Select (t => t.gameObject)).ToList ())
-				received |= Engine.Send (g, method, value);
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError ("BroadcastMessage " + method + " has no receiver!");
+				received |= Engine.Send (g, method, null);
+			if (!received) Debug.LogError ("BroadcastMessage " + method + " has no receiver!");
 		}
 
 		/// <summary>An active object by name, or by path ("A/B"; a leading "/" means a root).</summary>
@@ -372,7 +354,6 @@ namespace UnityEngine
 			map [this] = copy;
 			copy.tagName = tagName;
 			copy.layer = layer;
-			copy.activeSelfFlag = activeSelfFlag;
 			map [transform] = copy.transform;
 			copy.transform.SetLocal (parent, transform);
 			foreach (Component c in components) {

@@ -66,7 +66,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
+		internal Vector3 angularVelocity;
 		public bool isKinematic;
 		public bool useGravity = true;
 		public float mass = 1f;
@@ -107,7 +107,7 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public static Vector3 gravity = new Vector3 (0, -9.81f, 0);
+		static readonly Vector3 gravity = new Vector3 (0, -9.81f, 0);
 		static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>> ();
 
 		static List<Collider> Colliders ()

@@ -16,7 +16,7 @@ namespace UnityEngine
 		internal static double exact;
 		public static float deltaTime { get; private set; }
 		public static float time { get { return (float)exact; } }
-		public static int frameCount { get; private set; }
+		internal static int frameCount { get; private set; }
 		public static float timeScale { get { return scale; } set { scale = value; } }
 
 		internal static void Reset () { scale = 1f; deltaTime = 0; exact = 0; frameCount = 0; }
@@ -116,8 +116,8 @@ namespace UnityEngine
 	public static class Resources
 	{
 		static Dictionary<string, Object> registered = new Dictionary<string, Object> ();
-		/// <summary>The host's setting: the folder of the game's Resources files.</summary>
-		public static string folder = Path.Combine (AppContext.BaseDirectory, "Resources");
+		/// <summary>The game's Resources files, copied beside the program.</summary>
+		static readonly string folder = Path.Combine (AppContext.BaseDirectory, "Resources");
 
 		internal static void Reset () { registered.Clear (); }
 

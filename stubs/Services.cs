@@ -69,8 +69,6 @@ namespace UnityEngine.Advertisements
 
 namespace UnityEngine.Cloud.Analytics
 {
-	public enum AnalyticsResult { Ok }
-
 	public static class UnityAnalytics
 	{
 		/// <summary>The app id the SDK was started with, or null.</summary>
@@ -80,18 +78,16 @@ namespace UnityEngine.Cloud.Analytics
 
 		internal static void Reset () { startedWith = null; events.Clear (); }
 
-		public static AnalyticsResult StartSDK (string appId)
+		public static void StartSDK (string appId)
 		{
 			startedWith = appId;
 			Engine.Log ("Analytics: StartSDK");
-			return AnalyticsResult.Ok;
 		}
 
-		public static AnalyticsResult CustomEvent (string name, IDictionary<string, object> data)
+		public static void CustomEvent (string name, IDictionary<string, object> data)
 		{
 			events.Add (new KeyValuePair<string, IDictionary<string, object>> (name, data));
 			Engine.Log ("Analytics: " + name);
-			return AnalyticsResult.Ok;
 		}
 	}
 }

@@ -82,7 +82,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
 		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler (value); } }
 
 		public Vector3 position {
 			get { return parentTransform == null ? localPos : parentTransform.TransformPoint (localPos); }
@@ -93,19 +92,18 @@ namespace UnityEngine
 			set { localRot = parentTransform == null ? value : Quaternion.Inverse (parentTransform.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value); } }
-		public Vector3 lossyScale { get { return parentTransform == null ? localScl : Vector3.Scale (parentTransform.lossyScale, localScl); } }
+		internal Vector3 lossyScale { get { return parentTransform == null ? localScl : Vector3.Scale (parentTransform.lossyScale, localScl); } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 
-		public Vector3 TransformPoint (Vector3 p) { return position + rotation * Vector3.Scale (lossyScale, p); }
-		public Vector3 InverseTransformPoint (Vector3 p)
+		internal Vector3 TransformPoint (Vector3 p) { return position + rotation * Vector3.Scale (lossyScale, p); }
+		internal Vector3 InverseTransformPoint (Vector3 p)
 		{
 			Vector3 s = lossyScale, l = Quaternion.Inverse (rotation) * (p - position);
 			return new Vector3 (Div (l.x, s.x), Div (l.y, s.y), Div (l.z, s.z));
 		}
-		public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
 
 		public void Rotate (Vector3 eulers, Space relativeTo = Space.Self)
 		{
@@ -123,8 +121,5 @@ namespace UnityEngine
 		}
 
 		public void LookAt (Vector3 target) { rotation = Quaternion.LookRotation (target - position, Vector3.up); }
-		public void LookAt (Transform target) { LookAt (target.position); }
-
-		public void Translate (Vector3 v, Space relativeTo = Space.Self) { position += relativeTo == Space.Self ? TransformDirection (v) : v; }
 	}
 }

@@ -253,7 +253,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public string tag { get { return tagName; } set { tagName = value; } }
 		public bool CompareTag (string t) { return tagName == t; }
-		public int layer;
 
 		/// <summary>The game never deactivates an object, so every live one is active.</summary>
 		internal bool activeInHierarchy { get { return !destroyed; } }
@@ -353,7 +352,6 @@ namespace UnityEngine
 			GameObject copy = new GameObject (name);
 			map [this] = copy;
 			copy.tagName = tagName;
-			copy.layer = layer;
 			map [transform] = copy.transform;
 			copy.transform.SetLocal (parent, transform);
 			foreach (Component c in components) {

@@ -19,10 +19,9 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public float pixelsPerUnit = 100f;
-		public Texture2D texture;
 		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
 		{
-			return new Sprite { texture = texture, pixelsPerUnit = pixelsPerUnit, name = texture == null ? null : texture.name };
+			return new Sprite { pixelsPerUnit = pixelsPerUnit, name = texture == null ? null : texture.name };
 		}
 	}
 
@@ -36,9 +35,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Texture mainTexture;
-		public Color color = Color.white;
 		public Material (Shader shader) { }
-		public Material (Material source) { mainTexture = source.mainTexture; color = source.color; name = source.name; }
 	}
 
 	public class Renderer : Component
@@ -54,11 +51,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
-		float? fixedAspect;
-		public float aspect {
-			get { return fixedAspect ?? (float)Screen.width / Screen.height; }
-			set { fixedAspect = value; }
-		}
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		/// <summary>The enabled camera tagged MainCamera on an active object.</summary>
 		public static Camera main {

@@ -124,7 +124,7 @@ public static class Host
 	{
 		if (c is Transform) return null;
 		if (c is Renderer) return (((Renderer)c).enabled ? " on" : " off") + Name (((Renderer)c).material);
-		if (c is Text) return " \"" + ((Text)c).text + "\"";
+		if (c is Text) return (((Text)c).enabled ? " on" : " off") + " \"" + ((Text)c).text + "\"";
 		if (c is Image) return Name (((Image)c).sprite) + " alpha " + ((Image)c).color.a.ToString ("F2");
 		if (c is AudioSource) return (((AudioSource)c).isPlaying ? " playing" : " stopped") + Name (((AudioSource)c).clip) + " plays " + ((AudioSource)c).plays;
 		if (c is ParticleSystem) return ((ParticleSystem)c).isPlaying ? " playing" : " stopped";

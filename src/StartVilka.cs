@@ -20,7 +20,13 @@ public class StartVilka : MonoBehaviour
 				Debug.Log("Android");
 				// The order _5, _2, _1, _3, _4 is the order the parts are concatenated.
 				GoogleIAB.init (_5 + _2 + _1 + _3 + _4);
+				GoogleIAB.billingSupportedEvent -= BillingSupported;
+				GoogleIAB.billingSupportedEvent += BillingSupported;
 			}
+	}
+	static void BillingSupported()
+	{
+		GameObject.Find("InnApp").SendMessage("ActivateInApps");
 	}
 	public void LBReport()
 	{

@@ -256,7 +256,12 @@ public bool _labTaskGenerator;
 			yield return new WaitForSeconds(Random.Range(0.1f, 2.3f));
 			
 			int k = 0;
-			_DestLim0 = _DestLim1 = _DestLim2 = 0; _StTime0 = _StTime1 = _StTime2 = 0;
+			_DestLim0 = 0;
+			_DestLim1 = 0;
+			_DestLim2 = 0;
+			_StTime0 = 0;
+			_StTime1 = 0;
+			_StTime2 = 0;
 			for (int i=0; i < 10;i++){
 
 				// Int Random.Range excludes the max, so below level 18 kinds run 1..LEVEL+1 (LEVEL

@@ -151,13 +151,13 @@ public class UpperShelves : MonoBehaviour {
 	void manualScrollUpdate()
 	{
 		if (RootScript._control) {
-			// The finger was lifted, so release decides the outcome. After an upward swipe,
-			// opening only needs 1/36 of the travel, about -0.0166. After a downward swipe, the
+			// The finger was lifted, so release decides the outcome. After a downward swipe,
+			// opening only needs 1/36 of the travel, about -0.0166. After an upward swipe, the
 			// shelf still opens if it was past 35/36, about -0.58. Otherwise it retracts.
 			if (!swipeTouch.exists) {
-				if (swipeTouch.swipeDirection () == (int)TouchExtended.SwipeDirections.Up &&
+				if (swipeTouch.swipeDirection () == (int)TouchExtended.SwipeDirections.Down &&
 				   scrollShift <= scrollShiftMin / 36f ||
-				   swipeTouch.swipeDirection () == (int)TouchExtended.SwipeDirections.Down &&
+				   swipeTouch.swipeDirection () == (int)TouchExtended.SwipeDirections.Up &&
 				   scrollShift <= scrollShiftMin * 35f / 36f) {
 					shelvesState = (int)shelvesStates.AutoScrollDown;
 					_gui._mode = 2;
@@ -172,14 +172,14 @@ public class UpperShelves : MonoBehaviour {
 			// camera plane, built from the two local z offsets.
 			scrollShift += swipeTouch.swipeDeltaPosSinceUpdateInWorld (-transform.FindChild ("Vpolka/Handle").localPosition.z - transform.FindChild ("Vpolka").localPosition.z).y;
 
-			if (scrollShift <= scrollShiftMin && swipeTouch.swipeDirection () == (int)TouchExtended.SwipeDirections.Up) {
+			if (scrollShift <= scrollShiftMin && swipeTouch.swipeDirection () == (int)TouchExtended.SwipeDirections.Down) {
 				scrollShift = scrollShiftMin;
 				shelvesState = (int)shelvesStates.Active;
 				foreach (UnityEngine.UI.Button i in _windowsToTurnOff) {
 					i.enabled = false;
 				}
 				_gui._mode = 5;
-			} else if (scrollShift > 0f && swipeTouch.swipeDirection () == (int)TouchExtended.SwipeDirections.Down) {
+			} else if (scrollShift > 0f && swipeTouch.swipeDirection () == (int)TouchExtended.SwipeDirections.Up) {
 				scrollShift = 0f;
 				shelvesState = (int)shelvesStates.Hidden;
 				foreach (UnityEngine.UI.Button i in _windowsToTurnOff) {

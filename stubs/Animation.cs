@@ -40,7 +40,6 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>A message the clip sends to its object when the playing time passes it.</summary>
 	/// <summary>A reference into an engine object that converts to false once it is gone.</summary>
 	public class TrackedReference
 	{

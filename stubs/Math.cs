@@ -13,11 +13,9 @@ namespace UnityEngine
 		public static Vector2 operator + (Vector2 a, Vector2 b) { return new Vector2 (a.x + b.x, a.y + b.y); }
 		public static Vector2 operator - (Vector2 a, Vector2 b) { return new Vector2 (a.x - b.x, a.y - b.y); }
 		public static Vector2 operator * (Vector2 a, float d) { return new Vector2 (a.x * d, a.y * d); }
-		public static bool operator == (Vector2 a, Vector2 b) { return a.x == b.x && a.y == b.y; }
-		public static bool operator != (Vector2 a, Vector2 b) { return !(a == b); }
 		public static implicit operator Vector3 (Vector2 v) { return new Vector3 (v.x, v.y, 0); }
 		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
-		public override bool Equals (object o) { return o is Vector2 && this == (Vector2)o; }
+		public override bool Equals (object o) { return o is Vector2 && x == ((Vector2)o).x && y == ((Vector2)o).y; }
 		public override int GetHashCode () { return x.GetHashCode () ^ y.GetHashCode () << 2; }
 		public override string ToString () { return string.Format ("({0:F1}, {1:F1})", x, y); }
 	}
@@ -114,7 +112,6 @@ namespace UnityEngine
 				}
 				return new Vector3 (Repeat360 (ex), Repeat360 (ey), Repeat360 (ez));
 			}
-			set { this = Euler (value); }
 		}
 
 		static float Repeat360 (float a) { a %= 360f; return a < 0 ? a + 360f : a; }

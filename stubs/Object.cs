@@ -87,8 +87,7 @@ namespace UnityEngine
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
-		public bool CompareTag (string t) { return owner.CompareTag (t); }
+		public string tag { get { return owner.tag; } }
 
 		public Renderer renderer { get { return owner.renderer; } }
 		public Collider collider { get { return owner.collider; } }
@@ -96,13 +95,10 @@ namespace UnityEngine
 		public AudioSource audio { get { return owner.audio; } }
 		public ParticleSystem particleSystem { get { return owner.particleSystem; } }
 		public Rigidbody rigidbody { get { return owner.rigidbody; } }
-		public Camera camera { get { return owner.GetComponent<Camera> (); } }
 
 		public T GetComponent<T> () where T : Component { return owner.GetComponent<T> (); }
 		public Component GetComponent (Type type) { return owner.GetComponent (type); }
 		public Component GetComponent (string type) { return owner.GetComponent (type); }
-		public T[] GetComponentsInChildren<T> () where T : Component { return owner.GetComponentsInChildren<T> (); }
-		public void SendMessage (string method, object value = null) { owner.SendMessage (method, value); }
 
 		/// <summary>Called on a fresh copy in Instantiate: engine components copy their state,
 		/// scripts their public and serialized fields; references into the copied hierarchy are
@@ -227,7 +223,6 @@ namespace UnityEngine
 	[AttributeUsage (AttributeTargets.Field)]
 	public sealed class SpaceAttribute : Attribute
 	{
-		public SpaceAttribute () { }
 		public SpaceAttribute (float height) { }
 	}
 

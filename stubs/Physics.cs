@@ -15,9 +15,8 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		/// <summary>Host: the box in local units, around center.</summary>
+		/// <summary>Host: the box in local units, around the object's origin.</summary>
 		public Vector3 size = Vector3.one;
-		public Vector3 center = Vector3.zero;
 
 		internal bool Live { get { return enabled && !destroyed && gameObject.activeInHierarchy; } }
 
@@ -29,13 +28,13 @@ namespace UnityEngine
 			Vector3 o = inv * (ray.origin - transform.position), d = inv * ray.direction;
 			float near = float.NegativeInfinity, far = float.PositiveInfinity;
 			for (int i = 0; i < 3; i++) {
-				float half = Math.Abs (Axis (Vector3.Scale (size, s), i)) / 2f, c = Axis (Vector3.Scale (center, s), i);
+				float half = Math.Abs (Axis (Vector3.Scale (size, s), i)) / 2f;
 				float oi = Axis (o, i), di = Axis (d, i);
 				if (Math.Abs (di) < 1e-9f) {
-					if (oi < c - half || oi > c + half) return null;
+					if (oi < -half || oi > half) return null;
 					continue;
 				}
-				float t1 = (c - half - oi) / di, t2 = (c + half - oi) / di;
+				float t1 = (-half - oi) / di, t2 = (half - oi) / di;
 				near = Math.Max (near, Math.Min (t1, t2));
 				far = Math.Min (far, Math.Max (t1, t2));
 			}
@@ -48,7 +47,7 @@ namespace UnityEngine
 		internal void WorldBox (out Vector3 min, out Vector3 max)
 		{
 			Vector3 s = transform.lossyScale, half = Vector3.Scale (size, s) / 2f;
-			Vector3 c = transform.TransformPoint (center);
+			Vector3 c = transform.position;
 			Quaternion r = transform.rotation;
 			Vector3 e = Vector3.zero;
 			foreach (Vector3 axis in new[] { r * new Vector3 (half.x, 0, 0), r * new Vector3 (0, half.y, 0), r * new Vector3 (0, 0, half.z) })
@@ -93,14 +92,11 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider;
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
 		public Collider collider;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
@@ -124,7 +120,7 @@ namespace UnityEngine
 				float? d = c.Enter (ray);
 				if (d != null && d.Value < best) {
 					best = d.Value;
-					hit = new RaycastHit { collider = c, distance = best, point = ray.GetPoint (best) };
+					hit = new RaycastHit { collider = c, point = ray.GetPoint (best) };
 				}
 			}
 			return hit.collider != null;

@@ -98,10 +98,28 @@ namespace Prime31
 	public static class GoogleIAB
 	{
 		public static readonly List<string> requests = new List<string> ();
+		/// <summary>Raised on the frame after init, as a device with a store answers that billing
+		/// is supported; it pays nothing.</summary>
+		public static event Action billingSupportedEvent;
+		static int dueFrame;
 
-		internal static void Reset () { requests.Clear (); }
+		internal static void Reset () { requests.Clear (); billingSupportedEvent = null; }
 
-		public static void init (string publicKey) { requests.Add ("init"); Engine.Log ("Billing: init"); }
+		public static void init (string publicKey)
+		{
+			requests.Add ("init");
+			Engine.Log ("Billing: init");
+			dueFrame = Time.frameCount + 1;
+			Engine.FrameEnded -= Supported;
+			Engine.FrameEnded += Supported;
+		}
+
+		static void Supported ()
+		{
+			if (Time.frameCount < dueFrame) return;
+			Engine.FrameEnded -= Supported;
+			if (billingSupportedEvent != null) billingSupportedEvent ();
+		}
 
 		public static void purchaseProduct (string sku)
 		{

@@ -91,7 +91,7 @@ namespace UnityEngine
 			get { return parentTransform == null ? localRot : parentTransform.rotation * localRot; }
 			set { localRot = parentTransform == null ? value : Quaternion.Inverse (parentTransform.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		internal Vector3 lossyScale { get { return parentTransform == null ? localScl : Vector3.Scale (parentTransform.lossyScale, localScl); } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }

@@ -162,7 +162,7 @@ public class BadgeTests
 		Assert.Equal ("ME 1 900", Rows ("leaderboardMain") [0]);
 		Assert.Equal (new[] { "Buzz Killer 1 753", "Slipper Sam 2 644", "ME 3 500", "Fly Hunter 4 455" }, Rows ("leaderboardInfinite").Take (4));
 		Assert.True (GameObject.Find ("leaderboardInfinite").GetComponent<Leaderboard> ().LeaderboardScores.All (r => r._playerName.enabled));
-		Assert.False (GameObject.Find ("Rpolka/Locker").renderer.enabled);
+		Assert.False (GameObject.Find ("Rpolka/Locker").renderer.enabled || GameObject.Find ("InfiniteLBLockedText/LockedText").GetComponent<UnityEngine.UI.Text> ().enabled);
 		Assert.Empty (Play.Errors);
 	}
 

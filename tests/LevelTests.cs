@@ -31,7 +31,7 @@ public class LevelTests
 		Play.MenuAt (1, Kills (2, 15, 4, 0));
 		Transform shelf = GameObject.Find ("UpperShelf").transform;
 		Assert.Equal (0f, shelf.localPosition.y);
-		Host.Swipe (568, 636, 568, 0);
+		Host.Swipe (568, 600, 568, 380);
 		Host.Wait (4);
 		Assert.True (shelf.localPosition.y < -0.59f);
 		Assert.True (On ("Slot1/Killed1/Killed1_2") && On ("Slot1/Need100/Need100_3"));
@@ -40,8 +40,8 @@ public class LevelTests
 		Assert.Equal (1f / 3f, GameObject.Find ("Count2/Progression").transform.localScale.x, 3);
 		Assert.True (On ("Level1/Level1_2"));
 		Assert.DoesNotContain (GameObject.Find ("Level10").GetComponent<Chislo> ()._int, r => r.enabled);
-		Host.Tap (568, 67);
-		Host.Wait (1);
+		Host.Swipe (568, 67, 568, 250);
+		Host.Wait (3);
 		Assert.Equal (0f, shelf.localPosition.y);
 	}
 

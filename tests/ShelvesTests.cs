@@ -21,8 +21,6 @@ public class ShelvesTests
 	// Screen points of the shown group: jars at y 430, modes at y 258, shoes at y 86.
 	static void TapJar (int k) { Host.Tap (568 - ((k - 1) % 6 - 2.5f) * 172, 430); }
 	static void TapMode (int m) { Host.Tap (568 - (m - 2.5f) * 206.4f, 258); }
-	// Shoes right of centre: the stand-in's GUI takes a tap's release as a click, and shoe 1's centre
-	// lies under the Select button its own tap brings up (Unity wants the press to begin on it).
 	static void TapShoe (int s) { Host.Tap (568 - ((s - 1) % 4 - 1.5f) * 258 + 65, 86); }
 
 	[Theory]
@@ -100,6 +98,13 @@ public class ShelvesTests
 		Assert.True (flies.GetChild (0).animation.isPlaying);
 		Assert.Equal ("fly2", flies.GetChild (0).GetChild (0).renderer.material.mainTexture.name);
 		Assert.False (flies.GetChild (1).animation.isPlaying);
+		TapJar (3);
+		Host.Wait (2);
+		Host.Press (Play.Button ("arrows/right_norm"));
+		Host.Tap (568, 400);
+		Host.Wait (3.5f);
+		Assert.Equal ("fly3", flies.GetChild (0).GetChild (0).renderer.material.mainTexture.name);
+		Assert.Empty (Play.Errors);
 	}
 
 	[Fact]

@@ -80,6 +80,18 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void WithNoTipPendingTheGuideOnlyReactsAndReturnsToItsIdleClip ()
+	{
+		Play.MenuAt (1);
+		GameObject guide = GameObject.Find ("Alkanya (2)");
+		Host.Click ("AlkanyaButton");
+		Host.Wait (2.5f);
+		Assert.Equal (1, guide.audio.plays);
+		Assert.True (guide.animation ["Take 001"].enabled);
+		Assert.Empty (Play.Errors);
+	}
+
+	[Fact]
 	public void TheLettersYesOpensTheMailAddress ()
 	{
 		Play.MenuAt (1);
@@ -90,20 +102,20 @@ public class ShopTests
 		Assert.Equal ("mailto:info@studio.example", Application.openedURLs.Single ());
 	}
 
-	[Fact]
-	public void TheStoreShowsThreePacksAndAdRemovalAndBillingAnswersUnpaid ()
+	/// <summary>Online, billing starts and its answer that billing is supported activates the
+	/// packs; offline a pack asks nothing.</summary>
+	[Theory]
+	[InlineData (true)]
+	[InlineData (false)]
+	public void TheStoreShowsThreePacksAndAdRemovalAndBillingAnswersUnpaid (bool online)
 	{
 		RootScript root;
-		using (Online ())
+		using (online ? Online () : null)
 			root = Play.MenuAt (1, ("POINTS", 150));
-		Assert.Equal (new[] { "init" }, GoogleIAB.requests);
 		Host.Click ("InnAppButton");
 		Host.Wait (1);
-		Press ("100 points");
-		Assert.Single (GoogleIAB.requests);
-		GameObject.Find ("InnApp").GetComponent<InnAppControl> ().ActivateInApps ();
 		foreach (string pack in new[] { "100 points", "1000 points", "10000 points", "Turn off ads" }) Press (pack);
-		Assert.Equal (new[] { "init", "purchase g100p", "purchase g1000p", "purchase g10000p", "purchase adturnoff" }, GoogleIAB.requests);
+		Assert.Equal (online ? new[] { "init", "purchase g100p", "purchase g1000p", "purchase g10000p", "purchase adturnoff" } : new string[0], GoogleIAB.requests);
 		Assert.Equal (150, PlayerPrefs.GetInt ("POINTS"));
 		Assert.False (PlayerPrefs.HasKey ("Advertising"));
 		Host.Press (Play.Button ("English/back"));

@@ -68,7 +68,7 @@ public static partial class Scenes
 
 		GameObject houses = Build.Obj ("MainHouses");
 		GameObject gui = Build.Obj ("GUILayout");
-		GameObject shelves = Build.Obj ("Shelves");
+		GameObject shelves = Build.Obj ("Shelves", rig);
 		GameObject statistic = Build.Obj ("Statistic");
 		RootScript root = houses.Add<RootScript> ();
 		GUIScript guiScript = gui.Add<GUIScript> ();
@@ -304,7 +304,7 @@ public static partial class Scenes
 		});
 		LBScore[] mainRows = Board ("leaderboardMain", left.gameObject, null);
 		GameObject lockedText = Build.Obj ("InfiniteLBLockedText", right.gameObject);
-		lockedText.Add<InfiniteLBLockedTextScript> (t => { t._texts = new[] { Label ("LockedText", lockedText) }; t._doska = Build.Obj ("Doska", lockedText).Shows ("doska", false); });
+		lockedText.Add<InfiniteLBLockedTextScript> (t => { t._texts = new[] { Build.Obj ("LockedText", lockedText).Add<Text> (x => x.enabled = false) }; t._doska = Build.Obj ("Doska", lockedText).Shows ("doska", false); });
 		LBScore[] endlessRows = Board ("leaderboardInfinite", right.gameObject, Build.Obj ("Locker", right.gameObject).Shows ("lbLocker"));
 		Build.Obj ("LBInputSystem").Add<LBInputSystem> (l => { l._1BoardScores = mainRows; l._2BoardScores = endlessRows; });
 
@@ -344,6 +344,7 @@ public static partial class Scenes
 		Animation zov = zovObject.GetComponent<Animation> ();
 		zov ["Zov"].clip.AddEvent (new AnimationEvent { time = 0.1f, functionName = "Voice" });
 		GameObject alkanyaObject = Build.Obj ("Alkanya (2)");
+		alkanyaObject.Add<AudioSource> ();
 		alkanyaObject.Anim (2f, "Take 001", "Take 0010", "Take 0011");
 		Alert guideAlert = AlertMarker ("AlkanyaAlert", alkanyaObject);
 		alkanya = alkanyaObject.Add<AlkanyaMenu> (a => {

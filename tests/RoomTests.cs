@@ -64,10 +64,10 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void EveryRoomStartsWithoutAnError ()
+	public void EveryRoomStartsWithoutAnErrorWithAnyShoe ()
 	{
 		for (int room = 1; room <= 13; room++) {
-			Play.Start ("scene_" + room, Task (room, 1, 1));
+			Play.Start ("scene_" + room, Task (room, 1, 1, ("Shoe", room + 4)));
 			Host.Wait (2f);
 			Assert.Equal ("scene_" + room, Application.loadedLevelName);
 			Assert.Empty (Play.Errors);

@@ -78,7 +78,7 @@ public static partial class Scenes
 			c._fall = fall;
 		});
 
-		// The launcher: start and results panel, the next task, and the slippers of the nine shoes.
+		// The launcher: start and results panel, the next task, and the slippers of the 17 shoes (eight on the shelf, nine prizes).
 		GameObject launcher = Build.Obj ("Launcer", null, 0, -150, 700);
 		GameObject data = Engine.MakePrefab (Build.Obj ("FlyNumbers"));
 		FlyNumbers[] numbers = new FlyNumbers[18];
@@ -102,8 +102,8 @@ public static partial class Scenes
 			s._bossHealthBack = Build.Tex ("bossHealthBack");
 			s._bossHealthStyle = Build.Style ("bossHealth");
 		});
-		GameObject[] slippers = new GameObject[9];
-		for (int shoe = 1; shoe <= 9; shoe++) {
+		GameObject[] slippers = new GameObject[17];
+		for (int shoe = 1; shoe <= 17; shoe++) {
 			GameObject s = Engine.MakePrefab (Build.Obj ("tapok" + shoe)).Tagged ("tapok");
 			s.Box (40, 40, 40, true);
 			s.Shows ("tapok" + shoe);

@@ -27,8 +27,10 @@ namespace UnityEngine
 		/// <summary>Each scene load, after its objects are built.</summary>
 		public static event Action<string> SceneLoaded;
 
-		/// <summary>Stand-in services that answer on a later frame.</summary>
-		internal static event Action FrameEnded;
+		/// <summary>Answers of the stand-in services, each due at the end of a later frame.</summary>
+		static readonly List<(int frame, Action answer)> answers = new List<(int, Action)> ();
+
+		internal static void Later (int frames, Action answer) { answers.Add ((Time.frameCount + frames, answer)); }
 
 		internal static void Log (string line)
 		{
@@ -45,7 +47,7 @@ namespace UnityEngine
 			pendingScene = null;
 			Logged = null;
 			SceneLoaded = null;
-			FrameEnded = null;
+			answers.Clear ();
 			Time.Reset ();
 			Input.Reset ();
 			GUI.Reset ();
@@ -103,7 +105,10 @@ namespace UnityEngine
 			GUI.EndFrame ();
 			foreach (Object o in toDestroy.ToList ()) Object.DestroyImmediate (o);
 			toDestroy.Clear ();
-			if (FrameEnded != null) FrameEnded ();
+			foreach (var a in answers.Where (a => Time.frameCount >= a.frame).ToList ()) {
+				answers.Remove (a);
+				a.answer ();
+			}
 		}
 
 		static bool Alive (Behaviour b) { return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy; }

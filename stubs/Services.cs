@@ -32,10 +32,8 @@ namespace UnityEngine.Advertisements
 	public static class Advertisement
 	{
 		static bool ready;
-		static Action<ShowResult> pending;
-		static int dueFrame;
 
-		internal static void Reset () { ready = false; pending = null; }
+		internal static void Reset () { ready = false; }
 
 		public static bool isSupported { get { return true; } }
 		public static void Initialize (string appId, bool testMode) { Engine.Log ("Ads: Initialize"); }
@@ -50,19 +48,8 @@ namespace UnityEngine.Advertisements
 		{
 			if (!ready) return;
 			ready = false;
-			pending = options == null ? null : options.resultCallback;
-			dueFrame = Time.frameCount + 2;
-			Engine.FrameEnded -= Answer;
-			Engine.FrameEnded += Answer;
-		}
-
-		static void Answer ()
-		{
-			if (Time.frameCount < dueFrame) return;
-			Engine.FrameEnded -= Answer;
-			Action<ShowResult> callback = pending;
-			pending = null;
-			if (callback != null) callback (ShowResult.Finished);
+			Action<ShowResult> callback = options == null ? null : options.resultCallback;
+			Engine.Later (2, () => { if (callback != null) callback (ShowResult.Finished); });
 		}
 	}
 }
@@ -101,7 +88,6 @@ namespace Prime31
 		/// <summary>Raised on the frame after init, as a device with a store answers that billing
 		/// is supported; it pays nothing.</summary>
 		public static event Action billingSupportedEvent;
-		static int dueFrame;
 
 		internal static void Reset () { requests.Clear (); billingSupportedEvent = null; }
 
@@ -109,16 +95,7 @@ namespace Prime31
 		{
 			requests.Add ("init");
 			Engine.Log ("Billing: init");
-			dueFrame = Time.frameCount + 1;
-			Engine.FrameEnded -= Supported;
-			Engine.FrameEnded += Supported;
-		}
-
-		static void Supported ()
-		{
-			if (Time.frameCount < dueFrame) return;
-			Engine.FrameEnded -= Supported;
-			if (billingSupportedEvent != null) billingSupportedEvent ();
+			Engine.Later (1, () => { if (billingSupportedEvent != null) billingSupportedEvent (); });
 		}
 
 		public static void purchaseProduct (string sku)

@@ -21,7 +21,7 @@ public class ShelvesTests
 	// Screen points of the shown group: jars at y 430, modes at y 258, shoes at y 86.
 	static void TapJar (int k) { Host.Tap (568 - ((k - 1) % 6 - 2.5f) * 172, 430); }
 	static void TapMode (int m) { Host.Tap (568 - (m - 2.5f) * 206.4f, 258); }
-	static void TapShoe (int s) { Host.Tap (568 - ((s - 1) % 4 - 1.5f) * 258 + 65, 86); }
+	static void TapShoe (int s) { Host.Tap (568 - ((s - 1) % 4 - 1.5f) * 258, 86); }
 
 	[Theory]
 	[InlineData (0, 2)]

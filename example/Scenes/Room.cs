@@ -78,7 +78,7 @@ public static partial class Scenes
 			c._fall = fall;
 		});
 
-		// The launcher: start and results panel, the next task, and the slippers of the 17 shoes (eight on the shelf, nine prizes).
+		// The launcher: start and results panel, the next task, and the slippers of all 17 shoes.
 		GameObject launcher = Build.Obj ("Launcer", null, 0, -150, 700);
 		GameObject data = Engine.MakePrefab (Build.Obj ("FlyNumbers"));
 		FlyNumbers[] numbers = new FlyNumbers[18];

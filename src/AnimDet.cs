@@ -128,8 +128,8 @@ public class AnimDet : MonoBehaviour {
 				}
 				// Zero marks a chain-released hit with no shooter position, so no push is applied.
 				// A direct hit pushes the piece away from the shot point, for example 2 units away
-				// with _massa 8 gives an impulse of 1600.
-				if (_source != Vector3.zero){
+				// with _massa 8 gives an impulse of 1600. An explosive piece has no rigidbody to push.
+				if (_source != Vector3.zero && rigidbody){
 					rigidbody.AddForce((transform.position - _source) * _massa * 100, 
 					                   ForceMode.Impulse);
 					rigidbody.AddTorque(10000000f, 10000000f, 10000000f, ForceMode.Acceleration);
@@ -183,7 +183,7 @@ public class AnimDet : MonoBehaviour {
 						_release[_i].gameObject.SendMessage("Shoot", Vector3.zero);
 					}
 				}
-				SendPoint(_tPoint);
+				SendPoint(_fPoint);
 				}
 				// Explosive pieces are skipped here because BecomeExplosive removed their
 				// rigidbody. A non-explosive piece must have one, since it is used without a
@@ -318,8 +318,10 @@ public class AnimDet : MonoBehaviour {
 		
 			if (transform.parent){
 				// esli est1 roditel
-				GameObject axis = Instantiate(new GameObject("axis"),transform.parent.position,
+				GameObject _axisTemplate = new GameObject("axis");
+				GameObject axis = Instantiate(_axisTemplate,transform.parent.position,
 				                      transform.parent.rotation) as GameObject;
+				DestroyImmediate(_axisTemplate);
 				// The axis gets the parent's pose and unit scale, then it is re-parented under
 				// this object, so the clone's localScale can be copied from this object.
 				axis.transform.parent = transform.parent;
@@ -340,6 +342,7 @@ public class AnimDet : MonoBehaviour {
 					// Clone children with no renderer are removed so only visible parts stay in
 					// the animated copy.
 					DestroyImmediate(_anim.transform.GetChild(_i).gameObject);
+					_i--;
 				}
 			}
 		// Every collected child must have an AnimDet, or this throws.

@@ -169,7 +169,7 @@ public class Career : MonoBehaviour {
 				_isKilled = true;
 				collider.enabled = false;
 				renderer.enabled = false;
-				_bornView.enabled = false;
+				if (_bornView) _bornView.enabled = false;
 				_damagableParticle.Stop();
 				UniversalPlayerPrefs.SetInt("PlayScore", UniversalPlayerPrefs.GetInt("PlayScore") + _flyCost);
 				UniversalPlayerPrefs.SetInt("KilledFly" + _id, UniversalPlayerPrefs.GetInt("KilledFly" + _id) + 1);
@@ -300,7 +300,7 @@ public class Career : MonoBehaviour {
 				if (_bornView) _bornView.enabled = !_bornView.enabled;
 			}
 			// Every _borntime seconds one offspring spawns. When the queue empties, vulnerability
-			// ends and normal rendering returns. _bornView must already be set, or this throws.
+			// ends and normal rendering returns.
 			if (_borntimer >= _borntime){
 				_borntimer = 0f;
 				_howManyShouldBorn --;
@@ -309,7 +309,7 @@ public class Career : MonoBehaviour {
 				if (_howManyShouldBorn <= 0){
 					_howManyShouldBorn = 0;
 					renderer.enabled = true;
-					_bornView.enabled = false;
+					if (_bornView) _bornView.enabled = false;
 					_uyazvimost = false;
 					_damagableParticle.Stop();
 				}

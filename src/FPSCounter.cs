@@ -19,8 +19,7 @@ public class FPSCounter : MonoBehaviour
     void Update()
     {
         timeleft -= Time.deltaTime;
-        // Averages per-frame rates scaled by timeScale; an extra OnGUI call here draws once more
-        // outside the normal GUI pass.
+        // Averages per-frame rates scaled by timeScale; OnGUI draws the result.
         accum += Time.timeScale / Time.deltaTime;
         ++frames;
 
@@ -30,7 +29,6 @@ public class FPSCounter : MonoBehaviour
             // display two fractional digits (f2 format)
             float fps = accum / frames;
             format = System.String.Format("{0:F2} FPS", fps);
-            OnGUI();
             timeleft = updateInterval;
             accum = 0f;
             frames = 0;

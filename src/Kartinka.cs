@@ -752,6 +752,11 @@ public class Kartinka : MonoBehaviour {
 					GUI.Label(new Rect(Screen.width/2-Screen.height/2-Screen.height/16,Screen.height/7.5f+Screen.height/3.1f, Screen.height/2,Screen.height/4.5f),_nTString2, _style);
 					GUI.Label(new Rect(Screen.width/2+Screen.height/16.5f,Screen.height/150+Screen.height/3.1f+Screen.height/13.5f,Screen.height/2.2f,Screen.height/2.2f*335/512), _nTTexture2, _style);
 				}
+				if(_nTString3!=string.Empty)
+				{
+					GUI.Label(new Rect(Screen.width/2-Screen.height/2-Screen.height/16,Screen.height/7.5f+Screen.height/3.1f*2, Screen.height/2,Screen.height/4.5f),_nTString3, _style);
+					GUI.Label(new Rect(Screen.width/2+Screen.height/16.5f,Screen.height/150+Screen.height/3.1f*2+Screen.height/13.5f,Screen.height/2.2f,Screen.height/2.2f*335/512), _nTTexture3, _style);
+				}
 				_style.alignment = TextAnchor.UpperLeft;
 				_style.fontSize = Screen.width/25;
 			}

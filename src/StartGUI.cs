@@ -501,8 +501,11 @@ public class StartGUI : MonoBehaviour {
                     GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.38f, Screen.height / 15 + (Screen.height / 10 + Screen.height / 25) * 4, Screen.height / 10, Screen.height / 10), _flies[_FliesKinds[9]-1], _style);
                     if (GUI.Button( new Rect(Screen.width - Screen.height / 4.5f - Screen.height / 100, Screen.height / 1.3f, Screen.height / 4.5f, Screen.height / 4.5f), "", _startST)) {
                         GameObject.Find("SoundCareer").audio.Play();
-                        _show = false; 
-                        StartCoroutine("StartLaunchAtTheBegining");
+                        if (!_startCheck) {
+                            _startCheck = true;
+                            _show = false; 
+                            StartCoroutine("StartLaunchAtTheBegining");
+                        }
                     }
                     if (GUI.Button( new Rect(Screen.height / 100, Screen.height / 1.3f, Screen.height / 4.5f, Screen.height / 4.5f), "", _backST)) {
                         GameObject.Find("SoundCareer").audio.Play();

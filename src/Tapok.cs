@@ -80,11 +80,11 @@ public class Tapok : MonoBehaviour
 	
 	private void OnTriggerEnter(Collider other)
 	{
-		// Skipping the object hit last prevents one contact from counting twice.
+		// Skipping the object whose child was hit last prevents one contact from counting twice.
 		if (!other.gameObject.CompareTag("tapok")
 		&& !other.gameObject.CompareTag("muha")
 		&& !other.gameObject.CompareTag("scr")
-		&& _collisionObjName != other.gameObject.name)
+		&& (!other.transform.parent || _collisionObjName != other.transform.parent.gameObject.name))
 		{
 			// Unparenting the particles lets them play at the hit point after the slipper is
 			// parked.

@@ -30,6 +30,7 @@ public class TouchExtended {
 
 	public TouchExtended(Touch touch){
 		startPos = touch.position;
+		currPos = touch.position;
 		touchID = touch.fingerId;
 		exists = true;
 		swipeDir = -1;
@@ -39,6 +40,7 @@ public class TouchExtended {
 
 	public TouchExtended (TouchFiction touch) {
 		startPos = touch.position;
+		currPos = touch.position;
 		touchID = touch.fingerId;
 		exists = true;
 		swipeDir = -1;

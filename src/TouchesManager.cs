@@ -27,8 +27,8 @@ public class TouchesManager : MonoBehaviour {
 				i--;
 			}
 		}
-		// BinarySearch needs the list sorted by the same comparer; new entries are appended after
-		// the search, so the list must be sorted again each frame.
+		// BinarySearch needs the list sorted by the same comparer; new entries are inserted at the
+		// place the search gives, so the list stays sorted.
 		touches.Sort (new TouchExtendedComparer ());
 		foreach (Touch touch in Input.touches) {
 			// The probe built here is only used for its fingerId.
@@ -42,7 +42,7 @@ public class TouchesManager : MonoBehaviour {
 					touches[result] = new TouchExtended(touch);
 				}
 			} else {
-				touches.Add (new TouchExtended(touch));
+				touches.Insert (~result, new TouchExtended(touch));
 			}
 		}
 	}

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's immediate GUI (GUI, GUIStyle): written for this project from how
 // the game's scripts call it. Each frame's labels, buttons and textures are recorded for the host
 // to show; a button returns true, as in Unity, when a touch that began on it ends on it, or when
-// the host clicks in its rect.
+// the host clicks in its rect. As in Unity, a GUI call outside OnGUI throws.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -63,6 +63,7 @@ namespace UnityEngine
 		public static Color contentColor = Color.white;
 		internal static Vector2? click, press, release;
 		static Rect? hot;
+		static bool inOnGUI;
 		static List<GUIEntry> drawing = new List<GUIEntry> ();
 		/// <summary>What the last frame drew, in order.</summary>
 		public static List<GUIEntry> drawn = new List<GUIEntry> ();
@@ -78,12 +79,14 @@ namespace UnityEngine
 
 		internal static void BeginFrame ()
 		{
+			inOnGUI = true;
 			drawing = new List<GUIEntry> ();
 			backgroundColor = contentColor = Color.white;
 		}
 
 		internal static void EndFrame ()
 		{
+			inOnGUI = false;
 			drawn = drawing;
 			if (release != null) hot = null;
 		}
@@ -93,6 +96,7 @@ namespace UnityEngine
 
 		static GUIEntry Record (string kind, Rect rect, string text, Texture texture, GUIStyle style)
 		{
+			if (!inOnGUI) throw new System.ArgumentException ("You can only call GUI functions from inside OnGUI.");
 			Texture2D bg = style == null ? null : style.normal.background;
 			GUIEntry e = new GUIEntry {
 				kind = kind, rect = rect, text = text,

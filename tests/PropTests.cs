@@ -86,7 +86,7 @@ public class PropTests
 		Host.Wait (9f);
 		Assert.False (jar.renderer.enabled || jar.transform.Find ("coll").collider.enabled);
 		Assert.True (jar._spalsh.isPlaying);
-		Assert.Equal (25 + 10 + 10 + 50 + 50 + 10 + 10 + 100, Cam._points);
+		Assert.Equal (25 + 10 + 10 + 50 + 50 + 10 + 50 + 100, Cam._points);
 
 		ToGameOver ();
 		Host.Wait (2f);

@@ -179,6 +179,19 @@ public class RoomTests
 		Assert.Empty (Play.Errors);
 	}
 
+	[Fact]
+	public void FinishingAStageListsEachRoomItOpensOnTheTaskPage ()
+	{
+		Play.Start ("scene_8", Task (8, 1, 1, ("UnlockWindow", 4), ("SceneDone7", 1), ("OpenWin7", 1), ("OpenWin8", 1)));
+		Host.Frames (2);
+		KillAll ();
+		Host.Wait (8f);
+		Press ("continue");
+		Host.Wait (3f);
+		Assert.True (Play.Shows ("Purposes/room5") && Play.Shows ("Purposes/room9") && Play.Shows ("Purposes/room10"));
+		Assert.Empty (Play.Errors);
+	}
+
 	[Theory]
 	[InlineData (1, 0, 0)]
 	[InlineData (2, 0, 2)]

@@ -20,6 +20,7 @@ public class SmallBehaviourTests
 		Play.Start ("Root");
 		Host.Wait (1);
 		Assert.Contains (GUI.drawn, e => e.text == "30.00 FPS");
+		Assert.Empty (Play.Errors);
 	}
 
 	[Fact]

@@ -314,7 +314,7 @@ public class StartGUI : MonoBehaviour {
                            " " + UniversalPlayerPrefs.GetInt("PlayScore"), _style);
         }
         
-        if (_alfaGui > 0f) {
+        if (_alfaGui > 0f && !_showQuitInterface) {
             GUI.backgroundColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, _alfaGui);
             GUI.contentColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, _alfaGui);
             if (!_end) {
@@ -795,10 +795,11 @@ public class StartGUI : MonoBehaviour {
             if (GUI.Button( new Rect(Screen.height / 100, Screen.height / 1.3f, Screen.height / 4.5f, Screen.height / 4.5f), _net, _butStyle)) {
                 GameObject.Find("SoundCareer").audio.Play();
                 // Time scale must be restored before ActivateLaunch. Its WaitForSeconds runs on
-                // scaled time and would never finish at 0.
+                // scaled time and would never finish at 0. An ended round keeps the launcher
+                // stopped, except room 3, whose game over leaves it live (WaitForStop).
                 Time.timeScale = 1f;
                 _showQuitInterface = false;
-                StartCoroutine("ActivateLaunch");
+                if (!_cam._victory && (!_cam._gameOver || UniversalPlayerPrefs.GetInt("PrevOpenedWindow") == 3)) StartCoroutine("ActivateLaunch");
             }
             if (GUI.Button( new Rect(Screen.width - Screen.height / 4.5f - Screen.height / 100, Screen.height / 1.3f, Screen.height / 4.5f, Screen.height / 4.5f), _da, _butStyle)) {
                 GameObject.Find("SoundCareer").audio.Play();

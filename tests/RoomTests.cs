@@ -250,4 +250,27 @@ public class RoomTests
 		Assert.True (Application.quitRequested);
 		Assert.Empty (Play.Errors);
 	}
+
+	[Fact]
+	public void NoAfterTheRoundEndsArmsNoSlipperAndOnTheResultsResumes ()
+	{
+		Play.Start ("scene_4", Task (4, 1, 1, ("SkoroStr", 0.1f)));
+		Host.Frames (2);
+		for (int i = 0; i < 400 && !Cam._gameOver; i++) TapWall ();
+		Host.Escape ();
+		Host.Press (1);
+		Host.Wait (0.2f);
+		int thrown = Throws ();
+		TapWall ();
+		Assert.Equal (thrown, Throws ());
+		Host.Wait (14f);
+		Assert.True (Play.Shows ("GPStatBack"));
+		Host.Escape ();
+		Host.Press (1);
+		Host.Wait (2f);
+		Assert.Equal (1f, Time.timeScale);
+		Assert.False (Play.Shows ("Do you want to quit?"));
+		Assert.Equal ("scene_4", Application.loadedLevelName);
+		Assert.Empty (Play.Errors);
+	}
 }

@@ -254,6 +254,7 @@ public class KartinkaMenu : MonoBehaviour {
 									_dontReturnControl = true;
 								}
 								if (_daylyPrize){
+									_daylyPrize = false;
 									UniversalPlayerPrefs.SetInt("POINTS", UniversalPlayerPrefs.GetInt("POINTS")+_prize);
 									UniversalPlayerPrefs.SetInt("TotalPointsCollectedStat", UniversalPlayerPrefs.GetInt("TotalPointsCollectedStat")+_prize);
 									UniversalPlayerPrefs.Save();

@@ -106,6 +106,7 @@ public class KartinkaMenu : MonoBehaviour {
 			break;
 			default:
 				_kartinka = Resources.Load("Text/message"+_messageNumber) as Texture;
+				_kartinkaPriza = null;
 			break;
 		}
 	TextAsset _text2Asset;

@@ -171,6 +171,7 @@ public class DaylyTaskGenerator : MonoBehaviour {
         UniversalPlayerPrefs.DeleteKey("DaylyTNumber");
         UniversalPlayerPrefs.DeleteKey("DaylyTCollected");
         UniversalPlayerPrefs.DeleteKey("DailyTDone");
+        UniversalPlayerPrefs.DeleteKey("DaylyTPrizeAsk");
         // Random.Range with ints excludes its upper bound, so below level 18 the fly is 1..LEVEL,
         // and from 18 on it is 1..17.
         if (UniversalPlayerPrefs.GetInt("LEVEL")<18)

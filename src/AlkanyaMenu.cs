@@ -195,6 +195,7 @@ public class AlkanyaMenu : MonoBehaviour {
 				_activeText = _text;
 				_messageNumber = 0;
 				_asking = true;
+				_buttonSwitch = 0;
 				_alert.AlertStart();
 				_zov.Play();
 			StartCoroutine("LabelCheck");

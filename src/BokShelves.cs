@@ -257,7 +257,7 @@ public class BokShelves : MonoBehaviour
         if (_opositeShelf) {
             if (_opositeShelf._isHidden == false)
             {
-                if (scrollShift <= scrollShiftHiddenMax) 
+                if (scrollShift < scrollShiftHiddenMax) 
                 {
                     // The step is twice the auto-scroll speed (0.1), so one frame overshoots
                     // 0.003; the next frame clamps it back to scrollShiftHiddenMax.

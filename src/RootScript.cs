@@ -67,6 +67,7 @@ public class RootScript : MonoBehaviour {
 	public AudioSource _audio;
 
 	private bool _unlocking = false;
+	private bool _loading = false;
 	private bool _UpPolkaMessage = false;
 	private float _playAnimWait = 3.7f;
 	
@@ -208,9 +209,13 @@ public class RootScript : MonoBehaviour {
 					else
 					{
 						if(UniversalPlayerPrefs.GetInt("OpenWin" + newScene) == 1) {
-							// This starts on every frame of the fly-in; LoadWinCor sets GUI mode 2
-							// and loads "scene_" + newScene after 1.2 s.
-							StartCoroutine("LoadWinCor");
+							// This starts once, on the first frame of the fly-in; LoadWinCor sets GUI
+							// mode 2 and loads "scene_" + newScene after 1.2 s.
+							if (!_loading)
+							{
+								_loading = true;
+								StartCoroutine("LoadWinCor");
+							}
 							
 							// Only while stopped: if the timeline already sits past the fly-in
 							// end, it is reset to the stop frame so the fly-in can replay.

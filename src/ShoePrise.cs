@@ -92,7 +92,7 @@ public class ShoePrise : MonoBehaviour {
 			cs.Disappear();
 		}
 		transform.Find("Label").renderer.enabled = false;
-		_dim.Play();
+		StartCoroutine("Dim");
 	}
 	
 	IEnumerator Dim(){

@@ -39,8 +39,8 @@ public class UpGradeCount : MonoBehaviour {
 			} else if(_progLength >= (float)((float)(UniversalPlayerPrefs.GetInt ("TotalKilledFly" + _id) - UniversalPlayerPrefs.GetInt ("PrevFFl" + _id)) / 
 				(float)((float)UniversalPlayerPrefs.GetInt ("FliesForLevel" + _id) - (float)UniversalPlayerPrefs.GetInt ("PrevFFl" + _id)))){
 				_increaseProg = false;
-				_progression.localScale = new Vector3((float)((float)(UniversalPlayerPrefs.GetInt ("TotalKilledFly" + _id) - UniversalPlayerPrefs.GetInt ("PrevFFl" + _id)) / 
-					(float)((float)UniversalPlayerPrefs.GetInt ("FliesForLevel" + _id) - (float)UniversalPlayerPrefs.GetInt ("PrevFFl" + _id))), 1, 1);
+				_progression.localScale = new Vector3(Mathf.Clamp((float)((float)(UniversalPlayerPrefs.GetInt ("TotalKilledFly" + _id) - UniversalPlayerPrefs.GetInt ("PrevFFl" + _id)) / 
+					(float)((float)UniversalPlayerPrefs.GetInt ("FliesForLevel" + _id) - (float)UniversalPlayerPrefs.GetInt ("PrevFFl" + _id))), 0f, 1f), 1, 1);
 				transform.parent.parent.gameObject.SendMessage("AskToCount", _id);
 				if(_progression.localScale.x >= 1){
 					_progression.renderer.material = Resources.Load ("lume") as Material;

@@ -124,11 +124,11 @@ public class UpGradeCount : MonoBehaviour {
 			_progression.renderer.material = Resources.Load ("13 - Default") as Material;
 			_nisha.renderer.material = Resources.Load ("menutexture2_diff") as Material;
 			_100.Set (UniversalPlayerPrefs.GetInt ("100" + _id));
-			if (UniversalPlayerPrefs.GetInt ("TotalKilledFly" + _id) - UniversalPlayerPrefs.GetInt ("PrevFFl" + _id) < 100) {
+			if (UniversalPlayerPrefs.GetInt ("100" + _id) * 100 + UniversalPlayerPrefs.GetInt ("10" + _id) * 10 + UniversalPlayerPrefs.GetInt ("1" + _id) < 100) {
 				_100.Disappear ();
 			}
 			_10.Set (UniversalPlayerPrefs.GetInt ("10" + _id));
-			if (UniversalPlayerPrefs.GetInt ("TotalKilledFly" + _id) - UniversalPlayerPrefs.GetInt ("PrevFFl" + _id) < 10) {
+			if (UniversalPlayerPrefs.GetInt ("100" + _id) * 100 + UniversalPlayerPrefs.GetInt ("10" + _id) * 10 + UniversalPlayerPrefs.GetInt ("1" + _id) < 10) {
 				_10.Disappear ();
 			}
 			_1.Set (UniversalPlayerPrefs.GetInt ("1" + _id));

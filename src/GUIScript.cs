@@ -859,6 +859,7 @@ public class GUIScript : MonoBehaviour {
 	/// </summary>
 	public IEnumerator LevelUpGUI(){
 		_showLuGUI = true;
+		_levelAttitude = -0.2f;
 		while (_alphaLuGUI < 1.5) {
 			_alphaLuGUI += 1.0f * Time.deltaTime;
 			_levelAttitude += 0.1f * Time.deltaTime;

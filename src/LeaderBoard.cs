@@ -35,7 +35,9 @@ public class UserRecord : IEquatable<UserRecord>, IComparable<UserRecord>
 			// On a points tie the player's own record sorts ahead, so a player who matches an
 			// opponent's score is shown above that opponent.
 			if (name == "leaderboardMainZUZUZUPLAYERLB" || name == "leaderboardInfiniteZUZUZUPLAYERLB")
-			return -1;
+			return compareUserRecord == this ? 0 : -1;
+			if (compareUserRecord.name == "leaderboardMainZUZUZUPLAYERLB" || compareUserRecord.name == "leaderboardInfiniteZUZUZUPLAYERLB")
+			return 1;
 		}
 		// Negated so List.Sort puts higher points first; with 100 and 60, CompareTo gives 1,
 		// negated to -1, so 100 comes first.

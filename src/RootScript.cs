@@ -59,7 +59,7 @@ public class RootScript : MonoBehaviour {
 	public int[] nextGameFliesNum; 
 	public int _sceneDiscoveryIndex = 12;
 
-	public bool _control = true;
+	public bool _control = false;
 	public bool _spendingAsk = false; 
 	public bool _notEnoughtMoney = false;
 	public int _trade;

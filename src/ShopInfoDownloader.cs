@@ -93,8 +93,8 @@ public class ShopInfoDownloader : MonoBehaviour {
 			
 			if(_itemTexture[i] != null){
 			_sprites[i] = Sprite.Create(_itemTexture[i],new Rect(0,0,_itemTexture[i].width * 1f,_itemTexture[i].height * 1f), Vector2.zero, _image.sprite.pixelsPerUnit);
-			}
 			_image.sprite = _sprites[i];
+			}
 		}
 		}
 		string url2 = "http://www.shop-content.example/ZuZuZuShopContent/Linksandroid.xml";

@@ -72,6 +72,7 @@ public class ShopInfoDownloader : MonoBehaviour {
 				_zov.Stop();
 				_alert.AlertEnd();
 		}
+		}
 		for(int i = 2; i <= 6; i++){
 			
 			url = "http://www.shop-content.example/ZuZuZuShopContent/itemandroid" + i + ".png";
@@ -95,7 +96,6 @@ public class ShopInfoDownloader : MonoBehaviour {
 			_sprites[i] = Sprite.Create(_itemTexture[i],new Rect(0,0,_itemTexture[i].width * 1f,_itemTexture[i].height * 1f), Vector2.zero, _image.sprite.pixelsPerUnit);
 			_image.sprite = _sprites[i];
 			}
-		}
 		}
 		string url2 = "http://www.shop-content.example/ZuZuZuShopContent/Linksandroid.xml";
 		WWW www2 = new WWW(url2);

@@ -8,14 +8,14 @@ public class Chislo : MonoBehaviour
 
     public MeshRenderer[] _int;
 
-    public void Set(int _i)
+    public void Set(int digit)
     {
         foreach (MeshRenderer num in _int)
         {
             num.enabled = false;
         }
-        // _i must be a valid index into _int or this throws.
-        _int[_i].enabled = true;
+        // digit must be a valid index into _int or this throws.
+        _int[digit].enabled = true;
     }
 
     public void Disappear()

@@ -107,7 +107,7 @@ public class FlyNumbers : MonoBehaviour {
 
     private void ReleaseF()
     {
-        GameObject.Find("Released_flies").SendMessage("ReleaseFlies", new Vector2((float)_currNum,(float)_id));
+        GameObject.Find("Released_flies").SendMessage("ReleaseFlies", new Vector2(_currNum,_id));
     }
 
     public void MasterStart()

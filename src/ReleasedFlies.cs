@@ -14,10 +14,10 @@ public class ReleasedFlies : MonoBehaviour
 	}
 
 	/// <summary>
-	/// _v.x is the number of flies to animate, rounded up. _v.y, also rounded up, is a 1-based
+	/// countAndId.x is the number of flies to animate, rounded up. countAndId.y, also rounded up, is a 1-based
 	/// index into _textures, so it must be at least 1.
 	/// </summary>
-	public IEnumerator ReleaseFlies (Vector2 _v)
+	public IEnumerator ReleaseFlies (Vector2 countAndId)
 	{
 		// Moving out from under "Shelves" keeps the flies from following that parent's transform.
 		if (transform.parent.name == "Shelves") {
@@ -26,8 +26,8 @@ public class ReleasedFlies : MonoBehaviour
 
 		yield return new WaitForSeconds (1.3f);
 		int _i = 0;
-		while (_i < Mathf.CeilToInt(_v.x)) {
-			transform.GetChild (_i).GetChild (0).renderer.material.mainTexture = _textures [Mathf.CeilToInt(_v.y) - 1];
+		while (_i < Mathf.CeilToInt(countAndId.x)) {
+			transform.GetChild (_i).GetChild (0).renderer.material.mainTexture = _textures [Mathf.CeilToInt(countAndId.y) - 1];
 			transform.GetChild (_i).animation.Play ();	
 			_i++;
 		}

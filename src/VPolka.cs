@@ -24,16 +24,16 @@ public class VPolka : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// _n is a 1-based slot request. Slot LEVEL+1, or slot 18 and above, triggers the level-up
-	/// check. Lower slots count the next slot, _slots[_n].
+	/// slotNumber is a 1-based slot request. Slot LEVEL+1, or slot 18 and above, triggers the level-up
+	/// check. Lower slots count the next slot, _slots[slotNumber].
 	/// </summary>
-	void AskToCount(int _n){
-		if (_n <= 18) {
-			if (_n < UniversalPlayerPrefs.GetInt ("LEVEL") + 2) {
-				if (_n == UniversalPlayerPrefs.GetInt ("LEVEL") + 1 || _n >= 18) {
+	void AskToCount(int slotNumber){
+		if (slotNumber <= 18) {
+			if (slotNumber < UniversalPlayerPrefs.GetInt ("LEVEL") + 2) {
+				if (slotNumber == UniversalPlayerPrefs.GetInt ("LEVEL") + 1 || slotNumber >= 18) {
 					AskForLevelUp ();
-				} else if (_n < 18) {
-					_slots [_n].SetCount ();
+				} else if (slotNumber < 18) {
+					_slots [slotNumber].SetCount ();
 				}
 			}
 		}
@@ -44,10 +44,10 @@ public class VPolka : MonoBehaviour {
 			_slots [UniversalPlayerPrefs.GetInt ("LEVEL")].Appear ();		
 		}
 
-		foreach (UpGradeCount temp in _slots) {
-			temp.SetStartCountAppear();
-			temp.Reload();
-			temp.Iscri();
+		foreach (UpGradeCount slot in _slots) {
+			slot.SetStartCountAppear();
+			slot.Reload();
+			slot.Iscri();
 		}
 		_slots [0].SetCount ();
 		SetLevelCount ();

@@ -69,9 +69,9 @@ public class MenuBoots : MonoBehaviour
 			}
 		}
 		
-		Transform _show = transform.Find("ShoePrise/Selection");
-		_show.renderer.enabled = true;
-		_show.particleSystem.Play();
+		Transform selection = transform.Find("ShoePrise/Selection");
+		selection.renderer.enabled = true;
+		selection.particleSystem.Play();
 		GameObject.Find("MainCamera").SendMessage("ShoeIsChosenSound");
 	}
 	
@@ -94,9 +94,9 @@ public class MenuBoots : MonoBehaviour
 			}
 		}
 		
-		Transform _show = transform.Find("ShoePrise/Selection");
-		_show.renderer.enabled = true;
-		_show.particleSystem.Play();
+		Transform selection = transform.Find("ShoePrise/Selection");
+		selection.renderer.enabled = true;
+		selection.particleSystem.Play();
 		GameObject.Find("MainCamera").SendMessage("ShoeIsChosenSound");
 		
 	}

@@ -88,8 +88,8 @@ public class ShoePrise : MonoBehaviour {
 	
 	public void Disappear(){
 
-		foreach(Chislo cs in _ch){
-			cs.Disappear();
+		foreach(Chislo digit in _ch){
+			digit.Disappear();
 		}
 		transform.Find("Label").renderer.enabled = false;
 		StartCoroutine("Dim");

@@ -44,8 +44,8 @@ public class UpperShelves : MonoBehaviour {
 		TouchesManager = (TouchesManager)touchesManager.GetComponent ("TouchesManager");
 		RootScript = (RootScript)GameObject.Find ("MainHouses").GetComponent ("RootScript");
 		shelvesState = (int)shelvesStates.Hidden;
-		foreach (UnityEngine.UI.Button i in _windowsToTurnOff) {
-			i.enabled = true;
+		foreach (UnityEngine.UI.Button button in _windowsToTurnOff) {
+			button.enabled = true;
 		}
 		_gui._mode = 1;
 		scrollShift = scrollShiftHiddenMax;
@@ -63,8 +63,8 @@ public class UpperShelves : MonoBehaviour {
 			else
 			{
 				shelvesState = (int)shelvesStates.Hidden;
-				foreach (UnityEngine.UI.Button i in _windowsToTurnOff) {
-					i.enabled = true;
+				foreach (UnityEngine.UI.Button button in _windowsToTurnOff) {
+					button.enabled = true;
 				}
 				// While a level-up reward sequence runs, or control is taken away, the GUI mode is
 				// left alone.
@@ -78,8 +78,8 @@ public class UpperShelves : MonoBehaviour {
 			else
 			{
 				shelvesState = (int)shelvesStates.Hidden;
-				foreach (UnityEngine.UI.Button i in _windowsToTurnOff) {
-					i.enabled = true;
+				foreach (UnityEngine.UI.Button button in _windowsToTurnOff) {
+					button.enabled = true;
 				}
 				if(!_rewardAction && RootScript._control)_gui._mode = 1;
 			}
@@ -91,8 +91,8 @@ public class UpperShelves : MonoBehaviour {
 			else
 			{
 				shelvesState = (int)shelvesStates.Hidden;
-				foreach (UnityEngine.UI.Button i in _windowsToTurnOff) {
-					i.enabled = true;
+				foreach (UnityEngine.UI.Button button in _windowsToTurnOff) {
+					button.enabled = true;
 				}
 				_gui._mode = 1;
 			}
@@ -125,8 +125,8 @@ public class UpperShelves : MonoBehaviour {
 		if (scrollShift >= 0f) {
 			scrollShift = 0f;
 			shelvesState = (int)shelvesStates.Hidden;
-			foreach (UnityEngine.UI.Button i in _windowsToTurnOff) {
-				i.enabled = true;
+			foreach (UnityEngine.UI.Button button in _windowsToTurnOff) {
+				button.enabled = true;
 			}
 			if(!_rewardAction && RootScript._control)_gui._mode = 1;
 		}
@@ -137,8 +137,8 @@ public class UpperShelves : MonoBehaviour {
 		if (scrollShift <= scrollShiftMin) {
 			scrollShift = scrollShiftMin;
 			shelvesState = (int)shelvesStates.Active;
-			foreach (UnityEngine.UI.Button i in _windowsToTurnOff) {
-				i.enabled = false;
+			foreach (UnityEngine.UI.Button button in _windowsToTurnOff) {
+				button.enabled = false;
 			}
 			// Calculation is broadcast only on the first full opening per scene load.
 			if(!_iscounted){
@@ -175,15 +175,15 @@ public class UpperShelves : MonoBehaviour {
 			if (scrollShift <= scrollShiftMin && swipeTouch.swipeDirection () == (int)TouchExtended.SwipeDirections.Down) {
 				scrollShift = scrollShiftMin;
 				shelvesState = (int)shelvesStates.Active;
-				foreach (UnityEngine.UI.Button i in _windowsToTurnOff) {
-					i.enabled = false;
+				foreach (UnityEngine.UI.Button button in _windowsToTurnOff) {
+					button.enabled = false;
 				}
 				_gui._mode = 5;
 			} else if (scrollShift > 0f && swipeTouch.swipeDirection () == (int)TouchExtended.SwipeDirections.Up) {
 				scrollShift = 0f;
 				shelvesState = (int)shelvesStates.Hidden;
-				foreach (UnityEngine.UI.Button i in _windowsToTurnOff) {
-					i.enabled = true;
+				foreach (UnityEngine.UI.Button button in _windowsToTurnOff) {
+					button.enabled = true;
 				}
 				_gui._mode = 1;
 			}
@@ -232,16 +232,16 @@ public class UpperShelves : MonoBehaviour {
 
 	void touchControls(){
 		if (RootScript._control) {
-			foreach (TouchExtended t in TouchesManager.touches) {
+			foreach (TouchExtended touch in TouchesManager.touches) {
 				RaycastHit hit;
-				if (Physics.Raycast (Camera.main.ScreenPointToRay (t.currPos), out hit)) {
+				if (Physics.Raycast (Camera.main.ScreenPointToRay (touch.currPos), out hit)) {
 					if (hit.collider.tag == "handle2") {
-						if (RootScript._control && (t.swipeDirection () == (int)TouchExtended.SwipeDirections.Up || t.swipeDirection () == (int)TouchExtended.SwipeDirections.Down)) {
+						if (RootScript._control && (touch.swipeDirection () == (int)TouchExtended.SwipeDirections.Up || touch.swipeDirection () == (int)TouchExtended.SwipeDirections.Down)) {
 						
 							if (shelvesState != (int)shelvesStates.ManualScroll) {
 								shelvesState = (int)shelvesStates.ManualScroll;
 								_gui._mode = 2;
-								swipeTouch = t;
+								swipeTouch = touch;
 							}
 						}
 					}
@@ -249,7 +249,7 @@ public class UpperShelves : MonoBehaviour {
 
 				// A plain tap on the handle toggles the shelf. A swipe is handled in the block
 				// above instead.
-				if (t.isTouch() && RootScript._control && Physics.Raycast (Camera.main.ScreenPointToRay (t.currPos), out hit) && hit.collider.tag == "handle2") {
+				if (touch.isTouch() && RootScript._control && Physics.Raycast (Camera.main.ScreenPointToRay (touch.currPos), out hit) && hit.collider.tag == "handle2") {
 					if (shelvesState == (int)shelvesStates.Active) {
 						shelvesState = (int)shelvesStates.AutoScrollUp;	
 						_gui._mode = 2;
@@ -306,8 +306,8 @@ public class UpperShelves : MonoBehaviour {
 		// lerped toward a fixed anchor by this factor, so wider screens pull them closer.
 		float screenRatio = (Screen.width / (Screen.height * 1f) - 4f / 3f) / 0.44444442f;
 
-		foreach (Transform c in transform) {
-			c.localPosition += new Vector3 (-1.697f - c.localPosition.x, 0.375f - c.localPosition.y, -0.639f - c.localPosition.z) * screenRatio;
+		foreach (Transform child in transform) {
+			child.localPosition += new Vector3 (-1.697f - child.localPosition.x, 0.375f - child.localPosition.y, -0.639f - child.localPosition.z) * screenRatio;
 		}
 
 	}

@@ -151,8 +151,8 @@ public class ShelvesScript : MonoBehaviour
 			// Jar names are zero-padded, as in Jar01…Jar18. The zoom code later strips the first
 			// three characters of the hit object's name and parses the rest as the 1-based jar
 			// index, so renaming a jar breaks that parse.
-			GameObject temp = GameObject.Find("Jars/Jar" + (i < 10 ? "0" : "") + i);
-			jars.Add (new Jar(temp.GetComponentsInChildren<Transform>(), 0, jarsAnimSpeed, temp.gameObject));
+			GameObject jarObject = GameObject.Find("Jars/Jar" + (i < 10 ? "0" : "") + i);
+			jars.Add (new Jar(jarObject.GetComponentsInChildren<Transform>(), 0, jarsAnimSpeed, jarObject));
 		}
 
 		// Задаём известные координаты групп кувшинов
@@ -585,41 +585,41 @@ public class ShelvesScript : MonoBehaviour
 		if(RootScript._control)
 		{
 		// Для каждого тача:
-		foreach(var k in TouchesManager.touches)
+		foreach(var touch in TouchesManager.touches)
 		{
 			// Если жест - горизонтальное листание/тач, и активен слой полок...
-			if((k.swipeDirection() == (int)TouchExtended.SwipeDirections.Right || k.swipeDirection() == (int)TouchExtended.SwipeDirections.Left || k.isTouch() == true) && TouchesManager.scriptIsActive(1))
+			if((touch.swipeDirection() == (int)TouchExtended.SwipeDirections.Right || touch.swipeDirection() == (int)TouchExtended.SwipeDirections.Left || touch.isTouch() == true) && TouchesManager.scriptIsActive(1))
 			{
 				// И если это верхняя полка
-				if(k.startPos.y >= topShelfBottomEdgeY && k.startPos.y <= topShelfTopEdgeY)
+				if(touch.startPos.y >= topShelfBottomEdgeY && touch.startPos.y <= topShelfTopEdgeY)
 				{
 					// То работаем с касанием верхней полки
-					topShelfTouchControls(k);
+					topShelfTouchControls(touch);
 				}
 				// Если это нижняя полка
-				else if(k.startPos.y >= bottomShelfBottomEdgeY && k.startPos.y <= bottomShelfTopEdgeY)
+				else if(touch.startPos.y >= bottomShelfBottomEdgeY && touch.startPos.y <= bottomShelfTopEdgeY)
 				{
-					bottomShelfTouchControls(k);
+					bottomShelfTouchControls(touch);
 				}
 				// Если это между полками
-				else if(k.startPos.y >= bottomShelfTopEdgeY && k.startPos.y <= topShelfBottomEdgeY)
+				else if(touch.startPos.y >= bottomShelfTopEdgeY && touch.startPos.y <= topShelfBottomEdgeY)
 				{
 					// Работаем с касанием с "игровыми режимами"
-					middleShelfTouchControls(k);
+					middleShelfTouchControls(touch);
 				}
 			}
 			else
 			{
 			// Проверяем, попали ли в handle
 			RaycastHit hit;
-			if(Physics.Raycast(Camera.main.ScreenPointToRay(k.currPos), out hit))
+			if(Physics.Raycast(Camera.main.ScreenPointToRay(touch.currPos), out hit))
 			{
 				// Если попали в ручку (тапка) и локальное управление не занято...
 				if(hit.collider.tag == "handle" && _gui._mode != 2 && _gui._mode != 5)
 				{
 					// И тапка движется вертикально
-					if((k.swipeDirection() == (int)TouchExtended.SwipeDirections.Down
-					    || k.swipeDirection() == (int)TouchExtended.SwipeDirections.Up))
+					if((touch.swipeDirection() == (int)TouchExtended.SwipeDirections.Down
+					    || touch.swipeDirection() == (int)TouchExtended.SwipeDirections.Up))
 					{
 						// То заставляем её управлять полками
 						if(shelvesState != (int)shelvesStates.ManualScroll && shelvesState != (int)shelvesStates.JarZoomIn
@@ -627,7 +627,7 @@ public class ShelvesScript : MonoBehaviour
 						   {
 							shelvesState = (int)shelvesStates.ManualScroll;
 							_gui._mode = 2;
-							swipeTouch = k;
+							swipeTouch = touch;
 						}
 					}
 				}
@@ -638,8 +638,8 @@ public class ShelvesScript : MonoBehaviour
 			RaycastHit hit2;
 			// A plain tap on the handle toggles between Active and Hidden via the auto-scroll
 			// states.
-			if(k.isTouch() && _gui._mode != 2 && _gui._mode != 5 &&
-			   Physics.Raycast(Camera.main.ScreenPointToRay(k.currPos), out hit2))
+			if(touch.isTouch() && _gui._mode != 2 && _gui._mode != 5 &&
+			   Physics.Raycast(Camera.main.ScreenPointToRay(touch.currPos), out hit2))
 			{
 				// И попали в handle (тапка)
 				if(hit2.collider.tag == "handle" && RootScript._control)
@@ -662,8 +662,8 @@ public class ShelvesScript : MonoBehaviour
 				}
 				
 				// Иначе если наводим на окошко, полки исчезли И это полноценный тап (не свайп/холд)...
-				if(hit2.collider.tag == "wincoll" && shelvesState == (int)shelvesStates.Hidden && k.isSwipe() == false && 
-				   k.isHold() == false && RootScript._control)
+				if(hit2.collider.tag == "wincoll" && shelvesState == (int)shelvesStates.Hidden && touch.isSwipe() == false && 
+				   touch.isHold() == false && RootScript._control)
 				{
 					// Обрабатываем касания окошек в корне
 					RootScript.WindowTouched(hit2.collider.gameObject);
@@ -1022,33 +1022,33 @@ public class ShelvesScript : MonoBehaviour
 		// Выставляет время анимации
 		public void setAnimFrame(int frame)
 		{
-			foreach(var k in nodes)
+			foreach(var node in nodes)
 			{
 				// Если есть анимация
-				if(k.animation["Take 001"])
-					k.animation["Take 001"].time = frame / k.animation["Take 001"].clip.frameRate;
+				if(node.animation["Take 001"])
+					node.animation["Take 001"].time = frame / node.animation["Take 001"].clip.frameRate;
 			}
 		}
 		
 		// Выставляет скорость проигрывания
 		public void setAnimSpeed(float speed)
 		{
-			foreach(var k in nodes)
+			foreach(var node in nodes)
 			{
 				// Если есть анимация
-				if(k.animation["Take 001"])
-					k.animation["Take 001"].speed = speed;
+				if(node.animation["Take 001"])
+					node.animation["Take 001"].speed = speed;
 			}
 		}
 		
 		// Считывает моментальный фрейм анимации
 		public int getAnimFrame()
 		{
-			foreach(var k in nodes)
+			foreach(var node in nodes)
 			{
 				// Если есть анимация
-				if(k.animation["Take 001"])
-					return Mathf.FloorToInt(k.animation["Take 001"].time * k.animation["Take 001"].clip.frameRate);
+				if(node.animation["Take 001"])
+					return Mathf.FloorToInt(node.animation["Take 001"].time * node.animation["Take 001"].clip.frameRate);
 			}
 			return 0;
 		}
@@ -1056,22 +1056,22 @@ public class ShelvesScript : MonoBehaviour
 		// "Фризит" любую анимацию на кувшине - бабочки и колбочка
 		public void stopAnim()
 		{
-			foreach(var k in nodes)
+			foreach(var node in nodes)
 			{
 				// Если есть анимация
-				if(k.animation["Take 001"])
-					k.animation.Stop();
+				if(node.animation["Take 001"])
+					node.animation.Stop();
 			}
 		}
 
 		// Воспроизводит любую анимацию на кувшине - бабочки и колбочка
 		public void playAnim()
 		{
-			foreach(var k in nodes)
+			foreach(var node in nodes)
 			{
 				// Если есть анимация
-				if(k.animation["Take 001"])
-					k.animation.Play();
+				if(node.animation["Take 001"])
+					node.animation.Play();
 			}
 		}
 	}

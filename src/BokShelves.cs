@@ -364,18 +364,18 @@ public class BokShelves : MonoBehaviour
     private void AskForLevelUp()
     {
         _isLevelUpAsked = true;
-        int killed = 0;
+        int levelsMet = 0;
         // Counts the 18 levels whose required fly count (FliesForLevel1..18) has been reached by
         // the matching TotalKilledFly key.
         for (int i = 0; i < 18;i++ )
         {
             if (UniversalPlayerPrefs.GetInt("FliesForLevel" + (i+1))<=UniversalPlayerPrefs.GetInt("TotalKilledFly" + (i+1)))
             {
-                killed++;
+                levelsMet++;
             }
         }
         // All 18 levels must be met before the reward shelf opens.
-        if (killed==18)
+        if (levelsMet==18)
         {
             _rewardAction = true;
             shelvesState = (int)shelvesStates.AutoScrollDown;

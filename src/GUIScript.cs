@@ -55,9 +55,9 @@ public class GUIScript : MonoBehaviour {
 	public Texture2D[] _flyTextures;
 
 	private Texture2D _roomTexture;
-	private string _sp;
-	private string _vrt;
-	private string _pt;
+	private string _speedString;
+	private string _vertkostString;
+	private string _pointsString;
 
 	public FlyNumbers[] _nums;
 	public int[] _FliesForLevel;
@@ -131,8 +131,8 @@ public class GUIScript : MonoBehaviour {
 	private int _titleIndex = 1;
 	private string _levelString = string.Empty;
 	private float _levelAttitude = -0.2f;
-	public void LevelString(string _lt){
-		_levelString = _lt;
+	public void LevelString(string _levelText){
+		_levelString = _levelText;
 	}
 	/// <summary>
 	/// Reads the localized strings after a 0.6 s delay. The resource name is built from the system
@@ -485,11 +485,11 @@ public class GUIScript : MonoBehaviour {
 						_speedTexture, _invisibleSt);
 					_invisibleSt.alignment = TextAnchor.MiddleLeft;
 					GUI.Label (new Rect (Screen.width / 2 + Screen.height / 2- Screen.height /13, Screen.height / 140 +Screen.height / 4, Screen.height / 5.8f, Screen.height / 5.8f),
-						_vrt, _invisibleSt);
+						_vertkostString, _invisibleSt);
 					GUI.Label (new Rect (Screen.width / 2 + Screen.height / 2- Screen.height /13, Screen.height / 140, Screen.height / 5.8f, Screen.height / 5.8f),
-						_pt, _invisibleSt);
+						_pointsString, _invisibleSt);
 					GUI.Label (new Rect (Screen.width / 2 + Screen.height / 2- Screen.height /13, Screen.height / 140 +Screen.height / 4*2, Screen.height / 5.8f, Screen.height / 5.8f),
-						_sp, _invisibleSt);
+						_speedString, _invisibleSt);
 
 					_invisibleSt.fontSize = Screen.height / 17;
 					GUI.Label (new Rect (Screen.width / 2 + Screen.height / 2- Screen.height /13, Screen.height / 140 +Screen.height / 4 + Screen.height/13, Screen.height / 5.8f, Screen.height / 5.8f),
@@ -693,11 +693,11 @@ public class GUIScript : MonoBehaviour {
 	/// <summary>
 	/// Stores the chosen jar and caches its three stats as strings for the mode 4 labels.
 	/// </summary>
-	private void SetNumbers(FlyNumbers _f){
-		_numbers = _f;
-		_vrt = _numbers._vertost + string.Empty;
-		_sp = _numbers._speed + string.Empty;
-		_pt = _numbers._points  + string.Empty;
+	private void SetNumbers(FlyNumbers _jar){
+		_numbers = _jar;
+		_vertkostString = _numbers._vertost + string.Empty;
+		_speedString = _numbers._speed + string.Empty;
+		_pointsString = _numbers._points  + string.Empty;
 	}
 
 	/// <summary>
@@ -762,21 +762,21 @@ public class GUIScript : MonoBehaviour {
 	/// marks an empty slot.
 	/// </summary>
 	private void UpdateSelectionMemory(){
-		int _l = 10;
+		int _freedSlot = 10;
 		// When the list is full, it searches from Sel10 down for a slot with a different jar that
 		// still has flies. That jar gives up one fly. Slots 1 through the freed slot minus one
 		// each move up by one, and the new id goes into Sel1. For example, if Sel7 is freed,
 		// Sel1..Sel6 move to Sel2..Sel7.
 		if (UniversalPlayerPrefs.GetInt ("TotalFlies") >= 10) {
 			for (int i = 10; i > 0; i--) {
-				// If no such slot is found, _l stays 10 and Sel10 is overwritten.
+				// If no such slot is found, _freedSlot stays 10 and Sel10 is overwritten.
 				if (_nums[UniversalPlayerPrefs.GetInt ("Sel" + i)-1]._currNum > 0 && _nums[UniversalPlayerPrefs.GetInt ("Sel" + i)-1]._id != _numbers._id) {
 					_nums[UniversalPlayerPrefs.GetInt ("Sel" + i)-1].Decrease ();
-					_l = i;
+					_freedSlot = i;
 					break;
 				}
 			}
-			for (int i = _l; i > 1; i--) {
+			for (int i = _freedSlot; i > 1; i--) {
 				UniversalPlayerPrefs.SetInt ("Sel" + i, UniversalPlayerPrefs.GetInt ("Sel" + (i - 1)));
 			}
 			UniversalPlayerPrefs.SetInt ("Sel1", _numbers._id);
@@ -798,19 +798,19 @@ public class GUIScript : MonoBehaviour {
 
 	/// <summary>
 	/// Called when a fly is removed. It finds the highest slot holding this jar's id, moves the
-	/// slots above it down by one, and puts an empty marker in Sel1. If the id is not found, _l
+	/// slots above it down by one, and puts an empty marker in Sel1. If the id is not found, _freedSlot
 	/// stays 10 and Sel10 is the slot removed.
 	/// </summary>
 	private void UpdateSelectionMemoryDec(){
-		int _l = 10;
+		int _freedSlot = 10;
 		if (_numbers._currNum > 0) {
 			for (int i = 10; i > 0; i--) {
 				if (UniversalPlayerPrefs.GetInt ("Sel" + i) == _numbers._id) {
-					_l = i;
+					_freedSlot = i;
 					break;
 				}
 			}
-			for (int i = _l; i > 1; i--) {
+			for (int i = _freedSlot; i > 1; i--) {
 				UniversalPlayerPrefs.SetInt ("Sel" + i, UniversalPlayerPrefs.GetInt ("Sel" + (i - 1)));
 			}
 			UniversalPlayerPrefs.SetInt ("Sel1", 19);

@@ -155,12 +155,12 @@ public class RootScript : MonoBehaviour {
 						// The root timeline stops at a window between animStopFrame and
 						// animContinueFrame. Behind that range it plays forward, past it it plays
 						// backward, and inside it (within eps of one frame) it halts there.
-						if (rootAnim.time * rootAnim.clip.frameRate - (float)((WindowFrame)windows[newScene]).animStopFrame < -eps) {
+						if (rootAnim.time * rootAnim.clip.frameRate - ((WindowFrame)windows[newScene]).animStopFrame < -eps) {
 							if (rootAnim.speed != animSpeed){
 								rootAnim.speed = animSpeed;
 							}
 						}
-						else if (rootAnim.time * rootAnim.clip.frameRate - (float)((WindowFrame)windows[newScene]).animContinueFrame > eps){
+						else if (rootAnim.time * rootAnim.clip.frameRate - ((WindowFrame)windows[newScene]).animContinueFrame > eps){
 							if (rootAnim.speed != -animSpeed){
 								rootAnim.speed = -animSpeed;
 							}
@@ -192,16 +192,16 @@ public class RootScript : MonoBehaviour {
 							// forward motion lands just before animContinueFrame, backward motion
 							// just after animStopFrame. Without this, passing windows would replay
 							// their hold range.
-							if ((rootAnim.time * rootAnim.clip.frameRate - (float)((WindowFrame)windows[i]).animContinueFrame < -eps) && 
-							    (rootAnim.time * rootAnim.clip.frameRate - (float)((WindowFrame)windows[i]).animStopFrame > eps))
+							if ((rootAnim.time * rootAnim.clip.frameRate - ((WindowFrame)windows[i]).animContinueFrame < -eps) && 
+							    (rootAnim.time * rootAnim.clip.frameRate - ((WindowFrame)windows[i]).animStopFrame > eps))
 							{
 								if (rootAnim.speed > 0.0f)
 								{
-									rootAnim.time = ((float)((WindowFrame)windows[i]).animContinueFrame - eps) / rootAnim.clip.frameRate;
+									rootAnim.time = (((WindowFrame)windows[i]).animContinueFrame - eps) / rootAnim.clip.frameRate;
 								}
 								else
 								{
-									rootAnim.time = ((float)((WindowFrame)windows[i]).animStopFrame + eps) / rootAnim.clip.frameRate;
+									rootAnim.time = (((WindowFrame)windows[i]).animStopFrame + eps) / rootAnim.clip.frameRate;
 								}
 							}
 						}
@@ -219,12 +219,12 @@ public class RootScript : MonoBehaviour {
 							
 							// Only while stopped: if the timeline already sits past the fly-in
 							// end, it is reset to the stop frame so the fly-in can replay.
-							if (rootAnim.time * rootAnim.clip.frameRate - (float)((WindowFrame)windows[newScene]).flyInLastFrame > eps && rootAnim.speed == 0.0f)
+							if (rootAnim.time * rootAnim.clip.frameRate - ((WindowFrame)windows[newScene]).flyInLastFrame > eps && rootAnim.speed == 0.0f)
 							{
-								rootAnim.time = ((float)((WindowFrame)windows[newScene]).animStopFrame + eps) / rootAnim.clip.frameRate;
+								rootAnim.time = (((WindowFrame)windows[newScene]).animStopFrame + eps) / rootAnim.clip.frameRate;
 							}
 							
-							if (rootAnim.time * rootAnim.clip.frameRate - (float)((WindowFrame)windows[newScene]).flyInLastFrame < -eps)
+							if (rootAnim.time * rootAnim.clip.frameRate - ((WindowFrame)windows[newScene]).flyInLastFrame < -eps)
 							{
 								if (rootAnim.speed == 0.0f)
 								{
@@ -250,10 +250,10 @@ public class RootScript : MonoBehaviour {
 				// A timeline more than 20 frames before the stop frame, or past the fly-in end,
 				// means the saved window was not reached yet. It is placed one frame before the
 				// fly-in end and played backward.
-				if (rootAnim.time * rootAnim.clip.frameRate - (float)((WindowFrame)windows[UniversalPlayerPrefs.GetInt("PrevOpenedWindow")]).flyInLastFrame > eps || 
-				    (rootAnim.time * rootAnim.clip.frameRate - (float)((WindowFrame)windows[UniversalPlayerPrefs.GetInt("PrevOpenedWindow")]).animStopFrame < -20))
+				if (rootAnim.time * rootAnim.clip.frameRate - ((WindowFrame)windows[UniversalPlayerPrefs.GetInt("PrevOpenedWindow")]).flyInLastFrame > eps || 
+				    (rootAnim.time * rootAnim.clip.frameRate - ((WindowFrame)windows[UniversalPlayerPrefs.GetInt("PrevOpenedWindow")]).animStopFrame < -20))
 				{
-					rootAnim.time = ((float)((WindowFrame)windows[UniversalPlayerPrefs.GetInt("PrevOpenedWindow")]).flyInLastFrame - eps) / rootAnim.clip.frameRate;
+					rootAnim.time = (((WindowFrame)windows[UniversalPlayerPrefs.GetInt("PrevOpenedWindow")]).flyInLastFrame - eps) / rootAnim.clip.frameRate;
 					rootAnim.speed = -animSpeed;
 						
 					if (!animation.isPlaying)
@@ -264,7 +264,7 @@ public class RootScript : MonoBehaviour {
 				
 				// Once the timeline is back before the stop frame, the fly-back is done. The saved
 				// window becomes current, the flag is cleared, and unlock progress is checked.
-				if (rootAnim.time * rootAnim.clip.frameRate - (float)((WindowFrame)windows[UniversalPlayerPrefs.GetInt("PrevOpenedWindow")]).animStopFrame < -eps)
+				if (rootAnim.time * rootAnim.clip.frameRate - ((WindowFrame)windows[UniversalPlayerPrefs.GetInt("PrevOpenedWindow")]).animStopFrame < -eps)
 				{
 					rootAnim.speed = 0.0f;
 					
@@ -279,7 +279,7 @@ public class RootScript : MonoBehaviour {
 			{
 				// A window's open clip halts once past its open stop frame, so every opened window
 				// stays frozen open.
-				if (getWindow(i).animation["Take 0010"].time * getWindow(i).animation["Take 0010"].clip.frameRate - (float)((WindowFrame)windows[i]).openAnimStopFrame > eps)
+				if (getWindow(i).animation["Take 0010"].time * getWindow(i).animation["Take 0010"].clip.frameRate - ((WindowFrame)windows[i]).openAnimStopFrame > eps)
 				{
 					getWindow(i).animation["Take 0010"].speed = 0.0f;
 				}
@@ -313,7 +313,7 @@ public class RootScript : MonoBehaviour {
 
 	public void closeCurrWindow()
 	{
-		getWindow(newScene).animation["Take 0010"].time = (float)((WindowFrame)windows[newScene]).openAnimStartFrame / getWindow(newScene).animation["Take 0010"].clip.frameRate;
+		getWindow(newScene).animation["Take 0010"].time = ((WindowFrame)windows[newScene]).openAnimStartFrame / getWindow(newScene).animation["Take 0010"].clip.frameRate;
 		getWindow(newScene).animation["Take 0010"].speed = 0.0f;
 		getWindow(newScene).animation.Play();
 	}
@@ -321,8 +321,8 @@ public class RootScript : MonoBehaviour {
 	public void openCurrWindow() {
 		// Restarting is allowed only while the clip is within 3 frames of its start, so an already
 		// open or opening window is not rewound.
-		if(getWindow(newScene).animation["Take 0010"].time <= (float)(((WindowFrame)windows[newScene]).openAnimStartFrame + 3) / getWindow(newScene).animation["Take 0010"].clip.frameRate) {
-			getWindow(newScene).animation["Take 0010"].time = (float)((WindowFrame)windows[newScene]).openAnimStartFrame / getWindow(newScene).animation["Take 0010"].clip.frameRate;
+		if(getWindow(newScene).animation["Take 0010"].time <= (((WindowFrame)windows[newScene]).openAnimStartFrame + 3) / getWindow(newScene).animation["Take 0010"].clip.frameRate) {
+			getWindow(newScene).animation["Take 0010"].time = ((WindowFrame)windows[newScene]).openAnimStartFrame / getWindow(newScene).animation["Take 0010"].clip.frameRate;
 			getWindow(newScene).animation["Take 0010"].speed = windowOpenAnimSpeed;
 		}
 
@@ -371,11 +371,11 @@ public class RootScript : MonoBehaviour {
 						// window.
 						if (skipFlyIns
 						    && (((rootAnim.time - touch.deltaPosSinceUpdate.x * scrollK) * rootAnim.clip.frameRate)
-						    - (float)((WindowFrame)windows[1]).animStopFrame) > 1) {
+						    - ((WindowFrame)windows[1]).animStopFrame) > 1) {
 							
 							// Left swipes (direction 0) are blocked once at or beyond the last
 							// discoverable window's stop frame.
-							if (!(rootAnim.time * rootAnim.clip.frameRate - (float)((WindowFrame)windows[_sceneDiscoveryIndex]).animStopFrame > -1 && touch.swipeDirection() == 0))
+							if (!(rootAnim.time * rootAnim.clip.frameRate - ((WindowFrame)windows[_sceneDiscoveryIndex]).animStopFrame > -1 && touch.swipeDirection() == 0))
 							{
 								// The scrub moves by half of deltaPosSinceUpdate.x * scrollK. For
 								// example, a 100-pixel move shifts the timeline by 0.4 s.
@@ -387,22 +387,22 @@ public class RootScript : MonoBehaviour {
 
 							for (int i = 1; i < _sceneDiscoveryIndex; i++)
 							{
-								if (rootAnim.time * rootAnim.clip.frameRate - (float)((WindowFrame)windows[i]).animStopFrame > 1 &&
-								    rootAnim.time * rootAnim.clip.frameRate - (float)((WindowFrame)windows[i]).animContinueFrame < -1 &&
+								if (rootAnim.time * rootAnim.clip.frameRate - ((WindowFrame)windows[i]).animStopFrame > 1 &&
+								    rootAnim.time * rootAnim.clip.frameRate - ((WindowFrame)windows[i]).animContinueFrame < -1 &&
 								    touch.swipeDirection() == 0 && 
 								      newScene != _sceneDiscoveryIndex)
 								{
 									// While scrubbing, a swipe lands outside a window's hold gap
 									// in the swipe's direction, so dragging never sticks inside
 									// it.
-									rootAnim.time = ((float)((WindowFrame)windows[i]).animContinueFrame + eps) / rootAnim.clip.frameRate;
+									rootAnim.time = (((WindowFrame)windows[i]).animContinueFrame + eps) / rootAnim.clip.frameRate;
 								}
 								
-								if (rootAnim.time * rootAnim.clip.frameRate - (float)((WindowFrame)windows[i]).animStopFrame > 1 &&
-								    rootAnim.time * rootAnim.clip.frameRate - (float)((WindowFrame)windows[i]).animContinueFrame < -1 &&
+								if (rootAnim.time * rootAnim.clip.frameRate - ((WindowFrame)windows[i]).animStopFrame > 1 &&
+								    rootAnim.time * rootAnim.clip.frameRate - ((WindowFrame)windows[i]).animContinueFrame < -1 &&
 								    touch.swipeDirection() == 1)
 								{
-									rootAnim.time = ((float)((WindowFrame)windows[i]).animStopFrame - eps) / rootAnim.clip.frameRate;
+									rootAnim.time = (((WindowFrame)windows[i]).animStopFrame - eps) / rootAnim.clip.frameRate;
 								}
 								
 								// Between two windows, the gap is split into 18 parts. The swipe
@@ -412,11 +412,11 @@ public class RootScript : MonoBehaviour {
 								// window 2 stopping at 620, left past 535 targets 2, and right
 								// below 615 targets 1.
 								if (i <= _sceneDiscoveryIndex - 1 && 
-								    (rootAnim.time * rootAnim.clip.frameRate - (float)((WindowFrame)windows[i + 1]).animStopFrame < -1 &&
-								    rootAnim.time * rootAnim.clip.frameRate - (float)((WindowFrame)windows[i]).animContinueFrame > 1))
+								    (rootAnim.time * rootAnim.clip.frameRate - ((WindowFrame)windows[i + 1]).animStopFrame < -1 &&
+								    rootAnim.time * rootAnim.clip.frameRate - ((WindowFrame)windows[i]).animContinueFrame > 1))
 								{
 									if ((rootAnim.time * rootAnim.clip.frameRate > 
-									    (float)(((WindowFrame)windows[i]).animContinueFrame + 
+									    (((WindowFrame)windows[i]).animContinueFrame + 
 									                                 (((WindowFrame)windows[i+1]).animStopFrame - 
 									 						          ((WindowFrame)windows[i]).animContinueFrame) / 18)) && 
 									    touch.swipeDirection() == 0)
@@ -424,7 +424,7 @@ public class RootScript : MonoBehaviour {
 										newScene = i + 1;
 									}
 									else if ((rootAnim.time * rootAnim.clip.frameRate < 
-									             (float)(((WindowFrame)windows[i]).animContinueFrame + 
+									             (((WindowFrame)windows[i]).animContinueFrame + 
 									         (((WindowFrame)windows[i+1]).animStopFrame - 
 									 		((WindowFrame)windows[i]).animContinueFrame) * 17 / 18)) && 
 									    touch.swipeDirection() == 1)
@@ -432,14 +432,14 @@ public class RootScript : MonoBehaviour {
 										newScene = i;
 									}
 									else if (rootAnim.time * rootAnim.clip.frameRate < 
-									         (float)(((WindowFrame)windows[i]).animContinueFrame + 
+									         (((WindowFrame)windows[i]).animContinueFrame + 
 									         (((WindowFrame)windows[i+1]).animStopFrame - 
 									  		 ((WindowFrame)windows[i]).animContinueFrame) / 18))
 									{
 										newScene = i;
 									}
 									else if (rootAnim.time * rootAnim.clip.frameRate > 
-									         (float)(((WindowFrame)windows[i]).animContinueFrame + 
+									         (((WindowFrame)windows[i]).animContinueFrame + 
 									         (((WindowFrame)windows[i+1]).animStopFrame - 
 									 		 ((WindowFrame)windows[i]).animContinueFrame) * 17 / 18))
 									{
@@ -512,8 +512,8 @@ public class RootScript : MonoBehaviour {
 	{
 		for (int i = 1; i <= 13; i++) {
 			if (UniversalPlayerPrefs.GetInt ("OpenWin" + i) == 1 && 
-			    getWindow (i).animation ["Take 0010"].time <= (float)(((WindowFrame)windows [i]).openAnimStartFrame + 3) / getWindow (i).animation ["Take 0010"].clip.frameRate) {
-				getWindow (i).animation ["Take 0010"].time = (float)((WindowFrame)windows [i]).openAnimStartFrame / getWindow (i).animation ["Take 0010"].clip.frameRate;
+			    getWindow (i).animation ["Take 0010"].time <= (((WindowFrame)windows [i]).openAnimStartFrame + 3) / getWindow (i).animation ["Take 0010"].clip.frameRate) {
+				getWindow (i).animation ["Take 0010"].time = ((WindowFrame)windows [i]).openAnimStartFrame / getWindow (i).animation ["Take 0010"].clip.frameRate;
 				// Speed 100 runs the open animation of already-open windows almost instantly on
 				// load, and Update then freezes it at the open stop frame.
 				getWindow (i).animation ["Take 0010"].speed = 100;
@@ -547,8 +547,8 @@ public class RootScript : MonoBehaviour {
 
 		yield return new WaitForSeconds(1.2f);
 
-		GameObject RemoteL = GameObject.Find ("LOADER");
-		RemoteL.SendMessage ("LoadScene", "scene_" + newScene);
+		GameObject loader = GameObject.Find ("LOADER");
+		loader.SendMessage ("LoadScene", "scene_" + newScene);
 	}
 
 	private void TestOfUnlock()
@@ -631,14 +631,14 @@ public class RootScript : MonoBehaviour {
 		}
 	}
 
-	public void UnlockWindows(int _info)
+	public void UnlockWindows(int _winnum)
 	{
 		// A value of 0 ends an unlock sequence and gives control back; any other value is a window
 		// to travel to with reward display on arrival.
-		if(_info != 0) {
+		if(_winnum != 0) {
 			_control = false;
 			
-			newScene = _info;
+			newScene = _winnum;
 			skipFlyIns = true;
 			_unlocking = true;
 		}

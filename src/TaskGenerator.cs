@@ -255,7 +255,7 @@ public bool _labTaskGenerator;
 			// master mode, and the task is not generated at all there.
 			yield return new WaitForSeconds(Random.Range(0.1f, 2.3f));
 			
-			int k = 0;
+			int kind = 0;
 			_DestLim0 = 0;
 			_DestLim1 = 0;
 			_DestLim2 = 0;
@@ -267,21 +267,21 @@ public bool _labTaskGenerator;
 				// Int Random.Range excludes the max, so below level 18 kinds run 1..LEVEL+1 (LEVEL
 				// 3 gives 1..4) and from 18 on they run 1..18. The kind is used as a 1-based index
 				// into _numbers and _flies, so both need at least LEVEL+1 entries, capped at 18.
-				if (UniversalPlayerPrefs.GetInt("LEVEL") < 18) k = Random.Range(1, UniversalPlayerPrefs.GetInt("LEVEL") + 2);
-				else k = Random.Range(1, 19);
+				if (UniversalPlayerPrefs.GetInt("LEVEL") < 18) kind = Random.Range(1, UniversalPlayerPrefs.GetInt("LEVEL") + 2);
+				else kind = Random.Range(1, 19);
 
-				_FliesKinds[i] = k;
+				_FliesKinds[i] = kind;
 
 				// The star targets are sums over all ten picks, so a kind drawn twice counts
 				// twice. With ten picks each worth 9 at limit 0, _DestLim0 comes to 90. The sums
 				// start from zero on each call, since LevelUp calls this again.
-				_DestLim0	+= _numbers[k-1]._destructionLimits[0];
-				_DestLim1	+= _numbers[k-1]._destructionLimits[1];
-				_DestLim2	+= _numbers[k-1]._destructionLimits[2];
+				_DestLim0	+= _numbers[kind-1]._destructionLimits[0];
+				_DestLim1	+= _numbers[kind-1]._destructionLimits[1];
+				_DestLim2	+= _numbers[kind-1]._destructionLimits[2];
 
-				_StTime0	+= _numbers[k-1]._timeLimits[0];
-				_StTime1	+= _numbers[k-1]._timeLimits[1];
-				_StTime2	+= _numbers[k-1]._timeLimits[2];
+				_StTime0	+= _numbers[kind-1]._timeLimits[0];
+				_StTime1	+= _numbers[kind-1]._timeLimits[1];
+				_StTime2	+= _numbers[kind-1]._timeLimits[2];
 			}
 			
 			// On the very first launch the task is written to prefs at once, in mode 3 with ten

@@ -102,32 +102,32 @@ public class WinPrice : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Every window receives the broadcast _i and reacts only to its own id.
+	/// Every window receives the broadcast _windowId and reacts only to its own id.
 	/// </summary>
-	public void LockDisappear(int _i){
-		if (_i == _id) {
-			foreach (Chislo temp in _ch) {
-				temp.Disappear();
+	public void LockDisappear(int _windowId){
+		if (_windowId == _id) {
+			foreach (Chislo digit in _ch) {
+				digit.Disappear();
 			}
 			transform.Find("Label").renderer.enabled = false;
 			_dim.Play();
 		}
 	}
 
-	public void Disappear(int _i){
-		if (_i == _id) {
-			foreach (Chislo temp in _ch) {
-				temp.Disappear();
+	public void Disappear(int _windowId){
+		if (_windowId == _id) {
+			foreach (Chislo digit in _ch) {
+				digit.Disappear();
 			}
 			transform.Find("Label").renderer.enabled = false;
 			transform.Find("Zamok").renderer.enabled = false;
 			_dim.Play();
 		}
 	}
-	public void Appear(int _i){
-		if (_i == _id) {
-			foreach (Chislo temp in _ch) {
-				temp.Appear();
+	public void Appear(int _windowId){
+		if (_windowId == _id) {
+			foreach (Chislo digit in _ch) {
+				digit.Appear();
 			}
 			transform.Find("Label").renderer.enabled = true;
 			transform.Find("Zamok").renderer.enabled = false;

@@ -6,7 +6,7 @@ using UnityEngine.Advertisements;
 using System.Collections.Generic;
 
 public class StartGUI : MonoBehaviour {
-    private float w = 3.5f, h = -70.5f;
+    private float _columnDivisor = 3.5f, _gridShiftDivisor = -70.5f;
     private bool _show = true;
     public CameraScr _cam;
     private int[] _FliesKinds = new int[10];
@@ -21,7 +21,7 @@ public class StartGUI : MonoBehaviour {
 	public System.Int32[] _fliesCost;
     private bool _showStars = false;
     public Vector3[] _KilledFliesKinds;
-    private bool _StCor = false;
+    private bool _countingStarted = false;
     public int _showenPoints = 0;
     public int[] _plusPerc;
     private bool _newLevel = false;
@@ -207,10 +207,10 @@ public class StartGUI : MonoBehaviour {
         _style = _cam._style;
         StartCoroutine("StartAvaliable");
         // Modes 4 and 5 can list up to 18 killed kinds in three columns. These values move the
-        // grid and set the column step (Screen.height / w).
+        // grid and set the column step (Screen.height / _columnDivisor).
         if (_modeNum == 4 || _modeNum == 5) {
-             w = 5.3f;
-             h = 7.5f;
+             _columnDivisor = 5.3f;
+             _gridShiftDivisor = 7.5f;
         }
         StartCoroutine("KartinkaStyleLoad");
     }
@@ -232,16 +232,16 @@ public class StartGUI : MonoBehaviour {
             AskForQuit();
         }
         // Fades the screen at one full alpha per second. While showing results, the counting
-        // coroutine is started once. _StCor guards against a restart on later frames.
+        // coroutine is started once. _countingStarted guards against a restart on later frames.
         if (_show && _alfaGui < 1f) {
-            _alfaGui += 1f * Time.deltaTime;
-            if (_end && !_StCor) {
+            _alfaGui += Time.deltaTime;
+            if (_end && !_countingStarted) {
                 StartCoroutine("CountResults");
-                _StCor = true;
+                _countingStarted = true;
             }
         }
         if (!_show && _alfaGui > 0f) {
-            _alfaGui -= 1f * Time.deltaTime;
+            _alfaGui -= Time.deltaTime;
         }
     }
     
@@ -576,81 +576,81 @@ public class StartGUI : MonoBehaviour {
                 if (_KilledFliesKinds[0].x != 0) {
                     GUI.backgroundColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(0));
                     GUI.contentColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(0));
-                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f  - Screen.height / h, (Screen.height / 7) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[0].x)-1], _style);
+                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f  - Screen.height / _gridShiftDivisor, (Screen.height / 7) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[0].x)-1], _style);
                     _style.fontSize = Screen.height * 75 / 768;
-                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / h, (Screen.height / 6.5f) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[0].y
+                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / _gridShiftDivisor, (Screen.height / 6.5f) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[0].y
                                   +"", _style);
                 }
                 if (_KilledFliesKinds[1].x != 0) {
                     GUI.backgroundColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(1));
                     GUI.contentColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(1));
-                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / h, (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20)) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[1].x)-1], _style);
+                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / _gridShiftDivisor, (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20)) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[1].x)-1], _style);
                     _style.fontSize = Screen.height * 75 / 768;
-                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / h, (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20)) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[1].y
+                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / _gridShiftDivisor, (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20)) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[1].y
                                   +"", _style);
                 }
                 if (_KilledFliesKinds[2].x != 0) {
                     GUI.backgroundColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(2));
                     GUI.contentColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(2));
-                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / h, (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20) * 2) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[2].x)-1], _style);
+                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / _gridShiftDivisor, (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20) * 2) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[2].x)-1], _style);
                     _style.fontSize = Screen.height * 75 / 768;
-                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / h, (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20) * 2) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[2].y
+                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / _gridShiftDivisor, (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20) * 2) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[2].y
                                   +"", _style);
                 }
                 if (_KilledFliesKinds[3].x != 0) {
                     GUI.backgroundColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(3));
                     GUI.contentColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(3));
-                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / h, (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20) * 3) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[3].x)-1], _style);
+                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / _gridShiftDivisor, (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20) * 3) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[3].x)-1], _style);
                     _style.fontSize = Screen.height * 75 / 768;
-                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / h, (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20) * 3) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[3].y
+                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / _gridShiftDivisor, (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20) * 3) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[3].y
                                   +"", _style);
                 }
                 if (_KilledFliesKinds[4].x != 0) {
                     GUI.backgroundColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(4));
                     GUI.contentColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(4));
-                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / h, (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20) * 4) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[4].x)-1], _style);
+                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / _gridShiftDivisor, (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20) * 4) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[4].x)-1], _style);
                     _style.fontSize = Screen.height * 75 / 768;
-                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / h, (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20) * 4) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[4].y
+                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / _gridShiftDivisor, (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20) * 4) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[4].y
                                   +"", _style);
                 }
                 if (_KilledFliesKinds[5].x != 0) {
                     GUI.backgroundColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(5));
                     GUI.contentColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(5));
-                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / h + (Screen.height / w), (Screen.height / 7) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[5].x)-1], _style);
+                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / _gridShiftDivisor + (Screen.height / _columnDivisor), (Screen.height / 7) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[5].x)-1], _style);
                     _style.fontSize = Screen.height * 75 / 768;
-                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / h + (Screen.height / w), (Screen.height / 6.5f) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[5].y
+                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / _gridShiftDivisor + (Screen.height / _columnDivisor), (Screen.height / 6.5f) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[5].y
                                   +"", _style);
                 }
                 if (_KilledFliesKinds[6].x != 0) {
                     GUI.backgroundColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(6));
                     GUI.contentColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(6));
-                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / h + (Screen.height / w), (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20)) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[6].x)-1], _style);
+                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / _gridShiftDivisor + (Screen.height / _columnDivisor), (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20)) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[6].x)-1], _style);
                     _style.fontSize = Screen.height * 75 / 768;
-                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / h + (Screen.height / w), (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20)) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[6].y
+                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / _gridShiftDivisor + (Screen.height / _columnDivisor), (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20)) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[6].y
                                   +"", _style);
                 }
                 if (_KilledFliesKinds[7].x != 0) {
                     GUI.backgroundColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(7));
                     GUI.contentColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(7));
-                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / h + (Screen.height / w), (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20) * 2) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[7].x)-1], _style);
+                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / _gridShiftDivisor + (Screen.height / _columnDivisor), (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20) * 2) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[7].x)-1], _style);
                     _style.fontSize = Screen.height * 75 / 768;
-                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / h + (Screen.height / w), (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20) * 2) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[7].y
+                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / _gridShiftDivisor + (Screen.height / _columnDivisor), (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20) * 2) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[7].y
                                   +"", _style);
                 }
                 if (_KilledFliesKinds[8].x != 0) {
                     GUI.backgroundColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(8));
                     GUI.contentColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(8));
-                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / h + (Screen.height / w), (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20) * 3) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[8].x)-1], _style);
+                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / _gridShiftDivisor + (Screen.height / _columnDivisor), (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20) * 3) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[8].x)-1], _style);
                     _style.fontSize = Screen.height * 75 / 768;
-                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / h + (Screen.height / w), (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20) * 3) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[8].y
+                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / _gridShiftDivisor + (Screen.height / _columnDivisor), (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20) * 3) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[8].y
                                   +"", _style);
                 }
                 if (_KilledFliesKinds[9].x != 0) {
                     GUI.backgroundColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(9));
                     GUI.contentColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(9));
-                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / h + (Screen.height / w), (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20) * 4) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[9].x)-1], _style);
+                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / _gridShiftDivisor + (Screen.height / _columnDivisor), (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20) * 4) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[9].x)-1], _style);
                     _style.fontSize = Screen.height * 75 / 768;
-                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / h + (Screen.height / w), (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20) * 4) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[9].y
+                    GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / _gridShiftDivisor + (Screen.height / _columnDivisor), (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20) * 4) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[9].y
                                   +"", _style);
                 }
                 // Slots 10 to 17 are drawn only in modes 4 and 5, which use the wider grid.
@@ -658,65 +658,65 @@ public class StartGUI : MonoBehaviour {
                     if (_KilledFliesKinds[10].x != 0) {
                         GUI.backgroundColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(10));
                         GUI.contentColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(10));
-                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / h + (Screen.height*2 / w), (Screen.height / 7) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[10].x)-1], _style);
+                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / _gridShiftDivisor + (Screen.height*2 / _columnDivisor), (Screen.height / 7) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[10].x)-1], _style);
                         _style.fontSize = Screen.height * 75 / 768;
-                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / h + (Screen.height*2 / w), (Screen.height / 6.5f) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[10].y
+                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / _gridShiftDivisor + (Screen.height*2 / _columnDivisor), (Screen.height / 6.5f) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[10].y
                                       +"", _style);
                     }
                     if (_KilledFliesKinds[11].x != 0) {
                         GUI.backgroundColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(11));
                         GUI.contentColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(11));
-                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / h + (Screen.height*2 / w), (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20)) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[11].x)-1], _style);
+                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / _gridShiftDivisor + (Screen.height*2 / _columnDivisor), (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20)) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[11].x)-1], _style);
                         _style.fontSize = Screen.height * 75 / 768;
-                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / h + (Screen.height*2 / w), (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20)) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[11].y
+                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / _gridShiftDivisor + (Screen.height*2 / _columnDivisor), (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20)) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[11].y
                                        +"", _style);
                     }
                     if (_KilledFliesKinds[12].x != 0) {
                         GUI.backgroundColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(12));
                         GUI.contentColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(12));
-                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / h + (Screen.height*2 / w), (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20) * 2) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[12].x)-1], _style);
+                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / _gridShiftDivisor + (Screen.height*2 / _columnDivisor), (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20) * 2) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[12].x)-1], _style);
                         _style.fontSize = Screen.height * 75 / 768;
-                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / h + (Screen.height*2 / w), (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20) * 2) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[12].y
+                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / _gridShiftDivisor + (Screen.height*2 / _columnDivisor), (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20) * 2) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[12].y
                                        +"", _style);
                     }
                     if (_KilledFliesKinds[13].x != 0) {
                         GUI.backgroundColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(13));
                         GUI.contentColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(13));
-                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / h + (Screen.height*2 / w), (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20) * 3) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[13].x)-1], _style);
+                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / _gridShiftDivisor + (Screen.height*2 / _columnDivisor), (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20) * 3) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[13].x)-1], _style);
                         _style.fontSize = Screen.height * 75 / 768;
-                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / h + (Screen.height*2 / w), (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20) * 3) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[13].y
+                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / _gridShiftDivisor + (Screen.height*2 / _columnDivisor), (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20) * 3) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[13].y
                                        +"", _style);
                     }
                     if (_KilledFliesKinds[14].x != 0) {
                         GUI.backgroundColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(14));
                         GUI.contentColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(14));
-                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / h + (Screen.height*2 / w), (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20) * 4) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[14].x)-1], _style);
+                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / _gridShiftDivisor + (Screen.height*2 / _columnDivisor), (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20) * 4) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[14].x)-1], _style);
                         _style.fontSize = Screen.height * 75 / 768;
-                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / h + (Screen.height*2 / w), (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20) * 4) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[14].y
+                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / _gridShiftDivisor + (Screen.height*2 / _columnDivisor), (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20) * 4) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[14].y
                                        +"", _style);
                     }
                     if (_KilledFliesKinds[15].x != 0) {
                         GUI.backgroundColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(15));
                         GUI.contentColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(15));
-                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / h + (Screen.height*3 / w), (Screen.height / 7) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[15].x)-1], _style);
+                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / _gridShiftDivisor + (Screen.height*3 / _columnDivisor), (Screen.height / 7) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[15].x)-1], _style);
                         _style.fontSize = Screen.height * 75 / 768;
-                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / h + (Screen.height*3 / w), (Screen.height / 6.5f) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[15].y
+                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / _gridShiftDivisor + (Screen.height*3 / _columnDivisor), (Screen.height / 6.5f) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[15].y
                                        +"", _style);
                     }
                     if (_KilledFliesKinds[16].x != 0) {
                         GUI.backgroundColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(16));
                         GUI.contentColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(16));
-                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / h + (Screen.height*3 / w), (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20)) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[16].x)-1], _style);
+                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / _gridShiftDivisor + (Screen.height*3 / _columnDivisor), (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20)) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[16].x)-1], _style);
                         _style.fontSize = Screen.height * 75 / 768;
-                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / h + (Screen.height*3 / w), (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20)) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[16].y
+                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / _gridShiftDivisor + (Screen.height*3 / _columnDivisor), (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20)) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[16].y
                                        +"", _style);
                     }
                     if (_KilledFliesKinds[17].x != 0) {
                         GUI.backgroundColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(17));
                         GUI.contentColor = new Color(GUI.backgroundColor.r,GUI.backgroundColor.g,GUI.backgroundColor.b, GetAlfaEl(17));
-                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / h + (Screen.height*3 / w), (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20) * 2) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[17].x)-1], _style);
+                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / _gridShiftDivisor + (Screen.height*3 / _columnDivisor), (Screen.height / 7 + (Screen.height / 10 + Screen.height / 20) * 2) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _flies[Mathf.CeilToInt(_KilledFliesKinds[17].x)-1], _style);
                         _style.fontSize = Screen.height * 75 / 768;
-                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / h + (Screen.height*3 / w), (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20) * 2) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[17].y
+                        GUI.Label(new Rect(Screen.width / 2 - Screen.height / 2.4f - Screen.height / 11  - Screen.height / _gridShiftDivisor + (Screen.height*3 / _columnDivisor), (Screen.height / 6.5f + (Screen.height / 10 + Screen.height / 20) * 2) - Screen.height / 10, Screen.height / 10, Screen.height / 10), _KilledFliesKinds[17].y
                                        +"", _style);
                     }
                 }
@@ -810,7 +810,7 @@ public class StartGUI : MonoBehaviour {
     
     private IEnumerator ShowBossHealth() {
         while (_bossAlfaGui < 1f) {
-            _bossAlfaGui += 1f * Time.deltaTime;
+            _bossAlfaGui += Time.deltaTime;
             if (_bossAlfaGui >= 1f) {
                 _bossAlfaGui = 1f;
             }
@@ -822,10 +822,10 @@ public class StartGUI : MonoBehaviour {
     /// The first call fixes the full-health reference. Later calls only lower the current value.
     /// With a start of 200, health 150 shows a bar at 0.75.
     /// </summary>
-    private void SetBossHealth(int _i) {
-        _bossHealth = _i;
+    private void SetBossHealth(int _health) {
+        _bossHealth = _health;
         if (_startBossHealth == 0) {
-            _startBossHealth = _i;
+            _startBossHealth = _health;
         }
         StartCoroutine("DecreasingBossHealth");
     }
@@ -846,7 +846,7 @@ public class StartGUI : MonoBehaviour {
     
     private IEnumerator HideBossHealth() {
         while (_bossAlfaGui > 0f) {
-            _bossAlfaGui -= 1f * Time.deltaTime;
+            _bossAlfaGui -= Time.deltaTime;
             if (_bossAlfaGui <= 0f) {
                 _bossAlfaGui = 0f;
             }
@@ -855,18 +855,18 @@ public class StartGUI : MonoBehaviour {
     }
     
     /// <summary>
-    /// Alpha for result element _i. Indices 0 to 17 are fly slots (z). 19 and 20 map to slot 18's x
+    /// Alpha for result element _index. Indices 0 to 17 are fly slots (z). 19 and 20 map to slot 18's x
     /// and y. When the screen is hiding, everything follows the overall fade instead.
     /// </summary>
-    private float GetAlfaEl(int _i) {
+    private float GetAlfaEl(int _index) {
         if (_show) {
-            switch (_i) {
+            switch (_index) {
             case 19:
                 return _KilledFliesKinds[18].x;
             case 20:
                 return _KilledFliesKinds[18].y;
             default:
-                return _KilledFliesKinds[_i].z;
+                return _KilledFliesKinds[_index].z;
             }
         } else {
             return _alfaGui;
@@ -957,19 +957,19 @@ public class StartGUI : MonoBehaviour {
         StartCoroutine("ResumeAvaliableDubler");
         bool _plus = false;
         yield return new WaitForSeconds(1f);
-        int _s = 0;
-        while (_s < 18) {
-            if (_KilledFliesKinds[_s].x != 0) {
+        int _slot = 0;
+        while (_slot < 18) {
+            if (_KilledFliesKinds[_slot].x != 0) {
                 _plus = false;
-                // _a grows by 20*deltaTime every frame and is added to z in full each time, so z
+                // _step grows by 20*deltaTime every frame and is added to z in full each time, so z
                 // rises faster and faster. The 0.5 threshold is crossed within a few frames.
-                for (float _a = 0f; _a < 1.5f; _a += 20f * Time.deltaTime) {
-                    _KilledFliesKinds[_s].z += _a;
-                    if (_KilledFliesKinds[_s].z > 0.5f && !_plus) {
+                for (float _step = 0f; _step < 1.5f; _step += 20f * Time.deltaTime) {
+                    _KilledFliesKinds[_slot].z += _step;
+                    if (_KilledFliesKinds[_slot].z > 0.5f && !_plus) {
                         // Points are kills times the cost of that kind. Kind numbers are 1-based,
                         // hence the -1. For example, 4 kills of kind 3 with _fliesCost[2] = 50 add
                         // 200.
-                        _showenPoints += Mathf.CeilToInt(_KilledFliesKinds[_s].y) * _fliesCost[Mathf.CeilToInt(_KilledFliesKinds[_s].x)-1];
+                        _showenPoints += Mathf.CeilToInt(_KilledFliesKinds[_slot].y) * _fliesCost[Mathf.CeilToInt(_KilledFliesKinds[_slot].x)-1];
                         // In mode 4 the record is raised as soon as the running total passes it,
                         // before any star bonus. It is written to disk by the Save below.
                         if (_modeNum == 4 && _showenPoints > UniversalPlayerPrefs.GetInt("UnlimRecord")) {
@@ -981,9 +981,9 @@ public class StartGUI : MonoBehaviour {
                     yield return null;
                 }
                 // Pins the slot fully visible, since the accumulated z usually overshoots 1.
-                _KilledFliesKinds[_s].z = 1f;
+                _KilledFliesKinds[_slot].z = 1f;
             }
-            _s++;
+            _slot++;
         }
         _showStars = true;
         UniversalPlayerPrefs.Save();
@@ -996,17 +996,17 @@ public class StartGUI : MonoBehaviour {
     /// </summary>
     private IEnumerator ShowStrars() {
         yield return new WaitForSeconds(0.01f);
-        for (float _a = 0f; _a < 1f; _a += 2f * Time.deltaTime) {
+        for (float _step = 0f; _step < 1f; _step += 2f * Time.deltaTime) {
             // Slot 18 is not a fly. Its x is the star alpha and its y is the bonus-label alpha,
             // read through GetAlfaEl(19) and GetAlfaEl(20).
-            _KilledFliesKinds[18].x += _a;
+            _KilledFliesKinds[18].x += _step;
             yield return null;
         }
         _KilledFliesKinds[18].x = 1f;
         GameObject.Find("SoundCareer2").audio.Play();
         if (_KilledFliesKinds[18].x >= 1f) {
-            for (float _a = 0f; _a < 1f; _a += 2f * Time.deltaTime) {
-                _KilledFliesKinds[18].y += _a;
+            for (float _step = 0f; _step < 1f; _step += 2f * Time.deltaTime) {
+                _KilledFliesKinds[18].y += _step;
                 yield return null;
             }
             _KilledFliesKinds[18].y = 1f;
@@ -1033,14 +1033,14 @@ public class StartGUI : MonoBehaviour {
     /// target. A single kind short means no level-up.
     /// </summary>
     private void AskForLevelUp() {
-        int _s = 0;
+        int _kindsDone = 0;
         for (int _i = 0; _i < 18; _i++) {
             if (UniversalPlayerPrefs.GetInt("FliesForLevel" + (_i+1)) <=
                 UniversalPlayerPrefs.GetInt("TotalKilledFly" + (_i+1))) {
-                _s++;
+                _kindsDone++;
             }
         }
-        if (_s == 18) {
+        if (_kindsDone == 18) {
             _newLevel = true;
         }
     }

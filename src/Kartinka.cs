@@ -128,15 +128,15 @@ public class Kartinka : MonoBehaviour {
 		// Pictures are named by message number, so "Text/message3" belongs to message 3; a missing
 		// one yields null and nothing is drawn.
 		_kartinka = Resources.Load("Text/message"+_messageNumber) as Texture;
-		TextAsset _tt;
+		TextAsset _textFile;
 		// Only Russian gets its own file; every other system language falls back to English.
 		if (Application.systemLanguage.ToString()=="Russian"){
-			_tt=Resources.Load("Text/"+Application.systemLanguage.ToString()+"Text") as TextAsset;
+			_textFile=Resources.Load("Text/"+Application.systemLanguage.ToString()+"Text") as TextAsset;
 		}
 		else{
-			_tt=Resources.Load("Text/EnglishText") as TextAsset;
+			_textFile=Resources.Load("Text/EnglishText") as TextAsset;
 		}
-		reader = new XmlTextReader(new StringReader(_tt.text));
+		reader = new XmlTextReader(new StringReader(_textFile.text));
 		reader.XmlResolver = null;
 		// Every "text" element overwrites the fields, so if the file has several, the last one
 		// wins.
@@ -183,15 +183,15 @@ public class Kartinka : MonoBehaviour {
 		{
 			// Alpha rises by one per second, so the fade takes about one second regardless of
 			// frame rate.
-			_ePMAlpha+=1f*Time.deltaTime;
+			_ePMAlpha+=Time.deltaTime;
 			yield return null;
 		}
 	}
  
 	
-	public void SetGPStatBack(Texture2D _t)
+	public void SetGPStatBack(Texture2D _back)
 	{
-		_GPStatBack = _t;
+		_GPStatBack = _back;
 	}
 	
 	public void SetNextST(GUIStyle _st)
@@ -210,7 +210,7 @@ public class Kartinka : MonoBehaviour {
 			if(_alfaGui<1)
 			{
 				
-				_alfaGui+=1f*Time.deltaTime;
+				_alfaGui+=Time.deltaTime;
 			}
 		}
 		
@@ -218,7 +218,7 @@ public class Kartinka : MonoBehaviour {
 		{
 			if(_alfaGui>0)
 			{
-				_alfaGui-=1f*Time.deltaTime;
+				_alfaGui-=Time.deltaTime;
 			}
 			else
 			{
@@ -274,57 +274,57 @@ public class Kartinka : MonoBehaviour {
 		// further calls after the third are ignored.
 		if(_nTString1==string.Empty)
 		{
-				TextAsset _tt;
+				TextAsset _textFile;
 				if (Application.systemLanguage.ToString()=="Russian"){
-					_tt=Resources.Load("Text/"+Application.systemLanguage.ToString()+"Text") as TextAsset;
+					_textFile=Resources.Load("Text/"+Application.systemLanguage.ToString()+"Text") as TextAsset;
 				}
 				else{
-					_tt=Resources.Load("Text/EnglishText") as TextAsset;
+					_textFile=Resources.Load("Text/EnglishText") as TextAsset;
 				}
-				reader = new XmlTextReader(new StringReader(_tt.text));
+				reader = new XmlTextReader(new StringReader(_textFile.text));
 				reader.XmlResolver = null;
-				string _t=string.Empty;
+				string _roomName=string.Empty;
 				while(reader.Read()) {
 					if(reader.Name=="text"){
 						// Room names come from "inter" plus the room number.
-						_t=reader.GetAttribute("inter"+_roomNumber);
+						_roomName=reader.GetAttribute("inter"+_roomNumber);
 					}
 				}
 				if(_unlocked)
 				{
-					_nTString1=_nTClear+" "+_t;
+					_nTString1=_nTClear+" "+_roomName;
 				}
 				else
 				{
-					_nTString1=_nTUnlockClear+" "+_t;
+					_nTString1=_nTUnlockClear+" "+_roomName;
 				}
 				// Texture name follows the room number, as "Purposes/room2".
 				_nTTexture1=Resources.Load("Purposes/room"+_roomNumber) as Texture;
 		}
 		else if(_nTString2==string.Empty)
 		{
-				TextAsset _tt;
+				TextAsset _textFile;
 				if (Application.systemLanguage.ToString()=="Russian"){
-					_tt=Resources.Load("Text/"+Application.systemLanguage.ToString()+"Text") as TextAsset;
+					_textFile=Resources.Load("Text/"+Application.systemLanguage.ToString()+"Text") as TextAsset;
 				}
 				else{
-					_tt=Resources.Load("Text/EnglishText") as TextAsset;
+					_textFile=Resources.Load("Text/EnglishText") as TextAsset;
 				}
-				reader = new XmlTextReader(new StringReader(_tt.text));
+				reader = new XmlTextReader(new StringReader(_textFile.text));
 				reader.XmlResolver = null;
-				string _t=string.Empty;
+				string _roomName=string.Empty;
 				while(reader.Read()) {
 					if(reader.Name=="text"){
-						_t=reader.GetAttribute("inter"+_roomNumber);
+						_roomName=reader.GetAttribute("inter"+_roomNumber);
 					}
 				}
 				if(_unlocked)
 				{
-					_nTString2=_nTClear+" "+_t;
+					_nTString2=_nTClear+" "+_roomName;
 				}
 				else
 				{
-					_nTString2=_nTUnlockClear+" "+_t;
+					_nTString2=_nTUnlockClear+" "+_roomName;
 				}
 				
 				_nTTexture2=Resources.Load("Purposes/room"+_roomNumber) as Texture;
@@ -332,28 +332,28 @@ public class Kartinka : MonoBehaviour {
 		}
 		else if(_nTString3==string.Empty)
 		{
-				TextAsset _tt;
+				TextAsset _textFile;
 				if (Application.systemLanguage.ToString()=="Russian"){
-					_tt=Resources.Load("Text/"+Application.systemLanguage.ToString()+"Text") as TextAsset;
+					_textFile=Resources.Load("Text/"+Application.systemLanguage.ToString()+"Text") as TextAsset;
 				}
 				else{
-					_tt=Resources.Load("Text/EnglishText") as TextAsset;
+					_textFile=Resources.Load("Text/EnglishText") as TextAsset;
 				}
-				reader = new XmlTextReader(new StringReader(_tt.text));
+				reader = new XmlTextReader(new StringReader(_textFile.text));
 				reader.XmlResolver = null;
-				string _t=string.Empty;
+				string _roomName=string.Empty;
 				while(reader.Read()) {
 					if(reader.Name=="text"){
-						_t=reader.GetAttribute("inter"+_roomNumber);
+						_roomName=reader.GetAttribute("inter"+_roomNumber);
 					}
 				}
 				if(_unlocked)
 				{
-					_nTString3=_nTClear+" "+_t;
+					_nTString3=_nTClear+" "+_roomName;
 				}
 				else
 				{
-					_nTString3=_nTUnlockClear+" "+_t;
+					_nTString3=_nTUnlockClear+" "+_roomName;
 				}
 				_nTTexture3=Resources.Load("Purposes/room"+_roomNumber) as Texture;
 				

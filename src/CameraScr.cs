@@ -64,23 +64,23 @@ public class CameraScr : MonoBehaviour {
 	void Update ()
 	{
 		// Fades the GUI alpha in or out over about one second.
-		if(_show && _alfaGui<1) _alfaGui+=1*Time.deltaTime;
-		if(!_show && _alfaGui>0) _alfaGui-=1*Time.deltaTime;
+		if(_show && _alfaGui<1) _alfaGui+=Time.deltaTime;
+		if(!_show && _alfaGui>0) _alfaGui-=Time.deltaTime;
 	}
 	
-	public void Show (bool _s)
+	public void Show (bool _visible)
 	{
-		_show=_s;
+		_show=_visible;
 	}
 	
-	public void SetModeNum (int i)
+	public void SetModeNum (int modeNum)
 	{
-		_modeNum = i;
+		_modeNum = modeNum;
 	}
 	
-	IEnumerator IncreasePoints (int i)
+	IEnumerator IncreasePoints (int amount)
 	{
-		for(int y = 0; y < i; y++)
+		for(int i = 0; i < amount; i++)
 		{
 			_points++;
 			// The pause runs only while below the limit; once _points reaches _gameoverPoint every
@@ -149,9 +149,9 @@ public class CameraScr : MonoBehaviour {
 	/// <summary>
 	/// These message handlers take indices into _fall and are driven by animation events.
 	/// </summary>
-	void Vsyo (int _t)
+	void Vsyo (int i)
 	{
-		_fall[_t].gameObject.SendMessage("Fall");
+		_fall[i].gameObject.SendMessage("Fall");
 	}
 
 	void Stena (int i)
@@ -311,35 +311,35 @@ public class CameraScr : MonoBehaviour {
 	/// </summary>
 	IEnumerator WaitButton ()
 	{
-		int _i;
+		int _seconds;
 		switch(UniversalPlayerPrefs.GetInt("PrevOpenedWindow"))
 		{
 			case 1:
-				_i=12;
+				_seconds=12;
 				break;
 			case 2:
-				_i=12;
+				_seconds=12;
 				break;
 			case 3:
-				_i=15;
+				_seconds=15;
 				break;
 			case 9:
-				_i=23;
+				_seconds=23;
 				break;
 			case 11:
-				_i=15;
+				_seconds=15;
 				break;
 			case 12:
-				_i=12;
+				_seconds=12;
 				break;
 			case 13:
-				_i=12;
+				_seconds=12;
 				break;
 			default:
-				_i=9;
+				_seconds=9;
 				break;
 		}
-		yield return new WaitForSeconds(_i);
+		yield return new WaitForSeconds(_seconds);
 		GameObject.Find("Launcer").SendMessage("ShowResults");	
 	}	
 }

@@ -35,11 +35,11 @@ public class InsideTaskGenerator : MonoBehaviour
     {
         if (_show && _alfaGui < 1f)
         {
-            _alfaGui += 1f * Time.deltaTime;
+            _alfaGui += Time.deltaTime;
         }
         if (!_show && _alfaGui > 0f)
         {
-            _alfaGui -= 1f * Time.deltaTime;
+            _alfaGui -= Time.deltaTime;
         }
     }
 
@@ -74,15 +74,15 @@ public class InsideTaskGenerator : MonoBehaviour
         }
         UniversalPlayerPrefs.Save();
 
-        int n = 0;
+        int openCount = 0;
         for (int i = 1; i < 14; i++)
         {
             if (UniversalPlayerPrefs.GetInt("OpenWin" + i) == 1)
-                n++;
+                openCount++;
         }
         int j = 0;
-        // If no window is open, n is 0 and Wins[0] throws.
-        int[] Wins = new int[n];
+        // If no window is open, openCount is 0 and Wins[0] throws.
+        int[] Wins = new int[openCount];
         for (int i = 1; i < 14; i++)
         {
             if (UniversalPlayerPrefs.GetInt("OpenWin" + i) == 1)
@@ -91,8 +91,8 @@ public class InsideTaskGenerator : MonoBehaviour
                 j++;
             }
         }
-        // The int Range excludes its upper bound, so the index stays in 0..n-1.
-        int rndWin = UnityEngine.Random.Range(0, n);
+        // The int Range excludes its upper bound, so the index stays in 0..openCount-1.
+        int rndWin = UnityEngine.Random.Range(0, openCount);
         UniversalPlayerPrefs.SetInt("PrevOpenedWindow", Wins[rndWin]);
         GameObject.Find("LOADER").SendMessage("LoadScene", "scene_" + Wins[rndWin]);
     }

@@ -148,14 +148,14 @@ public class StartGUI : MonoBehaviour {
 				if (UniversalPlayerPrefs.GetInt("Sel" + (i+1)) < 19) {
 					_FliesKinds[i] = UniversalPlayerPrefs.GetInt("Sel" + (i+1));
 				} else {
-					int _k = Random.Range(1, 19);
-					_FliesKinds[i] =  _k;
-					_DestLim0+= _ITG._numbers[_k-1]._destructionLimits[0];
-					_DestLim1+= _ITG._numbers[_k-1]._destructionLimits[1];
-					_DestLim2+= _ITG._numbers[_k-1]._destructionLimits[2];
-					_StTime0+= _ITG._numbers[_k-1]._timeLimits[0];
-					_StTime1+= _ITG._numbers[_k-1]._timeLimits[1];
-					_StTime2+= _ITG._numbers[_k-1]._timeLimits[2];
+					int _kind = Random.Range(1, 19);
+					_FliesKinds[i] =  _kind;
+					_DestLim0+= _ITG._numbers[_kind-1]._destructionLimits[0];
+					_DestLim1+= _ITG._numbers[_kind-1]._destructionLimits[1];
+					_DestLim2+= _ITG._numbers[_kind-1]._destructionLimits[2];
+					_StTime0+= _ITG._numbers[_kind-1]._timeLimits[0];
+					_StTime1+= _ITG._numbers[_kind-1]._timeLimits[1];
+					_StTime2+= _ITG._numbers[_kind-1]._timeLimits[2];
 					GameObject.Find("flyStarter").SendMessage("GenerateFly", _FliesKinds[i]);
 				}
 			}

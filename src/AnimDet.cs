@@ -210,8 +210,8 @@ public class AnimDet : MonoBehaviour {
 	
 	}
 
-	void SetMassa(int _i){
-		_massa = _i;
+	void SetMassa(int _newMassa){
+		_massa = _newMassa;
 	}
 
 	void OnCollisionEnter(Collision _other){
@@ -219,8 +219,8 @@ public class AnimDet : MonoBehaviour {
 		// the piece on about 30% of collisions below _critHeight. 0 never breaks it, and 100 or
 		// more always does.
 		if (transform.position.y < _critHeight){
-			int _tmp = Random.Range(1, 101);
-			if (_tmp <= _destroyPrc){
+			int _roll = Random.Range(1, 101);
+			if (_roll <= _destroyPrc){
 				if (_spalsh){
 					_spalsh.transform.parent = null;
 					_spalsh.Play();
@@ -247,13 +247,13 @@ public class AnimDet : MonoBehaviour {
 		}
 	}
 
-	void SendPoint(int i){
+	void SendPoint(int _points){
 		if (!_camera){
 			// The camera is looked up by name once and then cached. An object named "Main Camera"
 			// must exist.
 			_camera = GameObject.Find("Main Camera");
 		}
-		_camera.SendMessage("IncreasePoints", i);
+		_camera.SendMessage("IncreasePoints", _points);
 	}
 
 	IEnumerator Fall(){
@@ -287,14 +287,14 @@ public class AnimDet : MonoBehaviour {
 		}
 	}
 
-	void StrongKick(int _d){
-		_shotCount -= _d;
-		// _d over 10 counts as the first kick, and _d over 20 also counts as the second one and
+	void StrongKick(int _power){
+		_shotCount -= _power;
+		// _power over 10 counts as the first kick, and _power over 20 also counts as the second one and
 		// sets _shotCount to 1, so the next Shoot runs the final-hit branch.
-		if (_d > 10){ // esli popadanie v 10 raz sil4nee
+		if (_power > 10){ // esli popadanie v 10 raz sil4nee
 			_kick1 = true;
 		}
-		if (_d > 20){ // esli popadanie bolee sil4nogo urovnya (molot)
+		if (_power > 20){ // esli popadanie bolee sil4nogo urovnya (molot)
 			_kick2 = true;
 			_shotCount = 1;
 		}
@@ -305,10 +305,10 @@ public class AnimDet : MonoBehaviour {
 	// nyjno tolko glavnoy nodi delat inimacionoy!!
 	if (animation){
 		// zaplniaem spisok tex nodov u kotorih est1 renderer
-		List<Transform> _tmp = new List<Transform>();
+		List<Transform> _renderChildren = new List<Transform>();
 		for (int _i = 0; _i < transform.childCount; _i++) {
 			if (transform.GetChild(_i).renderer){
-				_tmp.Add(transform.GetChild(_i));
+				_renderChildren.Add(transform.GetChild(_i));
 			}
 		}
 		
@@ -346,7 +346,7 @@ public class AnimDet : MonoBehaviour {
 				}
 			}
 		// Every collected child must have an AnimDet, or this throws.
-		foreach (Transform _child in _tmp){
+		foreach (Transform _child in _renderChildren){
 			AnimDet _m = _child.GetComponent("AnimDet") as AnimDet;
 			_m.MakeAnimatedChild(_animation);
 			_m.FindCloneInAnim();
@@ -379,46 +379,46 @@ public class AnimDet : MonoBehaviour {
 		}
 	}
 
-	public void GetParticle(int i, Color _p, Color _s){
-		GameObject _path;
-		switch(i){
+	public void GetParticle(int _kind, Color _color, Color _childColor){
+		GameObject _particle;
+		switch(_kind){
 		case 1:
-			_path = Instantiate(Resources.Load("Particle/greenbutP"), transform.position, transform.rotation) as GameObject;
-			_path.transform.parent = transform;
-			_path.particleSystem.startColor = _p;
+			_particle = Instantiate(Resources.Load("Particle/greenbutP"), transform.position, transform.rotation) as GameObject;
+			_particle.transform.parent = transform;
+			_particle.particleSystem.startColor = _color;
 			// Transform.GetChild throws when there is no child rather than returning null, so this
 			// check does not stop a missing child from causing an error.
-			if (_path.transform.GetChild(0) != null)
-				_path.transform.GetChild(0).particleSystem.startColor = _s;
-			_spalsh = _path.particleSystem;
+			if (_particle.transform.GetChild(0) != null)
+				_particle.transform.GetChild(0).particleSystem.startColor = _childColor;
+			_spalsh = _particle.particleSystem;
 			break;
 		case 2:
-			_path = Instantiate(Resources.Load("Particle/tomatoP"), transform.position, transform.rotation) as GameObject;
-			_path.transform.parent = transform;
-			_path.particleSystem.startColor = _p;
-			_spalsh = _path.particleSystem;
+			_particle = Instantiate(Resources.Load("Particle/tomatoP"), transform.position, transform.rotation) as GameObject;
+			_particle.transform.parent = transform;
+			_particle.particleSystem.startColor = _color;
+			_spalsh = _particle.particleSystem;
 			break;
 		case 3:
-			_path = Instantiate(Resources.Load("Particle/mukaP"), transform.position, transform.rotation) as GameObject;
-			_path.transform.parent = transform;
-			_path.particleSystem.startColor = _p;
-			if (_path.transform.GetChild(0) != null)
-				_path.transform.GetChild(0).particleSystem.startColor = _s;
-			_spalsh = _path.particleSystem;
+			_particle = Instantiate(Resources.Load("Particle/mukaP"), transform.position, transform.rotation) as GameObject;
+			_particle.transform.parent = transform;
+			_particle.particleSystem.startColor = _color;
+			if (_particle.transform.GetChild(0) != null)
+				_particle.transform.GetChild(0).particleSystem.startColor = _childColor;
+			_spalsh = _particle.particleSystem;
 			break;
 		case 4:
-			_path = Instantiate(Resources.Load("Particle/Cortopel"), transform.position, transform.rotation) as GameObject;
-			_path.transform.parent = transform;
-			_path.particleSystem.startColor = _p;
-			if (_path.transform.GetChild(0) != null)
-				_path.transform.GetChild(0).particleSystem.startColor = _s;
-			_spalsh = _path.particleSystem;
+			_particle = Instantiate(Resources.Load("Particle/Cortopel"), transform.position, transform.rotation) as GameObject;
+			_particle.transform.parent = transform;
+			_particle.particleSystem.startColor = _color;
+			if (_particle.transform.GetChild(0) != null)
+				_particle.transform.GetChild(0).particleSystem.startColor = _childColor;
+			_spalsh = _particle.particleSystem;
 			break;
 		case 5:
-			_path = Instantiate(Resources.Load("Particle/wighttar"), transform.position, transform.rotation) as GameObject;
-			_path.transform.parent = transform;
-			_path.particleSystem.startColor = _p;
-			_spalsh = _path.particleSystem;
+			_particle = Instantiate(Resources.Load("Particle/wighttar"), transform.position, transform.rotation) as GameObject;
+			_particle.transform.parent = transform;
+			_particle.particleSystem.startColor = _color;
+			_spalsh = _particle.particleSystem;
 			break;
 		}
 	}
@@ -444,57 +444,57 @@ public class AnimDet : MonoBehaviour {
 	public void GetPhisics(int _collType){
 		// The clone named "coll" becomes a collider-only child: its children, body, renderer,
 		// animation, mesh filter and AnimDet are removed. Shoot disables it by this name.
-		GameObject tmp = Instantiate(gameObject, transform.position, transform.rotation) as GameObject;
-		tmp.transform.parent = transform;
-		tmp.name = "coll";
+		GameObject _coll = Instantiate(gameObject, transform.position, transform.rotation) as GameObject;
+		_coll.transform.parent = transform;
+		_coll.name = "coll";
 		List<Transform> _child = new List<Transform>();
-		for (int _i = 0; _i < tmp.transform.childCount; _i++) {
-			_child.Add(tmp.transform.GetChild(_i));
+		for (int _i = 0; _i < _coll.transform.childCount; _i++) {
+			_child.Add(_coll.transform.GetChild(_i));
 		}
 		foreach (Transform _sonOf in _child){
 			DestroyImmediate(_sonOf.gameObject);
 		}
-		if (!tmp.collider){
+		if (!_coll.collider){
 
 			// Type 1 to 4 picks Box, Sphere, Capsule or Mesh. Any other value adds no collider.
 			switch (_collType){
 			case 1:
-				tmp.AddComponent("BoxCollider");
+				_coll.AddComponent("BoxCollider");
 				break;
 			case 2:
-				tmp.AddComponent("SphereCollider");
+				_coll.AddComponent("SphereCollider");
 				break;
 			case 3:
-				tmp.AddComponent("CapsuleCollider");
+				_coll.AddComponent("CapsuleCollider");
 				break;
 			case 4:
-				tmp.AddComponent("MeshCollider");
+				_coll.AddComponent("MeshCollider");
 				break;
 			}
 		}else{
 			Debug.Log ("The existing collider is used");
 		}
-		ChildCollider _chldColl = tmp.AddComponent("ChildCollider") as ChildCollider;
-		if (tmp.rigidbody){
-			DestroyImmediate(tmp.rigidbody);
+		ChildCollider _chldColl = _coll.AddComponent("ChildCollider") as ChildCollider;
+		if (_coll.rigidbody){
+			DestroyImmediate(_coll.rigidbody);
 		}
-		if (tmp.renderer){
-			DestroyImmediate(tmp.renderer);
+		if (_coll.renderer){
+			DestroyImmediate(_coll.renderer);
 		}
-		if (tmp.animation){
-			DestroyImmediate(tmp.animation);
+		if (_coll.animation){
+			DestroyImmediate(_coll.animation);
 		}
-		MeshFilter _meshFilter = tmp.GetComponent("MeshFilter") as MeshFilter;
+		MeshFilter _meshFilter = _coll.GetComponent("MeshFilter") as MeshFilter;
 		if (_meshFilter){
 			DestroyImmediate(_meshFilter);
 		}
-		AnimDet _self = tmp.GetComponent("AnimDet") as AnimDet;
+		AnimDet _self = _coll.GetComponent("AnimDet") as AnimDet;
 		if (_self){
 			DestroyImmediate(_self);
 		}
 		// The clone is parented at this object's pose, so unit local scale makes it match this
 		// object's world size.
-		tmp.transform.localScale = Vector3.one;
+		_coll.transform.localScale = Vector3.one;
 	
 		if (!rigidbody){
 			// The piece gets a kinematic body that stays still until Shoot or Fall frees it.
@@ -508,61 +508,61 @@ public class AnimDet : MonoBehaviour {
 	}
 
 	public void FindCloneInAnim(){
-		AnimDet tmp = gameObject.GetComponent("AnimDet") as AnimDet;
-		if (tmp._animation){
+		AnimDet _owner = gameObject.GetComponent("AnimDet") as AnimDet;
+		if (_owner._animation){
 			// esli est animaciya 1 urovnya
-			if (tmp._animation.gameObject.name == gameObject.name || tmp._animation.gameObject.name == gameObject.name+"(Clone)"){	
+			if (_owner._animation.gameObject.name == gameObject.name || _owner._animation.gameObject.name == gameObject.name+"(Clone)"){	
 				_release = new Transform[1];
-				_release[0] = tmp._animation.transform;
+				_release[0] = _owner._animation.transform;
 				if (renderer){
 					renderer.enabled = false;
 				}
 				if (animation){
 					DestroyImmediate(animation);
 				}
-				AnimDet _self = _release[0].GetComponent("AnimDet") as AnimDet;
-				_self.BecomeExplosive();
-				_self._fPoint = 0;
-				_self._tPoint = 0;
+				AnimDet _clone = _release[0].GetComponent("AnimDet") as AnimDet;
+				_clone.BecomeExplosive();
+				_clone._fPoint = 0;
+				_clone._tPoint = 0;
 				return;
 			}
 		}
 		// The search walks up to three parents to find an owner that has an animation.
 		// transform.parent.parent is read even when there is no parent, so such an object must be
 		// nested at least three levels deep.
-		if (!tmp._animation &&transform.parent){
+		if (!_owner._animation &&transform.parent){
 			// esli est animaciya 2 urovnya
-			tmp = transform.parent.gameObject.GetComponent("AnimDet") as AnimDet;
+			_owner = transform.parent.gameObject.GetComponent("AnimDet") as AnimDet;
 		}
-		if (!tmp._animation && transform.parent.parent){
+		if (!_owner._animation && transform.parent.parent){
 			// 3 urovnya
-			tmp = transform.parent.parent.gameObject.GetComponent("AnimDet") as AnimDet;
+			_owner = transform.parent.parent.gameObject.GetComponent("AnimDet") as AnimDet;
 		}
-		if (!tmp._animation && transform.parent.parent.parent){
+		if (!_owner._animation && transform.parent.parent.parent){
 			// 4 urovnya
-			tmp = transform.parent.parent.parent.gameObject.GetComponent("AnimDet") as AnimDet;
+			_owner = transform.parent.parent.parent.gameObject.GetComponent("AnimDet") as AnimDet;
 		}
-		if (tmp._animation){
-		Transform find = tmp._animation.transform.FindChild(gameObject.name);
+		if (_owner._animation){
+		Transform find = _owner._animation.transform.FindChild(gameObject.name);
 		if (find == null){
-			find = tmp._animation.transform.FindChild(gameObject.name+"(Clone)");
+			find = _owner._animation.transform.FindChild(gameObject.name+"(Clone)");
 			}
 			// The clone is searched for up to two levels under the animation root's children.
 			if (find == null){
-				for (int i = 0; i < tmp._animation.transform.childCount; i++) {
-					find = tmp._animation.transform.GetChild(i).FindChild(gameObject.name);
+				for (int i = 0; i < _owner._animation.transform.childCount; i++) {
+					find = _owner._animation.transform.GetChild(i).FindChild(gameObject.name);
 					if (find == null){
-						find = tmp._animation.transform.GetChild(i).FindChild(gameObject.name+"(Clone)");
+						find = _owner._animation.transform.GetChild(i).FindChild(gameObject.name+"(Clone)");
 					}
 					if (find != null){
 						_release = new Transform[1];
 						_release[0] = find;
 						break;
 					}
-					for (int u = 0; u < tmp._animation.transform.GetChild(i).childCount; u++) {
-						find = tmp._animation.transform.GetChild(i).GetChild(u).FindChild(gameObject.name);
+					for (int u = 0; u < _owner._animation.transform.GetChild(i).childCount; u++) {
+						find = _owner._animation.transform.GetChild(i).GetChild(u).FindChild(gameObject.name);
 						if (find == null){
-							find = tmp._animation.transform.GetChild(i).GetChild(u).FindChild(gameObject.name+"(Clone)");
+							find = _owner._animation.transform.GetChild(i).GetChild(u).FindChild(gameObject.name+"(Clone)");
 						}
 						if (find != null){
 							_release = new Transform[1];
@@ -583,27 +583,27 @@ public class AnimDet : MonoBehaviour {
 		}
 		// If no clone was found, _release keeps its old contents, and its first entry must still
 		// hold an AnimDet.
-		AnimDet _self = _release[0].GetComponent("AnimDet") as AnimDet;
-		_self.BecomeExplosive();
-		_self._fPoint = 0;
-		_self._tPoint = 0;
+		AnimDet _clone = _release[0].GetComponent("AnimDet") as AnimDet;
+		_clone.BecomeExplosive();
+		_clone._fPoint = 0;
+		_clone._tPoint = 0;
 		}else{
 			Debug.Log("Didn't find animation source object to explore");
 		}
 	}
 
 	public void AddChildrenToRelease(){
-		int _tmp = 0;
+		int _count = 0;
 		for (int i = 0; i < transform.childCount; i++) {
 			// "coll" and "axis" children come from GetPhisics and MakeAnimated. They are left out
 			// so Shoot does not message them.
 			if  (transform.GetChild(i).gameObject.name != "coll" 
 			     && transform.GetChild(i).gameObject.name != "axis"
 			     && transform.GetChild(i).gameObject.name != "axis(Clone)"){
-				_tmp++;
+				_count++;
 			}
 		}
-		Transform[] _new = new Transform[_release.Length+_tmp];
+		Transform[] _new = new Transform[_release.Length+_count];
 		for (int i = 0; i < _release.Length; i++) {
 			_new[i] = _release[i];
 		}
@@ -669,15 +669,15 @@ public class AnimDet : MonoBehaviour {
 		audio.rolloffMode = AudioRolloffMode.Linear;
 		audio.maxDistance = 50000;
 		audio.playOnAwake = false;
-		int i = 0;
+		int _tries = 0;
 		if (_soundFallMode){
 			while(_onFallSound == null){
 				// The int overload of Random.Range excludes _finish, so clips 1 to _finish-1 are
 				// tried. The limit of 100 tries stops the loop when none of them load.
 				int _random = Random.Range(1, _finish);
 				_onFallSound = Resources.Load("Audio/Sounds/"+_resourcePath+_random) as AudioClip;
-				i++;
-				if (i > 100){
+				_tries++;
+				if (_tries > 100){
 					Debug.Log (gameObject.name+" cicle overload");
 					break;
 				}
@@ -686,8 +686,8 @@ public class AnimDet : MonoBehaviour {
 			while(_onShootSound == null){
 				int _random = Random.Range(1, _finish);
 				_onShootSound = Resources.Load("Audio/Sounds/"+_resourcePath+_random) as AudioClip;
-				i++;
-				if (i > 100){
+				_tries++;
+				if (_tries > 100){
 					Debug.Log (gameObject.name+" cicle overload");
 					break;
 				}

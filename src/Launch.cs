@@ -33,14 +33,14 @@ public class Launch : MonoBehaviour {
 	void Start () {
 		_tapok=_Vibortapok[UniversalPlayerPrefs.GetInt("Shoe")-1];
 		_tapki = GameObject.FindGameObjectsWithTag("tapok");
-		this.TouchesManager = (TouchesManager)this.touchesManager.GetComponent("TouchesManager");
+		TouchesManager = (TouchesManager)touchesManager.GetComponent("TouchesManager");
 	}
 	
 	void Update () {
 		// After a throw, firing is locked until the reload time set by "SkoroStr" passes.
 		if(!_zaryad)
 		{
-			_timer+=1f*Time.deltaTime;
+			_timer+=Time.deltaTime;
 			if(_timer>=UniversalPlayerPrefs.GetFloat("SkoroStr"))
 			{
 				_timer=0f;
@@ -48,20 +48,20 @@ public class Launch : MonoBehaviour {
 			}
 		}
 		
-		foreach(TouchExtended _t in TouchesManager.touches)
+		foreach(TouchExtended _touch in TouchesManager.touches)
 		{
 		// A swipe can throw only once, through its _shoeIsThrown flag, while a tap can throw
 		// whenever firing is ready.
-		if(!_stop&&_zaryad&&((_t.isTouch())||((_t.isSwipe())&&(_t._shoeIsThrown==false))))
+		if(!_stop&&_zaryad&&((_touch.isTouch())||((_touch.isSwipe())&&(_touch._shoeIsThrown==false))))
 		{
 			RaycastHit _hit;
-			Ray ray= _camera.ScreenPointToRay(new Vector3(_t.currPos.x,_t.currPos.y,0));
+			Ray ray= _camera.ScreenPointToRay(new Vector3(_touch.currPos.x,_touch.currPos.y,0));
 			Debug.DrawRay(ray.origin, ray.direction * 10, Color.yellow);
                 // A throw only happens when the ray hits a collider, and only then does the reload
                 // start.
                 if (Physics.Raycast(ray, out _hit)) {
 					TapLaunch(_hit.point);
-					_t._shoeIsThrown=true;
+					_touch._shoeIsThrown=true;
 					_zaryad=false;
 				}
 		}
@@ -88,9 +88,9 @@ public class Launch : MonoBehaviour {
 			}
 			if((i==_tapki.Length)&&(_tapoknum>0))
 			{
-				GameObject _tapokt = (GameObject)Instantiate(_tapok, transform.position, transform.rotation);
-				_tapokt.gameObject.SendMessage("DestReload");
-				_tapokt.gameObject.SendMessage("Fly", _point);
+				GameObject _newTapok = (GameObject)Instantiate(_tapok, transform.position, transform.rotation);
+				_newTapok.SendMessage("DestReload");
+				_newTapok.SendMessage("Fly", _point);
 				_tapoknum-=1;
 			}	
 		}

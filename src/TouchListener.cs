@@ -12,13 +12,13 @@ public class TouchListener : MonoBehaviour {
 		// The screen is split in half. Moves above the middle scroll the top shelf and its flies,
 		// and moves below scroll the bottom shelf. The objects move opposite to the finger's delta
 		// scaled by moveK.
-		foreach(Touch temp in Input.touches){
-			if(temp.phase == TouchPhase.Moved){
-				if(temp.position.y > Screen.height / 2){
-					slideTopShelf(temp.deltaPosition.x);
+		foreach(Touch touch in Input.touches){
+			if(touch.phase == TouchPhase.Moved){
+				if(touch.position.y > Screen.height / 2){
+					slideTopShelf(touch.deltaPosition.x);
 					Debug.Log("TOP_SLIDE");
 				}else{
-					slideBottomShelf(temp.deltaPosition.x);
+					slideBottomShelf(touch.deltaPosition.x);
 					Debug.Log("BOTTOM_SLIDE");
 				}
 			}

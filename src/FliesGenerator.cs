@@ -9,7 +9,7 @@ public class FliesGenerator : MonoBehaviour {
         // Spawns 20 flies with integer x from -100 to 89 and z from -10 down to -29 at height 2.
         for (int i = 0; i < 20; i++)
         {
-            Instantiate(fly, new Vector3((float)Random.Range(-100, 90),2,(float)Random.Range(-10,-30)), Quaternion.identity);
+            Instantiate(fly, new Vector3(Random.Range(-100, 90),2,Random.Range(-10,-30)), Quaternion.identity);
         }
 	}
 	

@@ -6,6 +6,6 @@ public class MilSvistAnimEvent : MonoBehaviour {
 	/// Called by an animation event; asks the camera for sound number 3.
 	/// </summary>
 	void AskCameraToSvist () {
-		GameObject.Find ("Main Camera").SendMessage("GMSoundPlay", (int)3);
+		GameObject.Find ("Main Camera").SendMessage("GMSoundPlay", 3);
 	}
 }

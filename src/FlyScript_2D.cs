@@ -78,7 +78,7 @@ public class FlyScript_2D : MonoBehaviour {
     {
             if (xFlag)
             {
-                pointX=Random.Range(0-xChange, 0+xChange);
+                pointX=Random.Range(centerX-xChange, centerX+xChange);
                 xV = pointX < transform.position.x?1:-1;
                 xFlag = false;
             }

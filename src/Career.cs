@@ -196,7 +196,7 @@ public class Career : MonoBehaviour {
 			yield return new WaitForSeconds(_timeperiod);
 			_timeperiod = (Random.Range(1, _changeWay + 1)) / 100f;
 			Vector3 _newrotcent = Vector3.zero;
-			_newrotcent.y = Random.Range(_randomMin, _randomMax) / 1f;
+			_newrotcent.y = Random.Range(_randomMin, _randomMax);
 			// Divides by the fly's y offset from the centre, so a fly level with the centre yields
 			// an infinite x.
 			_newrotcent.x = (transform.position.x - _rotcent.x) * (_newrotcent.y - _rotcent.y)/(transform.position.y - _rotcent.y) + _rotcent.x;
@@ -217,13 +217,13 @@ public class Career : MonoBehaviour {
 			// Caps the wait when the rotation per period would reach 10 units, then divides by a
 			// random 1 to 10 for variety.
 			if (((_speed * 1000)/Vector3.Distance(_rotcent, transform.position) * Time.deltaTime * _timeperiod) >= 10){
-				_timeperiod = (1 * 10/(((_speed * 1000)/Vector3.Distance(_rotcent, transform.position) * Time.deltaTime)))/Random.Range(1f, 10f);
+				_timeperiod = (10/(((_speed * 1000)/Vector3.Distance(_rotcent, transform.position) * Time.deltaTime)))/Random.Range(1f, 10f);
 			}
 		}
 	}
 	
-	private void FlyIn(int _h){
-		_rotcent = new Vector3(transform.position.x + _h, transform.position.y, 0);
+	private void FlyIn(int _xOffset){
+		_rotcent = new Vector3(transform.position.x + _xOffset, transform.position.y, 0);
 		_timeperiod = 0.2f;
 		StartCoroutine("ChangeCenter");
 	}
@@ -292,8 +292,8 @@ public class Career : MonoBehaviour {
 	
 	private IEnumerator BornCicle(){
 		while(_uyazvimost){
-			_textureTimer += 1f * Time.deltaTime;
-			_borntimer += 1f * Time.deltaTime;
+			_textureTimer += Time.deltaTime;
+			_borntimer += Time.deltaTime;
 			if (_textureTimer >= _changeTextureFriquency){
 				_textureTimer = 0f;
 				renderer.enabled = !renderer.enabled;

@@ -104,12 +104,12 @@ public class FlyStarter : MonoBehaviour
         _bord[2] = _Xmax;
         _bord[3] = _Ymin;
         _bord[4] = _Ymax;
-        // The fly starts at x = -_y (between -599 and -50) and y = 450, and the same _y is passed
+        // The fly starts at x = -_xOffset (between -599 and -50) and y = 450, and the same _xOffset is passed
         // to FlyIn.
-        int _y = UnityEngine.Random.Range(50, 600);
-        transform.position = new Vector3(0 - _y, 450, transform.position.z);
+        int _xOffset = UnityEngine.Random.Range(50, 600);
+        transform.position = new Vector3(0 - _xOffset, 450, transform.position.z);
         _fly1 = Instantiate(_flies[UnityEngine.Random.Range(0, 18)], transform.position, transform.rotation) as Transform;
-        _fly1.gameObject.SendMessage("FlyIn", _y);
+        _fly1.gameObject.SendMessage("FlyIn", _xOffset);
         _bord[0] = 2f;
         _fly1.gameObject.SendMessage("SetXYBorders", _bord);
         transform.position = _startpos;

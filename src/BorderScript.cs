@@ -19,22 +19,22 @@ public class BorderScript : MonoBehaviour {
 	/// points through the main camera. Reached only by SendMessage, since nothing shown calls it.
 	/// </summary>
 	private void Scratch(Vector3 _pos){
-		Transform _a = Instantiate(_scratches[UnityEngine.Random.Range(0, _scratches.Length)], _pos, transform.rotation) as Transform;
-		_a.parent = transform;
+		Transform _scratch = Instantiate(_scratches[UnityEngine.Random.Range(0, _scratches.Length)], _pos, transform.rotation) as Transform;
+		_scratch.parent = transform;
 		// Keeps the hit's local x and y but pins local z to 300 so every scratch sits at the same
 		// depth on the wall.
-		_a.localPosition = new Vector3(_a.localPosition.x, _a.localPosition.y, 300f);
+		_scratch.localPosition = new Vector3(_scratch.localPosition.x, _scratch.localPosition.y, 300f);
 		// Random.Range with ints excludes the max, so the scale is 5 to 19 on x and y.
-		int _sizeX = UnityEngine.Random.Range(5,20);
-		_a.localScale = new Vector3(_sizeX * 1f, _sizeX * 1f, 1f);
-		_a.Rotate(new Vector3(0f, 0f, UnityEngine.Random.Range(-180,180) * 1f), Space.Self);
+		int _size = UnityEngine.Random.Range(5,20);
+		_scratch.localScale = new Vector3(_size, _size, 1f);
+		_scratch.Rotate(new Vector3(0f, 0f, UnityEngine.Random.Range(-180,180)), Space.Self);
 		// Back-wall scratches are moved under the "stena 0-100" object after being placed, so they
 		// follow that object instead of this wall.
 		if (_backWall){
-			_a.parent = GameObject.Find("stena 0-100").transform;
+			_scratch.parent = GameObject.Find("stena 0-100").transform;
 		}
 		
-		_a.renderer.enabled = true;
+		_scratch.renderer.enabled = true;
 		if (_shootSounds.Length > 0){
 			int _id = UnityEngine.Random.Range(0, _shootSounds.Length);
 			audio.clip = _shootSounds[_id];

@@ -41,9 +41,9 @@ public class DamaVVannoy : MonoBehaviour
 			}
 		}
 	}
-	public void Voda (Transform _t)
+	public void Voda (Transform _water)
 	{
-		_voda=_t;
+		_voda=_water;
 	}
 
 	/// <summary>

@@ -7,7 +7,7 @@ public class PotopController : MonoBehaviour {
 	/// <summary>
 	/// -1 means no pipe has fallen yet; the first fall also shuts every child pipe.
 	/// </summary>
-	private int _count = -1;
+	private int _lastPipe = -1;
 
 	private bool _lugaEst = false;
 	public bool _lugaNeNugna = false;
@@ -20,7 +20,7 @@ public class PotopController : MonoBehaviour {
 
 	public void PipeCount (string _FallenName) 
 	{
-		if (_count == -1 && _childPotops != null) 
+		if (_lastPipe == -1 && _childPotops != null) 
 		{
 			foreach (PotopController pipa in _childPotops) 
 			{
@@ -34,9 +34,9 @@ public class PotopController : MonoBehaviour {
 			{
 				// A pipe only counts if its index is past the last one, so water moves forward
 				// along _pipes and never back.
-				if (_FallenName == _pipes [i].gameObject.name && i > _count)
+				if (_FallenName == _pipes [i].gameObject.name && i > _lastPipe)
 				{
-					_count = i;
+					_lastPipe = i;
 					foreach (ParticleSystem _part in _particles) 
 					{
 						_part.Stop ();

@@ -26,7 +26,7 @@ public class LugaPotopa : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		if (_level < _limit * 1.0f) 
+		if (_level < _limit) 
 		{
 			if (!_scaled) 
 				{

@@ -11,15 +11,15 @@ public class ChildCollider : MonoBehaviour
 		transform.parent.gameObject.SendMessage("Shoot",_source);
 	}
 
-	private void SetMassa (int _i)
+	private void SetMassa (int _newMassa)
 	{
-		transform.parent.gameObject.SendMessage("SetMassa",_i);
+		transform.parent.gameObject.SendMessage("SetMassa",_newMassa);
 	}
 
 
-	private void StrongKick (int _d)
+	private void StrongKick (int _power)
 	{
-		transform.parent.gameObject.SendMessage("StrongKick",_d);
+		transform.parent.gameObject.SendMessage("StrongKick",_power);
 	}
 
 	private void OnCollisionEnter (Collision _other)

@@ -28,20 +28,20 @@ public class BadgeSystem : MonoBehaviour {
 		// after a reload any award can start again.
 		_buzyBadge = new bool[12];
 		if (_menu) {
-			Transform _badgeS = GameObject.Find("BadgeShelf").transform;
+			Transform _badgeShelf = GameObject.Find("BadgeShelf").transform;
 			// The saved tier of each badge, from 1 to 12, picks the shelf material. Tier 0 or an
 			// unknown tier keeps the default look.
 			for (int i=1; i<13; i++) {
 				if (UniversalPlayerPrefs.GetInt("Badge"+i) != 0) {
 					switch (UniversalPlayerPrefs.GetInt("Badge"+i)) {
 					case 1:
-						_badgeS.Find("b"+i).renderer.material = _ActiveMat1;
+						_badgeShelf.Find("b"+i).renderer.material = _ActiveMat1;
 						break;
 					case 2:
-						_badgeS.Find("b"+i).renderer.material = _ActiveMat2;
+						_badgeShelf.Find("b"+i).renderer.material = _ActiveMat2;
 						break;
 					case 3:
-						_badgeS.Find("b"+i).renderer.material = _ActiveMat3;
+						_badgeShelf.Find("b"+i).renderer.material = _ActiveMat3;
 						break;
 					default:
 						break;
@@ -56,7 +56,7 @@ public class BadgeSystem : MonoBehaviour {
 		// spell starts at once. A small negative overshoot is snapped to zero.
 		if (_delay != 0) {
 			if (_delay > 0) {
-				_delay -= 1*Time.deltaTime;
+				_delay -= Time.deltaTime;
 			} else {
 				_delay = 0;
 			}
@@ -572,37 +572,37 @@ public class BadgeSystem : MonoBehaviour {
 		StartCoroutine("VruchitBadge", 5);
 	}
 	
-	public void SnayperWork (int _n) {
-		int _nn;
+	public void SnayperWork (int _points) {
+		int _queuedSteps;
 		if (UniversalPlayerPrefs.GetInt("AnaliticsAreAvaleble") == 1) {
 			string eventName = "SnayperWork";
 			var eventData = new Dictionary<string, object>();
 			eventData.Add("reachedLevel", UniversalPlayerPrefs.GetInt("LEVEL"));
-			eventData.Add("Points", _n);
+			eventData.Add("Points", _points);
 			UnityAnalytics.CustomEvent(eventName, eventData);
 		}
-		_nn = 0;
+		_queuedSteps = 0;
 		// SnayperMax only grows. It holds the best score seen so far.
-		if (_n > UniversalPlayerPrefs.GetInt("SnayperMax")) {
-			UniversalPlayerPrefs.SetInt("SnayperMax", _n);
+		if (_points > UniversalPlayerPrefs.GetInt("SnayperMax")) {
+			UniversalPlayerPrefs.SetInt("SnayperMax", _points);
 		}
-		// The thresholds are 15, 50 and 100 points for tiers 1, 2 and 3. _nn counts the steps
+		// The thresholds are 15, 50 and 100 points for tiers 1, 2 and 3. _queuedSteps counts the steps
 		// already queued in this call, because the stored tier is updated only after the coroutine
 		// waits. A first score of 120 starts one grant and two upgrades.
-		if (_n > 15) {
+		if (_points > 15) {
 			if (UniversalPlayerPrefs.GetInt("Badge6") < 1) {
-				_nn = 1;
+				_queuedSteps = 1;
 				StartCoroutine("VruchitBadge", 6);
 			}
-			if (_n > 50) {
+			if (_points > 50) {
 				// Stored tier plus queued steps below 2 means tier 2 has not been reached and is
 				// not pending yet.
-				if (UniversalPlayerPrefs.GetInt("Badge6")+_nn < 2) {
-					_nn += 1;
+				if (UniversalPlayerPrefs.GetInt("Badge6")+_queuedSteps < 2) {
+					_queuedSteps += 1;
 					StartCoroutine("UpgradeBadge", 6);
 				}
-				if (_n > 100) {				
-					if (UniversalPlayerPrefs.GetInt("Badge6")+_nn < 3) {
+				if (_points > 100) {				
+					if (UniversalPlayerPrefs.GetInt("Badge6")+_queuedSteps < 3) {
 						StartCoroutine("UpgradeBadge", 6);
 					}
 				}
@@ -611,8 +611,8 @@ public class BadgeSystem : MonoBehaviour {
 		UniversalPlayerPrefs.Save();
 	}
 	
-	public void Master (bool _i) {
-		if (_i) {
+	public void Master (bool _grant) {
+		if (_grant) {
 			StartCoroutine("VruchitBadge", 7);
 		} else {
 			// A false argument upgrades badge 7 with no check on its current tier.

@@ -37,13 +37,13 @@ public class PopUpWindow : MonoBehaviour {
 
 	void Update(){
 		if (_show && _alfaGui < 1f) {
-			_alfaGui += 1f * Time.deltaTime;
+			_alfaGui += Time.deltaTime;
 		} 
 
 		// Once fully faded out, the visit button and the internet notice are reset for the next
 		// opening.
 		if (!_show && _alfaGui > 0f) {
-			_alfaGui -= 1f * Time.deltaTime;
+			_alfaGui -= Time.deltaTime;
 			if(_alfaGui <= 0f){
 				_faceBookBadgeSearching = false;
 				_internetRequestIsShown = false;	
@@ -51,12 +51,12 @@ public class PopUpWindow : MonoBehaviour {
 		}
 	}
 
-	public void SetInternetRequiredTexture(Texture _t){
-		_internetRequired = _t;
+	public void SetInternetRequiredTexture(Texture _texture){
+		_internetRequired = _texture;
 	}
 
-	public void SetFacebookLink(string _s){
-		_facebookLink = _s;
+	public void SetFacebookLink(string _link){
+		_facebookLink = _link;
 	}
 
 	IEnumerator SetStyle(){

@@ -17,7 +17,7 @@ public class UpGradeCount : MonoBehaviour {
 		// Fill speed grows by 0.1 per level: level 5 gives 1.1 units per second; from level 17 up
 		// it is a fixed 2.3.
 		if (UniversalPlayerPrefs.GetInt ("LEVEL") < 17) {
-			_increaseProgSpeed = 0.6f + ((float)UniversalPlayerPrefs.GetInt ("LEVEL") / (float)10);
+			_increaseProgSpeed = 0.6f + ((float)UniversalPlayerPrefs.GetInt ("LEVEL") / 10);
 		} else {
 			_increaseProgSpeed = 2.3f;
 		}
@@ -32,15 +32,15 @@ public class UpGradeCount : MonoBehaviour {
 	private void Update(){
 		if (_increaseProg) {
 			_progLength += _increaseProgSpeed * Time.deltaTime;
-			if(_progLength < (float)((float)(UniversalPlayerPrefs.GetInt ("TotalKilledFly" + _id) - UniversalPlayerPrefs.GetInt ("PrevFFl" + _id)) / 
-				(float)((float)UniversalPlayerPrefs.GetInt ("FliesForLevel" + _id) - (float)UniversalPlayerPrefs.GetInt ("PrevFFl" + _id)))
+			if(_progLength < (float)(UniversalPlayerPrefs.GetInt ("TotalKilledFly" + _id) - UniversalPlayerPrefs.GetInt ("PrevFFl" + _id)) / 
+				((float)UniversalPlayerPrefs.GetInt ("FliesForLevel" + _id) - UniversalPlayerPrefs.GetInt ("PrevFFl" + _id))
 				&& _progLength < 1f){
 				_progression.localScale = new Vector3(_progLength, 1, 1);
-			} else if(_progLength >= (float)((float)(UniversalPlayerPrefs.GetInt ("TotalKilledFly" + _id) - UniversalPlayerPrefs.GetInt ("PrevFFl" + _id)) / 
-				(float)((float)UniversalPlayerPrefs.GetInt ("FliesForLevel" + _id) - (float)UniversalPlayerPrefs.GetInt ("PrevFFl" + _id)))){
+			} else if(_progLength >= (float)(UniversalPlayerPrefs.GetInt ("TotalKilledFly" + _id) - UniversalPlayerPrefs.GetInt ("PrevFFl" + _id)) / 
+				((float)UniversalPlayerPrefs.GetInt ("FliesForLevel" + _id) - UniversalPlayerPrefs.GetInt ("PrevFFl" + _id))){
 				_increaseProg = false;
-				_progression.localScale = new Vector3(Mathf.Clamp((float)((float)(UniversalPlayerPrefs.GetInt ("TotalKilledFly" + _id) - UniversalPlayerPrefs.GetInt ("PrevFFl" + _id)) / 
-					(float)((float)UniversalPlayerPrefs.GetInt ("FliesForLevel" + _id) - (float)UniversalPlayerPrefs.GetInt ("PrevFFl" + _id))), 0f, 1f), 1, 1);
+				_progression.localScale = new Vector3(Mathf.Clamp((float)(UniversalPlayerPrefs.GetInt ("TotalKilledFly" + _id) - UniversalPlayerPrefs.GetInt ("PrevFFl" + _id)) / 
+					((float)UniversalPlayerPrefs.GetInt ("FliesForLevel" + _id) - UniversalPlayerPrefs.GetInt ("PrevFFl" + _id)), 0f, 1f), 1, 1);
 				transform.parent.parent.gameObject.SendMessage("AskToCount", _id);
 				if(_progression.localScale.x >= 1){
 					_progression.renderer.material = Resources.Load ("lume") as Material;
@@ -86,7 +86,7 @@ public class UpGradeCount : MonoBehaviour {
 			// The bar fills with an animation only when it is behind the current ratio; otherwise
 			// the grandparent is told right away, so "AskToCount" is sent once per call on every
 			// path.
-			if (_progression.localScale.x < (float)(((float)UniversalPlayerPrefs.GetInt ("TotalKilledFly" + _id) - (float)UniversalPlayerPrefs.GetInt ("PrevFFl" + _id)) / (float)((float)UniversalPlayerPrefs.GetInt ("FliesForLevel" + _id) - (float)UniversalPlayerPrefs.GetInt ("PrevFFl" + _id)))) {
+			if (_progression.localScale.x < ((float)UniversalPlayerPrefs.GetInt ("TotalKilledFly" + _id) - UniversalPlayerPrefs.GetInt ("PrevFFl" + _id)) / ((float)UniversalPlayerPrefs.GetInt ("FliesForLevel" + _id) - UniversalPlayerPrefs.GetInt ("PrevFFl" + _id))) {
 				if (_progression.localScale.x != 1) {
 					_increaseProg = true;
 					Pil ();

@@ -165,23 +165,23 @@ public class Leaderboard : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Writes opponents to keys 0 upward, skipping the player's own record. Once it is met, i
+	/// Writes opponents to keys 0 upward, skipping the player's own record. Once it is met, offset
 	/// shifts reads up one slot so later opponents close the gap.
 	/// </summary>
 	public void SaveLeaderboard ()
 	{
-		int i = 0;
+		int offset = 0;
 		// Old keys are cleared first so a shorter list leaves no stale entries behind.
 		clearPlayersPlayersPrefs();
 		for (int j = 0; j < players.Count; j++)
 		{
 			if (players[j].name == leaderboardName+"ZUZUZUPLAYERLB")
-				i = 1;
-			if (j+i < players.Count && players[j+i]!=null)
+				offset = 1;
+			if (j+offset < players.Count && players[j+offset]!=null)
 			{
-			UniversalPlayerPrefs.SetString(leaderboardName+"_name_"+j, players[j+i].name);
-			UniversalPlayerPrefs.SetInt(leaderboardName+"_points_"+j, players[j+i].points);
-			UniversalPlayerPrefs.SetInt(leaderboardName+"_number_"+j, players[j+i].number);
+			UniversalPlayerPrefs.SetString(leaderboardName+"_name_"+j, players[j+offset].name);
+			UniversalPlayerPrefs.SetInt(leaderboardName+"_points_"+j, players[j+offset].points);
+			UniversalPlayerPrefs.SetInt(leaderboardName+"_number_"+j, players[j+offset].number);
 			}
 		}
 	}
@@ -196,7 +196,7 @@ public class Leaderboard : MonoBehaviour
 			userPoints = UniversalPlayerPrefs.GetInt("UnlimRecord");
 		} else {
 		userPoints = UniversalPlayerPrefs.GetInt("TotalFliesKilledStat");}
-		int i = 0;
+		int offset = 0;
 		bool isInPlayer = false;
 		UserRecord UserRecordInList = new UserRecord();
 		int j = 0;
@@ -206,22 +206,22 @@ public class Leaderboard : MonoBehaviour
 			// the six rows.
 			if (!isInPlayer && z == 5) {
 					UserRecordInList = new UserRecord();
-					UserRecordInList.number = z - i;
+					UserRecordInList.number = z - offset;
 					UserRecordInList.name = leaderboardName+"ZUZUZUPLAYERLB";
 					UserRecordInList.points = userPoints;
 				isInPlayer = true;
-				playerPlaceInArray = z - i;
+				playerPlaceInArray = z - offset;
 					players.Add (UserRecordInList);
 				break;	
 			}
 			UserRecordInList = new UserRecord();
-			// After the player has been placed, i is 1, so row z reads stored slot z-1 and that
+			// After the player has been placed, offset is 1, so row z reads stored slot z-1 and that
 			// opponent's number goes up by one.
-			if (UniversalPlayerPrefs.GetInt(leaderboardName+"_points_"+(z-i)) > userPoints || isInPlayer)
+			if (UniversalPlayerPrefs.GetInt(leaderboardName+"_points_"+(z-offset)) > userPoints || isInPlayer)
 			{
-				UserRecordInList.number = UniversalPlayerPrefs.GetInt(leaderboardName+"_number_"+(z-i)) + i;
-				UserRecordInList.name = UniversalPlayerPrefs.GetString(leaderboardName+"_name_"+(z-i));
-				UserRecordInList.points = UniversalPlayerPrefs.GetInt(leaderboardName+"_points_"+(z-i));
+				UserRecordInList.number = UniversalPlayerPrefs.GetInt(leaderboardName+"_number_"+(z-offset)) + offset;
+				UserRecordInList.name = UniversalPlayerPrefs.GetString(leaderboardName+"_name_"+(z-offset));
+				UserRecordInList.points = UniversalPlayerPrefs.GetInt(leaderboardName+"_points_"+(z-offset));
 			}
 			else
 			{
@@ -232,7 +232,7 @@ public class Leaderboard : MonoBehaviour
 				playerPlaceInArray = z;
 				// From here on reads lag one slot behind, so the opponent that lost its row to the
 				// player is not dropped.
-				i = 1;
+				offset = 1;
 			}
 			players.Add (UserRecordInList);
 		}

@@ -6,34 +6,34 @@ using UnityEngine;
 /// </summary>
 public static class UniversalPlayerPrefs
 {
-	public static void SetString (string s, string s1)
+	public static void SetString (string key, string value)
 	{
-		PlayerPrefs.SetString(s,s1);
+		PlayerPrefs.SetString(key,value);
 	}
 
-	public static string GetString (string s)
+	public static string GetString (string key)
 	{
-		return PlayerPrefs.GetString(s);
+		return PlayerPrefs.GetString(key);
 	}
 	
-	public static void SetInt (string s, int s1)
+	public static void SetInt (string key, int value)
 	{
-		PlayerPrefs.SetInt(s,s1);
+		PlayerPrefs.SetInt(key,value);
 	}
 	
-	public static int GetInt (string s)
+	public static int GetInt (string key)
 	{
-		return PlayerPrefs.GetInt(s);
+		return PlayerPrefs.GetInt(key);
 	}
 	
-	public static void SetFloat (string s, float s1)
+	public static void SetFloat (string key, float value)
 	{
-		PlayerPrefs.SetFloat(s,s1);
+		PlayerPrefs.SetFloat(key,value);
 	}
 	
-	public static float GetFloat (string s)
+	public static float GetFloat (string key)
 	{
-		return PlayerPrefs.GetFloat(s);
+		return PlayerPrefs.GetFloat(key);
 	}
 
 	/// <summary>
@@ -49,13 +49,13 @@ public static class UniversalPlayerPrefs
 		PlayerPrefs.DeleteAll();
 	}
 	
-	public static void DeleteKey (string s)
+	public static void DeleteKey (string key)
 	{
-		PlayerPrefs.DeleteKey(s);
+		PlayerPrefs.DeleteKey(key);
 	}
 
-	public static bool HasKey (string s)
+	public static bool HasKey (string key)
 	{
-		return PlayerPrefs.HasKey(s);
+		return PlayerPrefs.HasKey(key);
 	}
 }

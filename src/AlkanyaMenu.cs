@@ -27,9 +27,9 @@ public class AlkanyaMenu : MonoBehaviour {
 	
 	public Texture _alkanyaAlertTexture;
 	private XmlTextReader reader;
-	private string _text= string.Empty;
-	private string _text2= string.Empty;
-	private string _text3= string.Empty;
+	private string _textAsk= string.Empty;
+	private string _textAdvice= string.Empty;
+	private string _textPlease= string.Empty;
 	private string _textKupiTapki= string.Empty;
 	private string _textZahodi= string.Empty;
 	private string _textZnachki= string.Empty;
@@ -51,7 +51,7 @@ public class AlkanyaMenu : MonoBehaviour {
 	private bool _askAgain;
 	
 	private int _buttonSwitch=0;
-	private int _prevbuttonSwitch=0;
+	private int _nextButtonSwitch=0;
 	
 	private bool _labelCheck;
 	private bool _button;
@@ -84,21 +84,21 @@ public class AlkanyaMenu : MonoBehaviour {
 		}
 		// Base font size; OnGUI temporarily raises it and must restore this same value afterwards.
 		_style.fontSize=Screen.width/35;
-		TextAsset TA;
+		TextAsset textAsset;
 		// Only Russian has its own text file; every other system language falls back to English.
 		if(Application.systemLanguage.ToString()!="Russian"){
-			TA = Resources.Load("Text/EnglishText") as TextAsset;
+			textAsset = Resources.Load("Text/EnglishText") as TextAsset;
 		}else{
-			TA = Resources.Load("Text/" + Application.systemLanguage.ToString() + "Text") as TextAsset;
+			textAsset = Resources.Load("Text/" + Application.systemLanguage.ToString() + "Text") as TextAsset;
 		};
         // The last "text" element read wins; a missing attribute leaves its field null and draws
         // as an empty label.
-        reader = new XmlTextReader (new StringReader(TA.text));
+        reader = new XmlTextReader (new StringReader(textAsset.text));
 		while (reader.Read()) {
 			if(reader.Name=="text"){
-			_text = reader.GetAttribute("alkaniyaAsk");
-			_text2 = reader.GetAttribute("alkaniyaAdvice");
-			_text3 = reader.GetAttribute("alkaniyaPlease");
+			_textAsk = reader.GetAttribute("alkaniyaAsk");
+			_textAdvice = reader.GetAttribute("alkaniyaAdvice");
+			_textPlease = reader.GetAttribute("alkaniyaPlease");
 			
 			_textKupiTapki = reader.GetAttribute("alkaniyaKupiTapki");
 			_textZahodi = reader.GetAttribute("alkaniyaZahodi");
@@ -124,11 +124,11 @@ public class AlkanyaMenu : MonoBehaviour {
 	}
 
 	
-	public void LeftArrowTextureLoading(Texture2D _t){
-		_lArr = _t;
+	public void LeftArrowTextureLoading(Texture2D _texture){
+		_lArr = _texture;
 	}
-	public void RightArrowTextureLoading(Texture2D _t){
-		_rArr = _t;
+	public void RightArrowTextureLoading(Texture2D _texture){
+		_rArr = _texture;
 	}
 	
 	void SetRateString(string _link){
@@ -153,15 +153,15 @@ public class AlkanyaMenu : MonoBehaviour {
 		
 		// Fade runs at 1 unit per second, so a full fade in or out takes about one second.
 		if(_show&&_alfaGui<1)
-			_alfaGui+=1*Time.deltaTime;
+			_alfaGui+=Time.deltaTime;
 		if(!_show&&_alfaGui>0){
-			_alfaGui-=1*Time.deltaTime;
+			_alfaGui-=Time.deltaTime;
 			// A chained answer (rate question) shows its follow-up only once the current panel has
 			// fully faded out.
 			if (_alfaGui<=0&&_askAgain==true){
 					_show=true;
 					_activeText = _nextText;
-					_buttonSwitch = _prevbuttonSwitch;
+					_buttonSwitch = _nextButtonSwitch;
 			}
 		}
 	}
@@ -192,7 +192,7 @@ public class AlkanyaMenu : MonoBehaviour {
 		// check the connection.
 		if((UniversalPlayerPrefs.GetInt("AlkanyaMessage0")==0&&UniversalPlayerPrefs.GetInt("LEVEL")>=5&& _inernet==true)|| _test==true){
 			animation.CrossFade("Take 0010");
-				_activeText = _text;
+				_activeText = _textAsk;
 				_messageNumber = 0;
 				_asking = true;
 				_buttonSwitch = 0;
@@ -498,16 +498,16 @@ public class AlkanyaMenu : MonoBehaviour {
 							GameObject.Find("Statistic").SendMessage("NravitsyaGorod", false);
 							_askAgain = true;
 							_show = false;
-							_nextText = _text2;
-							_prevbuttonSwitch=1;
+							_nextText = _textAdvice;
+							_nextButtonSwitch=1;
 						}
 						if(GUI.Button(new Rect(Screen.width/2 - Screen.height/2 + Screen.height/2.1f, Screen.height/2 - Screen.height/16, Screen.height/3.5f, Screen.height/3.5f), _da, _butStyle)==true){
 							GameObject.Find("MainCamera").SendMessage("ClickSound");
 							GameObject.Find("Statistic").SendMessage("NravitsyaGorod", true);
 							_askAgain = true;
 							_show = false;
-							_nextText = _text3;
-							_prevbuttonSwitch=2;
+							_nextText = _textPlease;
+							_nextButtonSwitch=2;
 						}
 						break;
 					case 2:

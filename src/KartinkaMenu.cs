@@ -35,7 +35,7 @@ public class KartinkaMenu : MonoBehaviour {
 	public GUIStyle _nextST;
 	public Texture _fadeBlack;
 	bool _button;
-	int _nextscene;
+	int _nextMessage;
 	int _guiPrevMode;
 	bool _rootControl;
 	int _stringPartMaxLength = 240;//maximal _text length
@@ -55,15 +55,15 @@ public class KartinkaMenu : MonoBehaviour {
 		StartZamenaTapok();
 	}
 			
-	public void LoadInfoAndShow(int _i){		//func load info from unity resources
+	public void LoadInfoAndShow(int _number){		//func load info from unity resources
 		UniversalPlayerPrefs.SetInt("GameModeUnlockedPrep", 0);
 		UniversalPlayerPrefs.Save();
-		_nextscene = 0;
-		_messageNumber = _i;
+		_nextMessage = 0;
+		_messageNumber = _number;
 		_style.fontSize = Screen.width/25;
 		// Messages 2001–2010 share one background and add prize picture 01–10. Any other number
 		// loads its own message picture.
-		switch(_i){
+		switch(_number){
 			case 2001:
 				_kartinka = Resources.Load("Text/message2000") as Texture;
 				_kartinkaPriza = Resources.Load("Text/prizi/01") as Texture;
@@ -109,13 +109,13 @@ public class KartinkaMenu : MonoBehaviour {
 				_kartinkaPriza = null;
 			break;
 		}
-	TextAsset _text2Asset;
+	TextAsset _textAsset;
     if(Application.systemLanguage.ToString() == "Russian"){
-		_text2Asset = Resources.Load("Text/"+Application.systemLanguage.ToString()+"Text") as TextAsset;
+		_textAsset = Resources.Load("Text/"+Application.systemLanguage.ToString()+"Text") as TextAsset;
 	} else {
-    	_text2Asset = Resources.Load("Text/EnglishText") as TextAsset;
+    	_textAsset = Resources.Load("Text/EnglishText") as TextAsset;
     }
-    reader = new XmlTextReader( new StringReader(_text2Asset.text));
+    reader = new XmlTextReader( new StringReader(_textAsset.text));
     	while (reader.Read())
     	{
     		if(reader.Name == "text")
@@ -132,9 +132,9 @@ public class KartinkaMenu : MonoBehaviour {
 			_text = _text.Substring(0, _text.LastIndexOfAny(_probel, _stringPartMaxLength)+1);
 		}
 		// Messages 31–34 unlock modes 1–4, found by the object name "<n>Mode".
-		if(_i == 31 || _i == 32 || _i == 33 || _i == 34){
+		if(_number == 31 || _number == 32 || _number == 33 || _number == 34){
 			_modeUnlock = true;
-			_modeToUnlock = _i - 30;
+			_modeToUnlock = _number - 30;
 		}
 
 		Show();
@@ -143,11 +143,11 @@ public class KartinkaMenu : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(_show && _alfaGui < 1){
-			_alfaGui +=1*Time.deltaTime;
+			_alfaGui +=Time.deltaTime;
 		}
 		if(!_show){
 			if(_alfaGui > 0){
-				_alfaGui -=1*Time.deltaTime;
+				_alfaGui -=Time.deltaTime;
 			} else {
 				// Cleared only after the fade-out completes.
 				_shownString = string.Empty; 
@@ -210,8 +210,8 @@ public class KartinkaMenu : MonoBehaviour {
 	/// <summary>
 	/// Points are credited only when Next closes the message.
 	/// </summary>
-	public void DaylyPrize(int _i){
-		_prize = _i;
+	public void DaylyPrize(int _points){
+		_prize = _points;
 		_daylyPrize = true;
 		LoadInfoAndShow(2001);
 	}
@@ -239,7 +239,7 @@ public class KartinkaMenu : MonoBehaviour {
 					// or closes.
 					if(!_shownStringIsGrowing){ 					//string was shown completely
 						if(_text2 == string.Empty){					//are more strings in current call message?
-							if(_nextscene == 0){
+							if(_nextMessage == 0){
 								if(_modeUnlock){					//unlock mode if prize is god mod
 									GameObject.Find("Shelves").SendMessage("ShowLevelRewardNewFly");	//show message that there is new _tapka
 									// Stays set until ReturnControlAb is called, so later messages
@@ -344,7 +344,7 @@ public class KartinkaMenu : MonoBehaviour {
 	
 	IEnumerator ShowAgain(){
 		yield return new WaitForSeconds(1f);
-		LoadInfoAndShow(_nextscene);
+		LoadInfoAndShow(_nextMessage);
 	}
 	
 	IEnumerator UnlockMode(){

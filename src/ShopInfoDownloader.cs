@@ -36,9 +36,9 @@ public class ShopInfoDownloader : MonoBehaviour {
 			
 			Debug.Log("интернЭта НЭТ");
 		_internet.color = new Color(1f, 1f, 1f, 1f);
-		_internet.transform.transform.localPosition = new Vector3(transform.localPosition.x, 150f, -19f);
-		if (Application.systemLanguage.ToString() == "Russian"){ _internet.sprite = Sprite.Create(_russian,new Rect(0,0,_russian.width * 1f,_russian.height * 1f),Vector2.zero, _internet.sprite.pixelsPerUnit);}
-		else {_internet.sprite = Sprite.Create(_english,new Rect(0,0,_english.width * 1f,_english.height * 1f),Vector2.zero, _internet.sprite.pixelsPerUnit);}
+		_internet.transform.localPosition = new Vector3(transform.localPosition.x, 150f, -19f);
+		if (Application.systemLanguage.ToString() == "Russian"){ _internet.sprite = Sprite.Create(_russian,new Rect(0,0,_russian.width,_russian.height),Vector2.zero, _internet.sprite.pixelsPerUnit);}
+		else {_internet.sprite = Sprite.Create(_english,new Rect(0,0,_english.width,_english.height),Vector2.zero, _internet.sprite.pixelsPerUnit);}
 			return false;
 		} finally {
 			if (client != null) { client.Dispose(); }
@@ -93,16 +93,16 @@ public class ShopInfoDownloader : MonoBehaviour {
 			_image = _items[i].GetComponent("Image") as Image;
 			
 			if(_itemTexture[i] != null){
-			_sprites[i] = Sprite.Create(_itemTexture[i],new Rect(0,0,_itemTexture[i].width * 1f,_itemTexture[i].height * 1f), Vector2.zero, _image.sprite.pixelsPerUnit);
+			_sprites[i] = Sprite.Create(_itemTexture[i],new Rect(0,0,_itemTexture[i].width,_itemTexture[i].height), Vector2.zero, _image.sprite.pixelsPerUnit);
 			_image.sprite = _sprites[i];
 			}
 		}
-		string url2 = "http://www.shop-content.example/ZuZuZuShopContent/Linksandroid.xml";
-		WWW www2 = new WWW(url2);
-		yield return www2;
-		if(www2.error != null ){
+		string linksUrl = "http://www.shop-content.example/ZuZuZuShopContent/Linksandroid.xml";
+		WWW linksWww = new WWW(linksUrl);
+		yield return linksWww;
+		if(linksWww.error != null ){
 		} else {
-		reader = new XmlTextReader(new StringReader(www2.text));
+		reader = new XmlTextReader(new StringReader(linksWww.text));
 		while (reader.Read()) {
 			if(reader.Name == "text"){
 				for(int i = 0; i < _descriptions.Length; i++){
@@ -125,15 +125,15 @@ public class ShopInfoDownloader : MonoBehaviour {
 		Vilka.ReportScoresToLeaderboards();
 		GameObject.Find("MaykaVilka").SendMessage("Initialization", true);
 
-		string url2 = "http://www.shop-content.example/ZuZuZuShopContent/Dataandroid.xml";
-		WWW www2 = new WWW(url2);
-		yield return www2;
-		if(www2.error != null ){
+		string url = "http://www.shop-content.example/ZuZuZuShopContent/Dataandroid.xml";
+		WWW www = new WWW(url);
+		yield return www;
+		if(www.error != null ){
 		} else {
 		
 		string _linkToRate = string.Empty;
 		string _linkToFacebook = string.Empty;
-		reader = new XmlTextReader(new StringReader(www2.text));
+		reader = new XmlTextReader(new StringReader(www.text));
 		
 		while (reader.Read()) {
 			if(reader.Name == "text"){
@@ -142,7 +142,7 @@ public class ShopInfoDownloader : MonoBehaviour {
 				_linkToFacebook = reader.GetAttribute("FacebookLink");
 			}
 		}
-		www2.Dispose();
+		www.Dispose();
 		Caching.CleanCache();
 		
 		if(UniversalPlayerPrefs.GetString("Data") != _data){	

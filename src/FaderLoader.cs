@@ -24,11 +24,11 @@ public class FaderLoader : MonoBehaviour
         {
             // Alpha moves about 1 per second, so a full fade takes roughly one second; it can
             // overshoot 1 or 0 by one frame's step.
-            _alfaGui += 1f * Time.deltaTime;
+            _alfaGui += Time.deltaTime;
         }
         if (!_show && _alfaGui > 0f)
         {
-            _alfaGui -= 1f * Time.deltaTime;
+            _alfaGui -= Time.deltaTime;
         }
 	}
 
